@@ -1,0 +1,3 @@
+namespace SysaLix.EVSCore.AlgorithmTools
+{
+}
