@@ -279,7 +279,7 @@ namespace SysaLix.Geometry
             }
 
             //夹角之和（角度制）明显不为0时，点在多边形内
-            if (Math.Abs(AngleSum) > 2 * Math.PI - 0.01)
+            if (Math.Abs(AngleSum) > 360 - 0.01)
             {
                 return true;
             }
@@ -360,7 +360,7 @@ namespace SysaLix.Geometry
             return IsPolygonCountClockwise
             (
                 vert2Fs.ToArray(),
-                vert2Fs.Count
+                points.Length
             );
         }
 
@@ -379,7 +379,7 @@ namespace SysaLix.Geometry
             return IsPolygonCountClockwise
             (
                 vert2Fs.ToArray(),
-                vert2Fs.Count
+                points.Length
             );
         }
 

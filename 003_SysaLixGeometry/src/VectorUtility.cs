@@ -1,3 +1,5 @@
+using System;
+
 namespace SysaLix.Geometry
 {
     public struct Vector2D
@@ -48,5 +50,44 @@ namespace SysaLix.Geometry
             Z = v.Z;
         }
 
+    }
+
+    public class VectorUtility
+    {
+        /// <summary>
+        /// 二维向量叉积，大于0表示第二个向量在第一个向量的逆时针方向
+        /// </summary>
+        public static double CrossProduct(double x1, double y1, double x2, double y2)
+        {
+            return x1 * y2 - y1 * x2;
+        }
+
+        /// <summary>
+        /// 向量单位化，零向量保持不变
+        /// </summary>
+        public static void Normalize(ref double x, ref double y)
+        {
+            double mod = Math.Sqrt(x * x + y * y);
+            if (mod < double.Epsilon)
+            {
+                return;
+            }
+            x /= mod;
+            y /= mod;
+        }
+
+        /// <summary>
+        /// 向量逆时针旋转（角度制）
+        /// </summary>
+        public static void RotateVector(ref double x, ref double y, double angle)
+        {
+            double radian = angle * Math.PI / 180;
+            double cos = Math.Cos(radian);
+            double sin = Math.Sin(radian);
+            double newX = x * cos - y * sin;
+            double newY = x * sin + y * cos;
+            x = newX;
+            y = newY;
+        }
     }
 }

@@ -95,7 +95,7 @@ namespace SysaLix.MultiLanguage
         /// </summary>
         private static void LoadResources()
         {
-            var langDir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory + LANGUAGE_DIR); //这里写语言包的存放路径
+            var langDir = new DirectoryInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, LANGUAGE_DIR)); //这里写语言包的存放路径
             if (!langDir.Exists) return;
 
             foreach (FileInfo file in langDir.GetFiles())
