@@ -73,17 +73,18 @@ namespace BarCodeCaller
             // The output buffer is 10240 bytes, and the same length is handed to the decoder as
             // its limit.
             IntPtr szBuff = Marshal.AllocHGlobal(10240);
-            // An empty Format passes a null pointer in place of a format string. A non-empty one
+            // A null or empty Format passes a null pointer in place of a format string. A non-empty one
             // is marshalled as ANSI and freed right after the call.
-            if (Format.Length > 0)
+            bool bRet;
+            if (!string.IsNullOrEmpty(Format))
             {
                 IntPtr szFormat = Marshal.StringToHGlobalAnsi(Format);
-                scanDll(s_Gray8Data.Scan0, s_Gray8Data.Width, s_Gray8Data.Stride, s_Gray8Data.Height, MultiCode, TryHard, szFormat, szBuff, 10240);
+                bRet = scanDll(s_Gray8Data.Scan0, s_Gray8Data.Width, s_Gray8Data.Stride, s_Gray8Data.Height, MultiCode, TryHard, szFormat, szBuff, 10240);
                 Marshal.FreeHGlobal(szFormat);
             }
             else
             {
-                scanDll(s_Gray8Data.Scan0, s_Gray8Data.Width, s_Gray8Data.Stride, s_Gray8Data.Height, MultiCode, TryHard, IntPtr.Zero, szBuff, 10240);
+                bRet = scanDll(s_Gray8Data.Scan0, s_Gray8Data.Width, s_Gray8Data.Stride, s_Gray8Data.Height, MultiCode, TryHard, IntPtr.Zero, szBuff, 10240);
             }
             // The buffer is read as a null-terminated ANSI string. Result holds whatever text the
             // decoder wrote there.
@@ -97,7 +98,7 @@ namespace BarCodeCaller
                 s_Gray8.Dispose();
             }
             
-            return true;
+            return bRet;
         }
         /// <summary>
         /// 扫DPM码图片
@@ -151,7 +152,8 @@ namespace BarCodeCaller
             {
                 s_Gray8.Dispose();
             }
-            return true;
+            // The DPM decoder returns nothing, so an empty result means no code was read.
+            return Result.Length > 0;
         }
     }
 }

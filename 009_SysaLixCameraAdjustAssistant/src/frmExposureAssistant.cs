@@ -9,7 +9,7 @@ namespace SysaLix.CameraAdjustAssistant
     /// Shows a reference image next to a live or file-loaded one, each with a histogram, plus a
     /// difference score. Refresh is manual or runs on a timer.
     /// </summary>
-    internal class frmExposureAssistant : Form
+    public class frmExposureAssistant : Form
     {
         private float[] m_afHistogramDst = new float[0];
         private float[] m_afHistogramSrc = new float[0];
