@@ -193,12 +193,13 @@ namespace SysaLix.MotionControl
             if (_token != null) return;
             
             _token = new System.Threading.CancellationTokenSource();
+            var token = _token.Token;
             Task.Factory.StartNew(
                 () =>
                 {
-                    // The loop re-reads the _token field on each pass, so it also stops once
-                    // StopMonitoring has cleared it.
-                    while (_token != null && !_token.IsCancellationRequested)
+                    // The loop keeps its own copy of the token, so StopMonitoring may clear the
+                    // field at any time; the loop ends once the token is cancelled.
+                    while (!token.IsCancellationRequested)
                     {
                         GetAxisPostion();
                         GetAxisSpeed();
@@ -209,7 +210,7 @@ namespace SysaLix.MotionControl
                         // listeners must marshal to the UI thread.
                         System.Threading.Thread.Sleep(50);
                     }
-                }, _token.Token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
+                }, token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
         }
 
         void GetAxisPostion()

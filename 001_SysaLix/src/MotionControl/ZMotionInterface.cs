@@ -769,19 +769,19 @@ namespace SysaLix.MotionControl
         }
 
         /// <summary>
-        /// Only the two return codes decide the result. The rt argument is never written, and
-        /// LastErrorCode is left as it was.
+        /// Only the two return codes decide the result. rt receives the controller's reply and
+        /// its capacity is the reply length given to the card; LastErrorCode is left as it was.
         /// </summary>
         public bool ExecuteSubProcess(string processName, ref StringBuilder rt)
         {
             // Task 5 is stopped before it is started again, so a program still running on that
             // task is replaced rather than started twice. If the stop call fails, the run is never
             // attempted.
-            int rtCode_Stop = ZMCAux.ZAux_Execute(ZMotionHandle, "STOPTASK 5", new StringBuilder(), uint.MaxValue);
+            int rtCode_Stop = ZMCAux.ZAux_Execute(ZMotionHandle, "STOPTASK 5", rt, (uint)rt.Capacity);
             if (rtCode_Stop != 0) return false;
             // The process name is appended after "RUNTASK 5," as it stands. A name holding a comma
             // or a second command changes what the controller runs.
-            int rtCode_Run = ZMCAux.ZAux_Execute(ZMotionHandle, "RUNTASK 5," + processName, new StringBuilder(), uint.MaxValue);
+            int rtCode_Run = ZMCAux.ZAux_Execute(ZMotionHandle, "RUNTASK 5," + processName, rt, (uint)rt.Capacity);
             return rtCode_Run == 0;
         }
 
@@ -826,7 +826,7 @@ namespace SysaLix.MotionControl
 
         /// <summary>
         /// Each setter overwrites LastErrorCode and its result is ignored, so afterwards
-        /// LastErrorCode only reflects the final SetIoOut call. Axis type and units go first,
+        /// LastErrorCode only reflects the last call made. Axis type and units go first,
         /// before the values measured in units.
         /// </summary>
         public void SetAxisInfo(Axis axis)
@@ -847,12 +847,13 @@ namespace SysaLix.MotionControl
             Instance.SetAxisForewardIn(axis.Index, axis.ForewardIn);
             Instance.SetAxisBackwardIn(axis.Index, axis.BackwardIn);
             // The same inversion state is applied to the datum, forward and reverse input ports
-            // alike. These are I/O port numbers, not axis indices.
-            Instance.SetInPortInvertState(axis.DatumIn, axis.IoInvertedState);
-            Instance.SetInPortInvertState(axis.ForewardIn, axis.IoInvertedState);
-            Instance.SetInPortInvertState(axis.BackwardIn, axis.IoInvertedState);
+            // alike. These are I/O port numbers, not axis indices; -1 (no port) is skipped here,
+            // while the card itself takes -1 above as "no input".
+            if (axis.DatumIn >= 0) Instance.SetInPortInvertState(axis.DatumIn, axis.IoInvertedState);
+            if (axis.ForewardIn >= 0) Instance.SetInPortInvertState(axis.ForewardIn, axis.IoInvertedState);
+            if (axis.BackwardIn >= 0) Instance.SetInPortInvertState(axis.BackwardIn, axis.IoInvertedState);
             // Enabling is done through a plain digital output, not through BusCmd_SetAxisEnable.
-            Instance.SetIoOut(axis.EnableOutport, axis.Enabled ? IoState.On : IoState.Off);
+            if (axis.EnableOutport >= 0) Instance.SetIoOut(axis.EnableOutport, axis.Enabled ? IoState.On : IoState.Off);
         }
 
     }
