@@ -1430,7 +1430,7 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
                             if (base.Config.Bayer2GrayConfig.ApplyBayer2Gray)
                             {
                                 PictureFormatTransform.Instance.BayerToGrayExt(PictureFormatTransform.BayerType.BAYER_GRBG,
-                                pData, (int)base.Width, m_pcCurBmpTmp, lSscans, (int)base.Width, (int)base.Height, base.Config.Bayer2GrayConfig.UseChannelR, base.Config.Bayer2GrayConfig.UseChannelG, base.Config.Bayer2GrayConfig.UseChannelB, base.Config.Bayer2GrayConfig.Type == Bayer2GrayConfig.ChannelMixType.WeightMean);
+                                pData, (int)base.Width, m_pcCurBmpTmp, lSscans, (int)base.Width, (int)base.Height, base.Config.Bayer2GrayConfig.UseChannelR, base.Config.Bayer2GrayConfig.UseChannelG, base.Config.Bayer2GrayConfig.UseChannelB, base.Config.Bayer2GrayConfig.Type == Bayer2GrayConfig.ChannelMixType.Average);
                             }
                             else
                             {
@@ -1446,7 +1446,7 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
                             if (base.Config.Bayer2GrayConfig.ApplyBayer2Gray)
                             {
                                 PictureFormatTransform.Instance.BayerToGrayExt(PictureFormatTransform.BayerType.BAYER_RGGB,
-                                pData, (int)base.Width, m_pcCurBmpTmp, lSscans, (int)base.Width, (int)base.Height, base.Config.Bayer2GrayConfig.UseChannelR, base.Config.Bayer2GrayConfig.UseChannelG, base.Config.Bayer2GrayConfig.UseChannelB, base.Config.Bayer2GrayConfig.Type == Bayer2GrayConfig.ChannelMixType.WeightMean);
+                                pData, (int)base.Width, m_pcCurBmpTmp, lSscans, (int)base.Width, (int)base.Height, base.Config.Bayer2GrayConfig.UseChannelR, base.Config.Bayer2GrayConfig.UseChannelG, base.Config.Bayer2GrayConfig.UseChannelB, base.Config.Bayer2GrayConfig.Type == Bayer2GrayConfig.ChannelMixType.Average);
                             }
                             else
                             {
@@ -1459,7 +1459,7 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
                             if (base.Config.Bayer2GrayConfig.ApplyBayer2Gray)
                             {
                                 PictureFormatTransform.Instance.BayerToGrayExt(PictureFormatTransform.BayerType.BAYER_GBRG,
-                                pData, (int)base.Width, m_pcCurBmpTmp, lSscans, (int)base.Width, (int)base.Height, base.Config.Bayer2GrayConfig.UseChannelR, base.Config.Bayer2GrayConfig.UseChannelG, base.Config.Bayer2GrayConfig.UseChannelB, base.Config.Bayer2GrayConfig.Type == Bayer2GrayConfig.ChannelMixType.WeightMean);
+                                pData, (int)base.Width, m_pcCurBmpTmp, lSscans, (int)base.Width, (int)base.Height, base.Config.Bayer2GrayConfig.UseChannelR, base.Config.Bayer2GrayConfig.UseChannelG, base.Config.Bayer2GrayConfig.UseChannelB, base.Config.Bayer2GrayConfig.Type == Bayer2GrayConfig.ChannelMixType.Average);
                             }
                             else
                             {
@@ -1472,7 +1472,7 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
                             if (base.Config.Bayer2GrayConfig.ApplyBayer2Gray)
                             {
                                 PictureFormatTransform.Instance.BayerToGrayExt(PictureFormatTransform.BayerType.BAYER_BGGR,
-                                pData, (int)base.Width, m_pcCurBmpTmp, lSscans, (int)base.Width, (int)base.Height, base.Config.Bayer2GrayConfig.UseChannelR, base.Config.Bayer2GrayConfig.UseChannelG, base.Config.Bayer2GrayConfig.UseChannelB, base.Config.Bayer2GrayConfig.Type == Bayer2GrayConfig.ChannelMixType.WeightMean);
+                                pData, (int)base.Width, m_pcCurBmpTmp, lSscans, (int)base.Width, (int)base.Height, base.Config.Bayer2GrayConfig.UseChannelR, base.Config.Bayer2GrayConfig.UseChannelG, base.Config.Bayer2GrayConfig.UseChannelB, base.Config.Bayer2GrayConfig.Type == Bayer2GrayConfig.ChannelMixType.Average);
                             }
                             else
                             {

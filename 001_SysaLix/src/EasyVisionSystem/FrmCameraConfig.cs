@@ -282,7 +282,7 @@ namespace SysaLix.EasyVisionSystem
         protected override void OnLoad(EventArgs e)
         {
             var tick = Environment.TickCount;
-            var setting = ProjectManager.CurrentProject.LoadSetting<LightControllerSetting>(ProjectSettingType.LightController,
+            var setting = ProjectManager.CurrentProject.LoadSetting<LightControllerSetting>(ProjectSettingType.Lighting,
                 false);
             // A light controller is looked up only when an Id is set. A failed lookup warns and
             // the form still opens.
@@ -856,7 +856,7 @@ namespace SysaLix.EasyVisionSystem
                 // hardware-triggered fetch.
                 if (cameraConfig.TriggerInfo.IsHardTrigger && cameraConfig.TriggerInfo.OutputChannelBeforeFetchingImage >= 0)
                 {
-                    var ioControlSetting = UiInteractionMgr.CurrentProject.LoadSetting<IOControlSetting>(ProjectSettingType.IoController, false);
+                    var ioControlSetting = UiInteractionMgr.CurrentProject.LoadSetting<IOControlSetting>(ProjectSettingType.IOControl, false);
                     var ioController = PluginManager.Instance.GetFactory<IIOControllerFactory>().GetController(ioControlSetting.Model.Id);
                     if (ioController != null)
                     {

@@ -301,10 +301,10 @@ namespace SysaLix.EasyVisionSystem
             // Light-controller ports are collected from both single ports and group ports and
             // flattened into one list. Each port number is cast to int for the lookup.
             var io = setting.Ports
-                .Where(x => x.EventType == IOPortEventType.LightController)
+                .Where(x => x.EventType == IOPortEventType.Lighting)
                 .Select(x => new NameValueDto(x.Name, (int)(x.Port)))
                 .Concat(setting.GroupPorts
-                    .Where(x => x.EventType == IOPortEventType.LightController)
+                    .Where(x => x.EventType == IOPortEventType.Lighting)
                     .Select(x => new NameValueDto(x.Name, (int)(x.Port))))
                 .ToList();
             // This entry goes at index 0 as the choice for no light-controller port, with value

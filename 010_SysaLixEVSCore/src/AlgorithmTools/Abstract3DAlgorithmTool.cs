@@ -1,5 +1,4 @@
 using SysaLix.EVSCore.Common;
-using SysaLix.EVSCore.Configuration;
 using SysaLix.EVSCore.AlgorithmTools;
 using SysaLix.PluginCore.Json;
 using Newtonsoft.Json;

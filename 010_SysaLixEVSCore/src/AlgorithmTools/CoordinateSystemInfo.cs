@@ -45,8 +45,8 @@ namespace SysaLix.EVSCore.AlgorithmTools
         {
             Origin = originPoint;
 
-            double distXAxis = Geometry.getDistance(new float[] { originPoint.X, originPoint.Y }, new float[] { pointOnXAxis.X, pointOnXAxis.Y });
-            double distYAxis = Geometry.getDistance(new float[] { originPoint.X, originPoint.Y }, new float[] { pointOnYAxis.X, pointOnYAxis.Y });
+            double distXAxis = CommonFunc.Geometry.getDistance(new float[] { originPoint.X, originPoint.Y }, new float[] { pointOnXAxis.X, pointOnXAxis.Y });
+            double distYAxis = CommonFunc.Geometry.getDistance(new float[] { originPoint.X, originPoint.Y }, new float[] { pointOnYAxis.X, pointOnYAxis.Y });
             // Assigning Origin and then each axis reruns CalculateParams. Angle and RightHanded
             // become final only after the last assignment.
             XAxisVector = new PointF((float)((pointOnXAxis.X - Origin.X) / distXAxis), (float)((pointOnXAxis.Y - Origin.Y) / distXAxis));     //单位化向量
@@ -96,7 +96,7 @@ namespace SysaLix.EVSCore.AlgorithmTools
         {
             // RightHanded is true when the cross product of X and Y is negative. In image
             // coordinates, where y points down, this marks the usual Y-up frame.
-            RightHanded = Geometry.CrossProduct(new float[2], new float[2] { XAxisVector.X, XAxisVector.Y }, new float[2] { YAxisVector.X, YAxisVector.Y }) < 0;
+            RightHanded = CommonFunc.Geometry.CrossProduct(new float[2], new float[2] { XAxisVector.X, XAxisVector.Y }, new float[2] { YAxisVector.X, YAxisVector.Y }) < 0;
 
             // Angle is in degrees, measured from the image X axis. The X vector (0, -1) gives -90.
             Angle = (float)(Math.Atan2(XAxisVector.Y, XAxisVector.X) * 180 / Math.PI); //垂直是负的，顺时针变化
@@ -138,7 +138,7 @@ namespace SysaLix.EVSCore.AlgorithmTools
             float x = point.X / lengthPerPixel;
             float y = point.Y / lengthPerPixel * (RightHanded ? -1 : 1);
 
-            Geometry.rotateVector2D(ref x, ref y, Angle);
+            CommonFunc.Geometry.rotateVector2D(ref x, ref y, Angle);
 
             return new PointF(x + Origin.X, y + Origin.Y);
         }
@@ -155,7 +155,7 @@ namespace SysaLix.EVSCore.AlgorithmTools
             float x = (point.X - Origin.X) * lengthPerPixel;
             float y = (point.Y - Origin.Y) * lengthPerPixel * (RightHanded ? -1 : 1);
 
-            Geometry.rotateVector2D(ref x, ref y, Angle);
+            CommonFunc.Geometry.rotateVector2D(ref x, ref y, Angle);
 
             return new PointF(x, y);
         }

@@ -1,4 +1,4 @@
-using SysaLix.EVSArithmCaller;
+using EVSArithmCaller;
 using SysaLix.EVSCore.Common;
 using SysaLix.EVSCore.GraspRoi;
 using SysaLix.EVSCore.Preprocessor;

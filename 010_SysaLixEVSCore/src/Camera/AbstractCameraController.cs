@@ -30,6 +30,8 @@ namespace SysaLix.EVSCore.Camera
             return cameraIdList.ToArray();
         }
 
+        ICameraModel ICameraController.Model => Model as ICameraModel;
+
         public ICamera GetCamera(string id)
         {
             return GetPeripheral(id);

@@ -8,6 +8,11 @@ namespace SysaLix.EVSCore.Camera
     public interface ICameraController : IPeripheralController<ICamera>, IPeripheralController
     {
         /// <summary>
+        /// 相机型号
+        /// </summary>
+        new ICameraModel Model { get; }
+
+        /// <summary>
         /// 获取相机id列表
         /// </summary>
         /// <returns></returns>

@@ -351,7 +351,9 @@ namespace SysaLix.EVSCore.Common
             var sourceRectangle = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
 
             var destBitmap = new Bitmap(bitmap.Width, bitmap.Height, PixelFormat.Format24bppRgb);
-            destBitmap.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
+            // A bitmap read without resolution reports 0 dpi, which SetResolution rejects.
+            if (bitmap.HorizontalResolution > 0 && bitmap.VerticalResolution > 0)
+                destBitmap.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
             using (var g = Graphics.FromImage(destBitmap))
             {
                 // SourceCopy writes pixels directly without blending against the new bitmap's

@@ -56,9 +56,7 @@ namespace SysaLix.EVSCore.IOController
             if (!IsPortExist(_inputBitArray, port))
                 return DefaultIoValue;
 
-            // Reads use port - 1, while Write and WriteInput use port directly, so the same number
-            // addresses neighbouring bits. Port 0 passes the check and then throws.
-            return Convert.ToInt32(_inputBitArray.Get(port - 1));
+            return Convert.ToInt32(_inputBitArray.Get(port));
         }
 
         public override uint ReadInputBatch(int portNo)
@@ -82,7 +80,7 @@ namespace SysaLix.EVSCore.IOController
         {
             if (!IsPortExist(_outputBitArray, port))
                 return DefaultIoValue;
-            return Convert.ToInt32(_outputBitArray.Get(port - 1));
+            return Convert.ToInt32(_outputBitArray.Get(port));
         }
 
         public override uint ReadOutputBatch(int portNo)

@@ -42,5 +42,9 @@ namespace SysaLix.EVSCore.Project
 
         NetworkOutput,
         #endregion
+
+        IOControl, //IO控制器参数
+
+        Shared,    //共享参数
     }
 }

@@ -129,9 +129,8 @@ namespace SysaLix.EVSCore.Project
         {
             lock (Locker)
             {
-                // This method never changes Total. Callers must raise it separately, for example
-                // through Enqueue, or OkCount may be wrong or negative.
                 if (isNg) NgCount++;
+                Total++;
                 DateTime4Update = DateTime.Now;
             }
         }

@@ -435,10 +435,9 @@ namespace SysaLix.EVSCore.ScriptLua
         public static EVSData GetRootNode(string id)
         {
             var pcResult = GetNodeByPath(ProcessVariable, id);
-            if (!pcResult.Success)
+            // A missing id reports Success with null Data; the node is created then.
+            if (!pcResult.Success || pcResult.Data == null)
             {
-                // This adds the node only when the lookup fails. A missing key returns Success
-                // with null Data, so in that case the cast below yields null.
                 return ProcessVariable.AddNode(id).Data;
             }
             else
@@ -474,10 +473,9 @@ namespace SysaLix.EVSCore.ScriptLua
             foreach (var output in algorithmTool.OutputProperties.Values)
             {
                 var baseNode = $"{output.Property.Code}.";
-                // The whole OperationResult from the lookup is assigned, not its Data value.
-                output.Value = GetNodeByPath(rootNode, baseNode + "Value");
-                output.HighLimit = GetNodeByPath(rootNode, baseNode + "HighLimit");
-                output.LowerLimit = GetNodeByPath(rootNode, baseNode + "LowerLimit");
+                output.Value = GetNodeByPath(rootNode, baseNode + "Value").Data;
+                output.HighLimit = GetNodeByPath(rootNode, baseNode + "HighLimit").Data;
+                output.LowerLimit = GetNodeByPath(rootNode, baseNode + "LowerLimit").Data;
             }
         }
 

@@ -10,7 +10,6 @@
 #region 引用
 
 using SysaLix.EVSCore.Peripheral;
-using SysaLix.PluginCore.Base;
 using SysaLix.PluginCore.Json;
 
 #endregion

@@ -113,7 +113,11 @@ namespace SysaLix.EVSCore.Camera.Default
                 }
 
                 result.Data = ImageUtility.LoadBitmapFromFile(_imageFileList[_imageIndex]);
-                result.Success = true;
+                result.Success = result.Data != null;
+                if (!result.Success)
+                {
+                    result.Message = "图像读取失败:" + _imageFileList[_imageIndex];
+                }
             }
             catch (Exception ex)
             {

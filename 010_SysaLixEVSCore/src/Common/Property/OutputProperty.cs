@@ -217,7 +217,7 @@ namespace SysaLix.EVSCore.Common.Property
             string outValue = standRule;
 
             // 先查找检测中的lua节点
-            ScriptLua.EVSMathLuaData[] luaNodeValues = ScriptLua.EVSDataMgr.GetGlobalDetectLuaNodes();
+            var luaNodeValues = ScriptLua.EVSDataMgr.GetGlobalDetectLuaNodes();
             foreach (var lua in luaNodeValues)
             {
                 if (standRule.Contains(lua.Id))

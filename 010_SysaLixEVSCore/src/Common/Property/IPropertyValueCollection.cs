@@ -1,0 +1,9 @@
+namespace SysaLix.EVSCore.Common.Property
+{
+    /// <summary>
+    /// 输入属性值集合
+    /// </summary>
+    public interface IPropertyValueCollection
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace SysaLix.EVSCore.Project
+{
+    /// <summary>
+    /// 设置接口
+    /// </summary>
+    public interface ISetting
+    {
+    }
+}

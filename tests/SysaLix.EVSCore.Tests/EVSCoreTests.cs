@@ -1,0 +1,251 @@
+using SysaLix.EVSCore.AlgorithmTools;
+using SysaLix.EVSCore.Camera;
+using SysaLix.EVSCore.Camera.Default;
+using SysaLix.EVSCore.Common;
+using SysaLix.EVSCore.GraspRoi;
+using SysaLix.EVSCore.IOController;
+using SysaLix.EVSCore.Light;
+using SysaLix.EVSCore.Notification;
+using SysaLix.EVSCore.Notification.Data;
+using SysaLix.EVSCore.Peripheral;
+using SysaLix.EVSCore.Project;
+using SysaLix.EVSCore.ScriptLua;
+using SysaLix.EVSCore.Storage;
+using SysaLix.EVSCore.ZoomLens;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Xunit;
+
+namespace SysaLix.EVSCore.Tests
+{
+    public class EVSCoreTests
+    {
+        [Fact]
+        public void NotificationCentreDeliversToSubscribersUntilUnsubscribed()
+        {
+            var received = new List<long>();
+            var published = new ManualResetEventSlim();
+            var response = EventNotificationCenter.Subcribe<CCDDetectionEventNotificationData>(d =>
+            {
+                lock (received) received.Add(d.Sequence);
+                if (d.Sequence == 2) published.Set();
+            });
+
+            EventNotificationCenter.Send(new CCDDetectionEventNotificationData(1, 0, CCDDetectionEventNotificationType.CCDDetectionFinished));
+            Assert.Equal(new long[] { 1 }, received);
+            EventNotificationCenter.Publish(new CCDDetectionEventNotificationData(2, 0, CCDDetectionEventNotificationType.CCDDetectionFinished));
+            Assert.True(published.Wait(5000));
+
+            EventNotificationCenter.UnSubscribe(response);
+            EventNotificationCenter.Send(new CCDDetectionEventNotificationData(3, 0, CCDDetectionEventNotificationType.CCDDetectionFinished));
+            Assert.Equal(new long[] { 1, 2 }, received);
+        }
+
+        [Fact]
+        public void JsonStorageRestoresASettingByItsClassId()
+        {
+            Plugins.Get<IIOControllerFactory>();
+            var dir = Path.Combine(Path.GetTempPath(), "evscore-storage-" + Path.GetRandomFileName());
+            var storage = new JsonStorage(dir);
+            try
+            {
+                storage.Save<IPeripheralSetting>("io", new IOControlSetting
+                {
+                    Model = new PeripheralModel("SysaLix 示例科技", "Virtual IO 虚拟IO"),
+                    SignalDurationInMs = 35
+                });
+                Assert.Contains("$ClassId", File.ReadAllText(Path.Combine(dir, "io.json")));
+
+                var loaded = Assert.IsType<IOControlSetting>(storage.Load<IPeripheralSetting>("io"));
+                Assert.Equal(35, loaded.SignalDurationInMs);
+                Assert.Equal(Plugins.VirtualIoId, loaded.Model.Id);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void LocalFileCameraControllerHasACameraPerFolderThatDeliversItsImage()
+        {
+            var root = CameraConstants.LocalFileCameraFolder;
+            var sizes = new Dictionary<string, Size> { ["A"] = new Size(6, 4), ["B"] = new Size(5, 3) };
+            try
+            {
+                foreach (var folder in sizes)
+                {
+                    Directory.CreateDirectory(Path.Combine(root, folder.Key));
+                    using (var bitmap = new Bitmap(folder.Value.Width, folder.Value.Height, PixelFormat.Format24bppRgb))
+                    {
+                        bitmap.SetPixel(1, 1, Color.FromArgb(200, 100, 50));
+                        bitmap.Save(Path.Combine(root, folder.Key, "1.bmp"), ImageFormat.Bmp);
+                    }
+                }
+
+                var factory = Plugins.Get<ICameraControllerFactory>();
+                Assert.True(factory.GetController("LocalFile3D - Generic").Model.Is3DCamera);
+                var cameras = factory.GetController("LocalFile - Generic").GetConnectedCameras();
+
+                Assert.Equal(2, cameras.Length);
+                foreach (LocalFileCamera camera in cameras)
+                {
+                    Assert.True(camera.Init().Success);
+                    Assert.True(camera.SoftTrigger());
+                    var result = camera.FetchImage(2000);
+
+                    Assert.True(result.Success, result.Message);
+                    Assert.Equal(sizes[Path.GetFileName(camera.BaseDir)], result.Data.Size);
+                    Assert.Equal(Color.FromArgb(200, 100, 50).ToArgb(), result.Data.GetPixel(1, 1).ToArgb());
+                    camera.Uninit();
+                }
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void VirtualIoReadsBackThePortItWrote()
+        {
+            var io = Plugins.Get<IIOControllerFactory>().GetController(Plugins.VirtualIoId);
+            Assert.True(io.Init());
+
+            Assert.Equal(0, io.Write(3, 0));
+
+            Assert.Equal(0, io.ReadOutput(3));
+            Assert.Equal(1, io.ReadOutput(4));
+        }
+
+        [Fact]
+        public void IoLightControllerSwitchesItsChannelOnTheConfiguredIoCard()
+        {
+            var io = Plugins.Get<IIOControllerFactory>().GetController(Plugins.VirtualIoId);
+            var light = Plugins.Get<ILightControllerFactory>().GetController("Test - IO Light");
+            light.Setting = new LightControllerSetting { IOModel = new PeripheralModel("SysaLix 示例科技", "Virtual IO 虚拟IO") };
+
+            Assert.True(light.CloseLight(6));
+            Assert.Equal(0, io.ReadOutput(6));
+            Assert.True(light.OpenLight(6, 100));
+            Assert.Equal(1, io.ReadOutput(6));
+        }
+
+        [Fact]
+        public void ZoomLensInitMovesToTheConfiguredPosition()
+        {
+            var lens = Plugins.Get<IZoomLensControllerFactory>().GetController("Test - Zoom").GetPeripheral("COM3");
+            var setting = new ZoomLensSetting { Model = new PeripheralModel("Test - Zoom"), COMPort = "COM3", Position = 300 };
+
+            lens.Config(setting);
+            setting.Position = 900;
+
+            Assert.True(lens.Init());
+            Assert.Equal(300, lens.GetPosition());
+            Assert.Equal(1000, lens.MaxLength);
+        }
+
+        [Fact]
+        public void AlgorithmToolFromAPluginRunsItsPreprocessorChainOnTheSearchRegion()
+        {
+            var factory = Plugins.Get<IAlgorithmControllerFactory>();
+            Assert.Contains(factory.AlgorithmToolInfos, x => x.Code == "TestMeanGray");
+            var tool = Assert.IsType<MeanGrayTool>(factory.GetAlgorithm("TestMeanGray"));
+            tool.Id = "101";
+            tool.Sequence = 7;
+            tool.Preprocessors.AddPreprocessors(new List<Preprocessor.IPreprocessor> { factory.GetPreprocessor("TestInvert") });
+            tool.CanvasTools.Add(new CanvasToolInfo
+            {
+                RoiMode = CanvasToolMode.Search,
+                RoiData = new SetRectRoi { Location = new PointF(2, 2), Width = 4, Height = 4 }
+            });
+            tool.OutputProperties["Mean"].HighLimit = 100.0;
+            tool.SetImage(Images.Gray8(8, 4, 50));
+
+            var result = tool.Run();
+
+            Assert.True(result.Success, result.Message);
+            Assert.Equal(new byte[] { 205, 205, 205, 205, 50, 50, 50, 50 }, Images.Pixels(tool.Image).Take(8));
+            Assert.Equal(127.5, tool.OutputProperties["Mean"].Value);
+            Assert.True(tool.IsNg);
+            Assert.Equal(1, tool.YieldStatistics.NgCount);
+            Assert.Equal(true, EVSDataMgr.GetLuaNode("T101.NG", "7").Value);
+        }
+
+        [Fact]
+        public void DataTreeKeepsToolOutputsUnderTheToolSequence()
+        {
+            var tool = new MeanGrayTool { Id = "201", Sequence = 424242 };
+            var mean = tool.OutputProperties["Mean"];
+            mean.Value = 42.5;
+            mean.HighLimit = 100.0;
+
+            EVSData.SetAlgorithmToolPropertyValues(tool);
+            tool.ResetOutputPropertyValues();
+            mean.HighLimit = null;
+            EVSData.GetAlgorithmToolPropertyValues(tool);
+
+            Assert.Equal(42.5, mean.Value);
+            Assert.Equal(100.0, mean.HighLimit);
+            Assert.Equal(42.5, EVSData.GetNodeByPath(EVSData.ProcessVariable, "424242.201.Mean.Value").Data);
+        }
+
+        [Fact]
+        public void StatisticsCountTotalNgAndYield()
+        {
+            var statistics = new Statistics();
+
+            statistics.Count(true);
+            var copy = statistics.Count(false);
+
+            Assert.Equal(2, copy.Total);
+            Assert.Equal(1, copy.NgCount);
+            Assert.Equal(1, copy.OkCount);
+            Assert.Equal(0.5, copy.Yield);
+        }
+
+        [Fact]
+        public void PositionCorrectionMovesAndTurnsARegion()
+        {
+            // Turned 90 degrees, then shifted by (10, 20).
+            var correction = new PositionCorrectionInfo { TransformMatrix = new float[] { 0, 1, 0, -1, 0, 0, 10, 20, 1 } };
+            var roi = new SetRectRoi { Location = new PointF(100, 50), Width = 40, Height = 10, Angle = 10 };
+
+            var moved = roi.Transform(correction);
+
+            Assert.Equal(90, correction.Angle, 3);
+            Assert.Equal(-40, moved.Location.X, 3);
+            Assert.Equal(120, moved.Location.Y, 3);
+            Assert.Equal(100, moved.Angle, 3);
+            Assert.Equal(new Point(-32, 101), RoiExtentions.GetRoiPoints(moved)[0]);
+        }
+
+        [Fact]
+        public void ImageUtilityCropsPastesConvertsAndScales()
+        {
+            using (var color = new Bitmap(8, 6, PixelFormat.Format24bppRgb))
+            {
+                color.SetPixel(3, 2, Color.FromArgb(255, 0, 0));
+
+                var sub = ImageUtility.GetSubBitmap(color, new Rectangle(2, 1, 4, 4));
+                Assert.Equal(PixelFormat.Format24bppRgb, sub.PixelFormat);
+                Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), sub.GetPixel(1, 1).ToArgb());
+
+                var gray = ImageUtility.ConvertToGray8(sub);
+                Assert.Equal(PixelFormat.Format8bppIndexed, gray.PixelFormat);
+                Assert.Equal(76, Images.Pixels(gray)[1 * 4 + 1]);
+
+                Assert.True(ImageUtility.SetSubBitmap(color, gray, 4, 2));
+                Assert.Equal(Color.FromArgb(76, 76, 76).ToArgb(), color.GetPixel(5, 3).ToArgb());
+
+                var half = ImageUtility.ScaleBitmap(gray, 0.5f);
+                Assert.Equal(new Size(2, 2), half.Size);
+                Assert.Equal(PixelFormat.Format8bppIndexed, half.PixelFormat);
+            }
+        }
+    }
+}

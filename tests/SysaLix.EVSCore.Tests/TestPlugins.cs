@@ -1,0 +1,183 @@
+using SysaLix.EVSCore.AlgorithmTools;
+using SysaLix.EVSCore.Camera;
+using SysaLix.EVSCore.Common;
+using SysaLix.EVSCore.Common.Property;
+using SysaLix.EVSCore.IOController;
+using SysaLix.EVSCore.Light;
+using SysaLix.EVSCore.Peripheral;
+using SysaLix.EVSCore.Preprocessor;
+using SysaLix.EVSCore.ZoomLens;
+using SysaLix.PluginCore;
+using SysaLix.PluginCore.Plugin;
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Runtime.InteropServices;
+
+[assembly: PluginLib("SysaLix.EVSCore.Tests")]
+
+namespace SysaLix.EVSCore.Tests
+{
+    /// <summary>
+    /// Fills the plug-in container once per test run, as the program does at start.
+    /// </summary>
+    public static class Plugins
+    {
+        private static readonly Lazy<bool> Started = new Lazy<bool>(() =>
+        {
+            Startup.Init(new[]
+            {
+                typeof(ICameraController), typeof(ICameraControllerFactory),
+                typeof(IIOController), typeof(IIOControllerFactory),
+                typeof(ILightController), typeof(ILightControllerFactory),
+                typeof(IZoomLensController), typeof(IZoomLensControllerFactory),
+                typeof(IAlgorithmController), typeof(IAlgorithmControllerFactory),
+            });
+            return true;
+        });
+
+        public static T Get<T>()
+        {
+            _ = Started.Value;
+            return PluginManager.Instance.GetFactory<T>();
+        }
+
+        public const string VirtualIoId = "SysaLix 示例科技 - Virtual IO 虚拟IO";
+    }
+
+    public static class Images
+    {
+        public static Bitmap Gray8(int width, int height, byte value)
+        {
+            var pixels = new byte[width * height];
+            for (int i = 0; i < pixels.Length; i++) pixels[i] = value;
+            return Gray8(width, height, pixels);
+        }
+
+        /// <summary>
+        /// An 8-bit gray image from its values, row by row without padding.
+        /// </summary>
+        public static Bitmap Gray8(int width, int height, byte[] pixels)
+        {
+            var bitmap = new Bitmap(width, height, PixelFormat.Format8bppIndexed);
+            ImageUtility.SetGray8Palette(bitmap);
+            var data = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, bitmap.PixelFormat);
+            for (int y = 0; y < height; y++)
+                Marshal.Copy(pixels, y * width, data.Scan0 + y * data.Stride, width);
+            bitmap.UnlockBits(data);
+            return bitmap;
+        }
+
+        /// <summary>
+        /// Gray values of an 8-bit image, row by row without padding.
+        /// </summary>
+        public static byte[] Pixels(Bitmap bitmap)
+        {
+            var data = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.ReadOnly, bitmap.PixelFormat);
+            var result = new byte[bitmap.Width * bitmap.Height];
+            for (int y = 0; y < bitmap.Height; y++)
+                Marshal.Copy(data.Scan0 + y * data.Stride, result, y * bitmap.Width, bitmap.Width);
+            bitmap.UnlockBits(data);
+            return result;
+        }
+    }
+
+    public class TestAlgorithmController : AlgorithmController
+    {
+    }
+
+    [AlgorithmTool("Test", "TestMeanGray", "平均灰度")]
+    public class MeanGrayTool : AbstractAlgorithmCanvasTool
+    {
+        public override InputProperty[] GetInputProperties() => new InputProperty[0];
+
+        public override OutputProperty[] GetOutputProperties() => new[]
+        {
+            new OutputProperty { Code = "Mean", Name = "平均灰度", ValueType = PropertyValueType.Double, IsJudgeCondition = true }
+        };
+
+        protected override OperationResult DoRun(bool editMode = false)
+        {
+            var pixels = Images.Pixels(Image);
+            double sum = 0;
+            foreach (var p in pixels) sum += p;
+            OutputProperties["Mean"].Value = sum / pixels.Length;
+            return new OperationResult { Success = true };
+        }
+    }
+
+    [Preprocessor("TestInvert", "反相")]
+    public class InvertPreprocessor : AbstractPreprocessor
+    {
+        public override InputProperty[] GetInputProperties() => new InputProperty[0];
+
+        public override OperationResult<Bitmap> Run(Bitmap image, DetectionRegion detectionRegion = null)
+        {
+            var pixels = Images.Pixels(image);
+            for (int i = 0; i < pixels.Length; i++) pixels[i] = (byte)(255 - pixels[i]);
+            return new OperationResult<Bitmap> { Success = true, Data = Images.Gray8(image.Width, image.Height, pixels) };
+        }
+    }
+
+    /// <summary>
+    /// A light controller that switches its channels through an IO card.
+    /// </summary>
+    public class TestIOLightController : BaseIOLightController
+    {
+        public override IPeripheralModel Model { get; } = new PeripheralModel("Test", "IO Light");
+
+        public override bool DoInit() => true;
+
+        public override bool DoUninit() => true;
+
+        public override bool OpenLight(int channel) => IOController.Write(channel, 1) == 0;
+
+        public override bool OpenLight(int channel, int val) => OpenLight(channel);
+
+        public override bool CloseLight(int channel) => IOController.Write(channel, 0) == 0;
+    }
+
+    public class TestZoomLensController : AbstractZoomLensController
+    {
+        public override IPeripheralModel Model { get; } = new PeripheralModel("Test", "Zoom");
+
+        public override bool DoInit() => true;
+
+        public override bool DoUninit() => true;
+
+        protected override IZoomLens CreatePeripheral(string id) => new TestZoomLens();
+    }
+
+    /// <summary>
+    /// A simulated lens: Init moves it to the configured position.
+    /// </summary>
+    public class TestZoomLens : AbstractZoomLens
+    {
+        private int _position;
+
+        public override bool DoInit()
+        {
+            _maxLength = 1000;
+            return GoTo(Setting.Position);
+        }
+
+        public override bool DoUninit() => true;
+
+        public override int IsMoving() => 0;
+
+        public override int GetPosition() => _position;
+
+        public override bool GoHome(bool asyncMode = false) => GoTo(0);
+
+        public override bool GoTo(int value, bool asyncMode = false)
+        {
+            _position = Math.Max(_minLength, Math.Min(_maxLength, value));
+            return true;
+        }
+
+        public override bool Adjust(bool positive, bool coarseTuning, bool asyncMode = false)
+        {
+            return GoTo(_position + (positive ? 1 : -1) * (coarseTuning ? CoarseTurningStep : FineTurningStep));
+        }
+    }
+}
