@@ -33,7 +33,7 @@ using SysaLix.EasyCanvas.WindowsForms;
 using SysaLix.EasyVisionSystem;
 using SysaLix.EasyVisionSystem.Notification;
 using SysaLix.EasyVisionSystem.MessageProvider;
-using AnalyseArea.Environment;
+using static AnalyseArea.Environment;
 using SysaLix.Log;
 
 namespace SysaLix.AfterDieCuttingInspectionSystem

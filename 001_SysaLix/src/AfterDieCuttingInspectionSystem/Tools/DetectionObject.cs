@@ -1,4 +1,4 @@
-using AnalyseArea.Environment;
+using static AnalyseArea.Environment;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+using SysaLix.EVSCore.Project;
+using SysaLix.EVSCore.Storage;
+
+namespace SysaLix.EVSLib.Project
+{
+    /// <summary>
+    /// 项目配置，保存在 Projects\项目名\Project.json；项目的各类设置保存在同一目录下的 设置类型名.json
+    /// </summary>
+    public class ProjectConfig
+    {
+        private readonly Dictionary<ProjectSettingType, object> _settings = new Dictionary<ProjectSettingType, object>();
+
+        /// <summary>
+        /// 项目名称
+        /// </summary>
+        public string Name { get; set; }
+
+        /// <summary>
+        /// 是否允许增删图像处理流程(CCD)
+        /// </summary>
+        public bool AllowModifyImageProcessFlowConfigNumber { get; set; }
+
+        /// <summary>
+        /// 图像处理流程
+        /// </summary>
+        public List<ImageProcessFlowConfig> ImageProcessFlows { get; set; } = new List<ImageProcessFlowConfig>();
+
+        /// <summary>
+        /// 项目目录
+        /// </summary>
+        [JsonIgnore]
+        public string ProjectDir { get; set; }
+
+        /// <summary>
+        /// 获取指定序号的图像处理流程，不存在时返回null
+        /// </summary>
+        public ImageProcessFlowConfig GetImageProcessFlow(int index)
+        {
+            return ImageProcessFlows.FirstOrDefault(x => x.Index == index);
+        }
+
+        /// <summary>
+        /// 读取项目设置，文件不存在时返回默认设置
+        /// </summary>
+        /// <typeparam name="T">设置类型</typeparam>
+        /// <param name="type">设置分类，决定文件名</param>
+        /// <param name="reload">false时返回已读取过的设置对象，true时重新读取文件</param>
+        public T LoadSetting<T>(ProjectSettingType type, bool reload) where T : class, new()
+        {
+            lock (_settings)
+            {
+                if (!reload && _settings.TryGetValue(type, out var cached) && cached is T cachedSetting)
+                {
+                    return cachedSetting;
+                }
+
+                var setting = new JsonStorage(ProjectDir).Load<T>(type.ToString()) ?? new T();
+                _settings[type] = setting;
+                return setting;
+            }
+        }
+    }
+}
