@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using SysaLix.MotionControl;
+
 namespace SysaLix.AfterDieCuttingInspectionSystem.Setting
 {
     /// <summary>
@@ -34,5 +37,27 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Setting
         /// 黄灯(NG提示)的输出口
         /// </summary>
         public int OutputPort4YellowLight { get; set; }
+
+        /// <summary>
+        /// 运动控制卡的IP地址
+        /// </summary>
+        public string MotionCardIp { get; set; } = "127.0.0.1";
+
+        /// <summary>
+        /// 运动控制卡的各轴：传送轴反向找原点(原点信号在输入口2)
+        /// </summary>
+        public List<Axis> Axes { get; set; } = new List<Axis>
+        {
+            new Axis(0, "传送轴")
+            {
+                Units = 1000,
+                Speed = 100,
+                Accel = 1000,
+                CreepSpeed = 10,
+                MaxSpeed = 1000000,
+                DatumMode = DatumMode.BackwardToDatum,
+                DatumIn = 2,
+            },
+        };
     }
 }

@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using SysaLix.AfterDieCuttingInspectionSystem.Notification;
+using SysaLix.AfterDieCuttingInspectionSystem.Setting;
 using SysaLix.EVSCore.IOController;
 using SysaLix.EVSCore.Notification;
 using SysaLix.EVSCore.Project;
@@ -9,13 +13,14 @@ using SysaLix.EVSLib;
 using SysaLix.EVSLib.Notification;
 using SysaLix.Geometry;
 using SysaLix.Log;
+using SysaLix.MotionControl;
 using SysaLix.PluginCore.Plugin;
 using static AnalyseArea.Environment;
 
 namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
 {
     /// <summary>
-    /// 设备管理：当前项目的IO控制器、相机，以及检测统计
+    /// 设备管理：运动控制卡(轴、输入输出口)、当前项目的IO控制器、相机，以及检测统计
     /// </summary>
     public class DeviceManager
     {
@@ -23,6 +28,15 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
 
         private IIOController _ioController;
         private IOControlSetting _ioControlSetting;
+
+        /// <summary>
+        /// 监控的运动控制卡输入口个数(IN0-IN15)
+        /// </summary>
+        private const int InputCount = 16;
+
+        private List<Axis> _axes = new List<Axis>();
+        private Task _monitorTask;
+        private bool? _publishedConnectionState;
 
         private DeviceManager()
         {
@@ -39,33 +53,31 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
         public Statistics Yield { get; } = new Statistics();
 
         /// <summary>
-        /// IO控制器各输入口的状态，下标为输入口号，true为有信号(电平与空闲电平相反)。
-        /// 没有IO控制器时为空数组。
+        /// 运动控制卡各输入口的状态，下标为输入口号，true为有信号。
+        /// 运动控制卡未连接或读取失败时为false。
         /// </summary>
         public bool[] IOInputArray
         {
             get
             {
-                var controller = _ioController;
-                if (controller == null)
+                var inputs = new bool[InputCount];
+                if (!ZMotionInterface.Instance.IsConnected)
                 {
-                    return new bool[0];
+                    return inputs;
                 }
 
-                var idle = controller.DefaultVoltIsHighVolt ? 1 : 0;
-                var count = _ioControlSetting.IOGroups.Where(x => x.Type == 0).Sum(x => x.Channels);
-                var inputs = new bool[count];
-                for (int i = 0; i < count; i++)
+                for (int i = 0; i < InputCount; i++)
                 {
-                    inputs[i] = controller.ReadInput(i) != idle;
+                    inputs[i] = ZMotionInterface.Instance.GetIOIn(i, out var state) && state == IoState.On;
                 }
                 return inputs;
             }
         }
 
         /// <summary>
-        /// 初始化设备：当前项目的IO控制器，和(connectCameras为true时)各图像处理流程的相机。
-        /// 须在ProjectManager.Load之后调用。
+        /// 初始化设备：当前项目的IO控制器，(connectCameras为true时)各图像处理流程的相机，
+        /// 运动控制卡及其各轴，并启动输入口和连接状态的监控。
+        /// 须在ProjectManager.Load和SettingManager.LoadDeviceSetting之后调用。
         /// </summary>
         /// <param name="connectCameras">是否连接并启动相机</param>
         public void Init(bool connectCameras)
@@ -75,10 +87,8 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
             {
                 InitCameras();
             }
-
-            // The motion card is not supported yet, so it is reported as not connected.
-            SendMessage("运动控制卡未连接");
-            EventNotificationCenter.Publish(new MotionCardConnectionStateChanged { IsConnected = false });
+            InitMotionCard();
+            StartMonitoring();
         }
 
         /// <summary>
@@ -115,37 +125,68 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
         }
 
         /// <summary>
-        /// 设备复位
+        /// 设备复位：进入复位状态，停止各轴运动并清除轴错误
         /// </summary>
         public void ResetDevice()
         {
-            SendMessage("运动控制卡未连接，未执行设备复位");
-        }
-
-        /// <summary>
-        /// 各轴回原点
-        /// </summary>
-        public void AxesGoHome()
-        {
-            SendMessage("运动控制卡未连接，未执行回原点");
-        }
-
-        /// <summary>
-        /// 把输出口置为有信号(on为true)或空闲电平(on为false)
-        /// </summary>
-        public void TriggerIoPortOn(int port, bool on)
-        {
-            var controller = _ioController;
-            if (controller == null)
+            EventNotificationCenter.Publish(new DeviceStateChanged { State = DeviceState.Resetting });
+            if (!ZMotionInterface.Instance.IsConnected)
             {
-                LoggerHelper.Warn($"没有IO控制器，输出口{port}未设置");
+                SendMessage("运动控制卡未连接，未执行设备复位");
                 return;
             }
 
-            var idle = controller.DefaultVoltIsHighVolt ? 1 : 0;
-            if (controller.Write(port, on ? 1 - idle : idle) != 0)
+            foreach (var axis in _axes)
             {
-                LoggerHelper.Error($"设置输出口{port}失败:{controller.LastError}");
+                ZMotionInterface.Instance.Cancel(axis.Index, MotionCancelMode.Emergency);
+                ZMotionInterface.Instance.Datum(axis.Index, DatumMode.ClearAxisError);
+            }
+        }
+
+        /// <summary>
+        /// 各轴依次回原点，每个轴回到原点(停止运动)后再回下一个轴，全部完成后进入待机状态
+        /// </summary>
+        public void AxesGoHome()
+        {
+            if (!ZMotionInterface.Instance.IsConnected)
+            {
+                SendMessage("运动控制卡未连接，未执行回原点");
+                return;
+            }
+
+            foreach (var axis in _axes)
+            {
+                if (!ZMotionInterface.Instance.Datum(axis.Index, axis.DatumMode))
+                {
+                    SendMessage($"{axis}回原点失败，错误码:{ZMotionInterface.Instance.LastErrorCode}");
+                    continue;
+                }
+
+                // A failed read ends the wait, so a lost card does not hold the caller forever.
+                while (ZMotionInterface.Instance.GetAxisIsIdle(axis.Index, out var isIdle) && !isIdle)
+                {
+                    Thread.Sleep(50);
+                }
+            }
+
+            LoggerHelper.Info("各轴回原点完成");
+            EventNotificationCenter.Publish(new DeviceStateChanged { State = DeviceState.Idle });
+        }
+
+        /// <summary>
+        /// 把运动控制卡的输出口置为有信号(on为true)或无信号(on为false)
+        /// </summary>
+        public void TriggerIoPortOn(int port, bool on)
+        {
+            if (!ZMotionInterface.Instance.IsConnected)
+            {
+                LoggerHelper.Warn($"运动控制卡未连接，输出口{port}未设置");
+                return;
+            }
+
+            if (!ZMotionInterface.Instance.SetIoOut(port, on ? IoState.On : IoState.Off))
+            {
+                LoggerHelper.Error($"设置输出口{port}失败，错误码:{ZMotionInterface.Instance.LastErrorCode}");
             }
         }
 
@@ -198,6 +239,100 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
             _ioControlSetting = setting;
             _ioController = controller;
             LoggerHelper.Info($"IO控制器({modelId})初始化完成");
+        }
+
+        /// <summary>
+        /// 连接设备设置中的运动控制卡，把设置中的各轴参数写入控制卡并启动各轴的监控
+        /// </summary>
+        private void InitMotionCard()
+        {
+            foreach (var axis in _axes)
+            {
+                axis.AxisStatusChangedHandler -= OnAxisStatusChanged;
+                axis.StopMonitoring();
+            }
+            _axes = new List<Axis>();
+
+            var ip = SettingManager.DeviceSetting.MotionCardIp;
+            if (!ZMotionInterface.Instance.Connect(ip))
+            {
+                SendMessage($"运动控制卡({ip})连接失败");
+                return;
+            }
+
+            foreach (var axis in SettingManager.DeviceSetting.Axes)
+            {
+                ZMotionInterface.Instance.SetAxisInfo(axis);
+                axis.AxisStatusChangedHandler += OnAxisStatusChanged;
+                axis.StartMonitoring();
+                _axes.Add(axis);
+            }
+            LoggerHelper.Info($"运动控制卡({ip})已连接，{_axes.Count}个轴");
+        }
+
+        private void OnAxisStatusChanged(object sender, AxisStatusChangedEvent e)
+        {
+            var statuses = Axis.GetAxisErrorStatuses(e.NewStatus);
+            if (statuses.Length > 0)
+            {
+                SendMessage($"{e.Axis}:{string.Join(",", statuses)}");
+            }
+        }
+
+        /// <summary>
+        /// 启动监控线程(只启动一次)：约每50ms读一次运动控制卡的连接状态和输入口，有变化时发送通知
+        /// </summary>
+        private void StartMonitoring()
+        {
+            if (_monitorTask != null)
+            {
+                return;
+            }
+
+            _monitorTask = Task.Factory.StartNew(() =>
+            {
+                var lastInputs = new bool[InputCount];
+                while (true)
+                {
+                    try
+                    {
+                        var connected = ZMotionInterface.Instance.IsConnected;
+                        // A notification nobody has subscribed to yet is dropped, so each state
+                        // counts as published only once the main window listens for it.
+                        if (connected != _publishedConnectionState
+                            && PublishToSubscribers(new MotionCardConnectionStateChanged { IsConnected = connected }))
+                        {
+                            _publishedConnectionState = connected;
+                        }
+
+                        var inputs = IOInputArray;
+                        if (!inputs.SequenceEqual(lastInputs)
+                            && PublishToSubscribers(new InputStateChanged { NewValue = inputs }))
+                        {
+                            lastInputs = inputs;
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        LoggerHelper.Error("设备监控出错", ex);
+                    }
+                    Thread.Sleep(50);
+                }
+            }, TaskCreationOptions.LongRunning);
+        }
+
+        /// <summary>
+        /// 有订阅者时发送通知，返回是否已发送
+        /// </summary>
+        private static bool PublishToSubscribers(INotificationData data)
+        {
+            if (!EventNotificationCenter.HandlerWrappers.ContainsKey(data.GetType()))
+            {
+                return false;
+            }
+
+            EventNotificationCenter.Publish(data);
+            return true;
         }
 
         private void InitCameras()
