@@ -1310,9 +1310,7 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
                         m_pcCurBmpTmp1 = Marshal.AllocHGlobal(CurBmpLen);
                     }
                 }
-                // The copy length is the padded stride times the height. When the width is not a
-                // multiple of 4, this reads past the unpadded source rows of Width bytes each.
-                memcpy(m_pcCurBmpTmp, pData, (uint)((long)dwSscans * (long)base.Height));
+                CopyRows(m_pcCurBmpTmp, dwSscans, pData, (int)base.Width, (int)base.Height);
             }
             else if (pFrameInfo.enPixelType == MyCamera.MvGvspPixelType.PixelType_Gvsp_Mono16 || pFrameInfo.enPixelType == MyCamera.MvGvspPixelType.PixelType_Gvsp_Mono12 || pFrameInfo.enPixelType == MyCamera.MvGvspPixelType.PixelType_Gvsp_Mono10)
             {
@@ -1337,7 +1335,7 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
                     }
                 }
 
-                memcpy(m_pcCurBmpTmp, pData, (uint)((long)dwSscans * (long)base.Height));
+                CopyRows(m_pcCurBmpTmp, dwSscans, pData, (int)base.Width * 2, (int)base.Height);
                 //像素格式
                 if (pFrameInfo.enPixelType == MyCamera.MvGvspPixelType.PixelType_Gvsp_Mono10)
                 {
@@ -1373,7 +1371,7 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
                         m_pcCurBmpTmp1 = Marshal.AllocHGlobal(CurBmpLen);
                     }
                 }
-                memcpy(m_pcCurBmpTmp, pData, (uint)((long)dwSscans * (long)base.Height));
+                CopyRows(m_pcCurBmpTmp, dwSscans, pData, (int)base.Width * 2, (int)base.Height);
                 //像素格式
                 if (pFrameInfo.enPixelType == MyCamera.MvGvspPixelType.PixelType_Gvsp_BayerGR10 || pFrameInfo.enPixelType == MyCamera.MvGvspPixelType.PixelType_Gvsp_BayerRG10 || pFrameInfo.enPixelType == MyCamera.MvGvspPixelType.PixelType_Gvsp_BayerGB10 || pFrameInfo.enPixelType == MyCamera.MvGvspPixelType.PixelType_Gvsp_BayerBG10)
                 {
@@ -1388,11 +1386,9 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
             {
                 // All other formats produce 24-bit BGR, three bytes per pixel with the row padded
                 // to 4 bytes. For example, width 1001 gives 3003 bytes, padded to 3004. When
-                // ApplyBayer2Gray is set, the output is 8-bit indexed instead.
+                // ApplyBayer2Gray is set, the Bayer output is 8-bit indexed instead.
                 m_pcCurFmt = PixelFormat.Format24bppRgb;
                 int lSscans = (((int)base.Width * 3) + 3) >> 2 << 2;
-                // This flag also switches the buffer size to 8 bits for RGB, BGR and YUV frames.
-                // Those cases still write three bytes per pixel below.
                 if (base.Config.Bayer2GrayConfig.ApplyBayer2Gray)
                 {
                     m_pcCurFmt = PixelFormat.Format8bppIndexed;
@@ -1417,13 +1413,13 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
                 switch (pFrameInfo.enPixelType)
                 {
                     case MyCamera.MvGvspPixelType.PixelType_Gvsp_RGB8_Packed:
-                        memcpy(m_pcCurBmpTmp, pData, (uint)((long)lSscans * (long)base.Height));
+                        CopyRows(m_pcCurBmpTmp, lSscans, pData, (int)base.Width * 3, (int)base.Height);
                         // The SDK delivers RGB order, but a GDI+ 24bpp bitmap stores BGR, so the R
                         // and B bytes are swapped in place.
                         PictureFormatTransform.Instance.Exg_RB(m_pcCurBmpTmp, (int)base.Width, (int)base.Height);
                         break;
                     case MyCamera.MvGvspPixelType.PixelType_Gvsp_BGR8_Packed:
-                        memcpy(m_pcCurBmpTmp, pData, (uint)((long)lSscans * (long)base.Height));
+                        CopyRows(m_pcCurBmpTmp, lSscans, pData, (int)base.Width * 3, (int)base.Height);
                         break;
                     case MyCamera.MvGvspPixelType.PixelType_Gvsp_BayerGR8:
                         {
@@ -1481,7 +1477,7 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
                         }
                         break;
                     case MyCamera.MvGvspPixelType.PixelType_Gvsp_YUV422_YUYV_Packed:
-                        PictureFormatTransform.Instance.YUV422Packed_To_DIB(PictureFormatTransform.YUV422_Type.YUV422_UYVY, pData, m_pcCurBmpTmp, (int)base.Width, (int)base.Height);
+                        PictureFormatTransform.Instance.YUV422Packed_To_DIB(PictureFormatTransform.YUV422_Type.YUV422_YUYV, pData, m_pcCurBmpTmp, (int)base.Width, (int)base.Height);
                         break;
                     default:
                         // An unsupported format returns before the swap and the Set call, so the
@@ -1501,6 +1497,18 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
             // Signalled only after the swap, so a waiter woken by this event finds the new frame
             // in m_pcCurBmp. AutoResetEvent wakes one waiter per frame.
             m_pcImgEvent.Set();
+        }
+
+        /// <summary>
+        /// Copies the SDK frame, whose rows are rowBytes long without padding, into a buffer whose rows are
+        /// stride bytes apart.
+        /// </summary>
+        private static void CopyRows(nint dst, int stride, nint src, int rowBytes, int height)
+        {
+            for (int y = 0; y < height; y++)
+            {
+                memcpy(dst + y * stride, src + y * rowBytes, (uint)rowBytes);
+            }
         }
 
         /// <summary>
