@@ -1389,7 +1389,7 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
                 // ApplyBayer2Gray is set, the Bayer output is 8-bit indexed instead.
                 m_pcCurFmt = PixelFormat.Format24bppRgb;
                 int lSscans = (((int)base.Width * 3) + 3) >> 2 << 2;
-                if (base.Config.Bayer2GrayConfig.ApplyBayer2Gray)
+                if (base.Config.Bayer2GrayConfig.ApplyBayer2Gray && pFrameInfo.enPixelType != MyCamera.MvGvspPixelType.PixelType_Gvsp_RGB8_Packed && pFrameInfo.enPixelType != MyCamera.MvGvspPixelType.PixelType_Gvsp_BGR8_Packed && pFrameInfo.enPixelType != MyCamera.MvGvspPixelType.PixelType_Gvsp_YUV422_YUYV_Packed)
                 {
                     m_pcCurFmt = PixelFormat.Format8bppIndexed;
                     lSscans = (((int)base.Width) + 3) >> 2 << 2;
