@@ -384,6 +384,8 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
                     label.Text = state.GetDescription<DeviceState>();
                 }
             }
+
+            InitAlgorithmToolTiles();
         }
         #endregion
 

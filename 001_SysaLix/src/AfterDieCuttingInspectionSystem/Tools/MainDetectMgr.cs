@@ -8,7 +8,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
     /// <summary>
     /// 主检测管理：开始/停止检测。开始/停止前后的事件在UI线程上触发。
     /// </summary>
-    public static class MainDetectMgr
+    public static partial class MainDetectMgr
     {
         private static SynchronizationContext _uiContext;
 
@@ -51,6 +51,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
 
             Raise(BeforeDetectionStartHandler);
             IsStarted = true;
+            StartCameraLoop();
             LoggerHelper.Info("开始检测");
             Raise(AfterDetectionStartHandler);
         }
@@ -67,6 +68,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
 
             Raise(BeforeDetectionStopHandler);
             IsStarted = false;
+            StopCameraLoop();
             LoggerHelper.Info("停止检测");
             Raise(AfterDetectionStopHandler);
         }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
+using SysaLix.EVSCore.AlgorithmTools;
 using SysaLix.EVSCore.Camera;
 
 namespace SysaLix.EVSLib.Project
@@ -63,6 +64,11 @@ namespace SysaLix.EVSLib.Project
         /// 基准图像，键为基准图像编号
         /// </summary>
         public Dictionary<string, ReferenceImage> ReferenceImages { get; set; } = new Dictionary<string, ReferenceImage>();
+
+        /// <summary>
+        /// 算法工具，按检测顺序排列
+        /// </summary>
+        public List<IAlgorithmTool> AlgorithmTools { get; set; } = new List<IAlgorithmTool>();
 
         /// <summary>
         /// 来料监控IO口

@@ -43,6 +43,14 @@ namespace SysaLix.EVSLib.Project
         }
 
         /// <summary>
+        /// 保存项目(图像处理流程及其算法工具)到 Project.json
+        /// </summary>
+        public void SaveProcessFlows()
+        {
+            new JsonStorage(ProjectDir).Save("Project", this);
+        }
+
+        /// <summary>
         /// 读取项目设置，文件不存在时返回默认设置
         /// </summary>
         /// <typeparam name="T">设置类型</typeparam>

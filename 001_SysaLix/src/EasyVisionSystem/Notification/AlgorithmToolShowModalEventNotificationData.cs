@@ -7,5 +7,9 @@ namespace SysaLix.EasyVisionSystem.Notification
     /// </summary>
     public class AlgorithmToolShowModalEventNotificationData : INotificationData
     {
+        /// <summary>
+        /// 要显示(设置)的算法工具Id
+        /// </summary>
+        public string AlgorithmToolId { get; set; }
     }
 }

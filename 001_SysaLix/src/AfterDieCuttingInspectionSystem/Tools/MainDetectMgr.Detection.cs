@@ -1,0 +1,254 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using SysaLix.AfterDieCuttingInspectionSystem.Notification;
+using SysaLix.AfterDieCuttingInspectionSystem.Setting;
+using SysaLix.EasyVisionSystem.Notification;
+using SysaLix.EVSCore.Common;
+using SysaLix.EVSCore.IOController;
+using SysaLix.EVSCore.Notification;
+using SysaLix.EVSCore.Project;
+using SysaLix.EVSLib;
+using SysaLix.EVSLib.Notification;
+using SysaLix.Log;
+using static AnalyseArea.Environment;
+
+namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
+{
+    /// <summary>
+    /// 主检测管理：检测。开始检测后按IO设置的相机自动拍照周期软触发各流程的相机，
+    /// 取得的图像拼成大图后逐个工件检测；检测在线程池的工作线程(TPLUtils设置)上运行。
+    /// </summary>
+    public static partial class MainDetectMgr
+    {
+        /// <summary>
+        /// 截取工件图像时四周多取的背景宽度(像素)
+        /// </summary>
+        private const int WorkpieceMargin = 20;
+
+        /// <summary>
+        /// 截取工件图像时超出大图部分填充的灰度(背光的亮背景)
+        /// </summary>
+        private const byte BackgroundValue = 255;
+
+        private static readonly object DetectLocker = new object();
+        private static long _sequence;
+        private static CancellationTokenSource _cameraLoopCts;
+
+        /// <summary>
+        /// 检测一个物料：frames为各图像处理流程的图像(序号为流程序号)，检测完后释放。
+        /// 依次发布开始检测和检测完成通知。
+        /// </summary>
+        public static Task<DetectionObject> Detect(Bitmap[] frames)
+        {
+            return Task.Factory.StartNew(() => DoDetect(frames), CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default);
+        }
+
+        /// <summary>
+        /// 检测本地图片：按文件名顺序，每(流程数)张图片作为各流程的图像检测一个物料
+        /// </summary>
+        /// <returns>检测的物料个数</returns>
+        public static Task<int> DetectLocalImages(string[] files)
+        {
+            var flowCount = ProjectManager.CurrentProject.ImageProcessFlows.Count;
+            return Task.Factory.StartNew(() =>
+            {
+                var ordered = files.OrderBy(x => x, StringComparer.OrdinalIgnoreCase).ToArray();
+                var count = 0;
+                for (int i = 0; i + flowCount <= ordered.Length; i += flowCount)
+                {
+                    var frames = ordered.Skip(i).Take(flowCount).Select(ImageUtility.LoadBitmapFromFile).ToArray();
+                    if (frames.Any(x => x == null))
+                    {
+                        SendMessage("图像读取失败:" + string.Join(",", ordered.Skip(i).Take(flowCount).Select(Path.GetFileName)));
+                        continue;
+                    }
+                    DoDetect(frames);
+                    count++;
+                }
+                if (ordered.Length % flowCount != 0)
+                {
+                    SendMessage($"图片个数({ordered.Length})不是相机个数({flowCount})的整数倍，最后{ordered.Length % flowCount}张未检测");
+                }
+                return count;
+            }, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default);
+        }
+
+        /// <summary>
+        /// 工件的NG图片路径：程序目录下 NgImages\项目名\物料序号_工件序号(从1开始).格式
+        /// </summary>
+        public static string GetNgImagePath(long sequence, int index)
+        {
+            var format = LoadProjectSetting().SaveNGImageFormat;
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NgImages", ProjectManager.CurrentProject.Name, $"{sequence}_{index}.{format}");
+        }
+
+        private static EVSLib.Settings.ProjectSetting LoadProjectSetting()
+        {
+            return ProjectManager.CurrentProject.LoadSetting<EVSLib.Settings.ProjectSetting>(ProjectSettingType.Default, false);
+        }
+
+        private static DetectionObject DoDetect(Bitmap[] frames)
+        {
+            lock (DetectLocker)
+            {
+                var positions = SettingManager.ProjectSetting.WorkpiecePositions.ToList();
+                var detectionObject = new DetectionObject(Interlocked.Increment(ref _sequence), positions.Count) { AreaInfos = positions };
+                DeviceManager.Instance.DetectingObject = detectionObject;
+                // Sent synchronously, so the main window clears its canvas before the result arrives.
+                EventNotificationCenter.Send(new DetectionEventNotificationData
+                {
+                    Type = DetectionEventNotificationData.EventType.DetectionStarted,
+                    DetectionObject = detectionObject,
+                });
+
+                var large = StitchHelper.Instance.Stitch(frames, out var error);
+                foreach (var frame in frames)
+                {
+                    frame.Dispose();
+                }
+                if (large == null)
+                {
+                    // Without an image nothing can be judged good, so every workpiece is NG.
+                    SendMessage($"物料{detectionObject.Sequence}拼图失败:{error}");
+                }
+
+                var setting = LoadProjectSetting();
+                for (int i = 0; i < positions.Count; i++)
+                {
+                    var ng = large == null || DetectWorkpiece(large, positions[i], detectionObject.Sequence, i + 1, setting);
+                    detectionObject.WorkpieceNgResult[i] = ng;
+                    DeviceManager.Instance.Yield.Increment(ng);
+                }
+
+                detectionObject.Image = large;
+                detectionObject.EndTime = DateTime.Now;
+                LoggerHelper.Info($"物料{detectionObject.Sequence}检测完成，NG:{detectionObject.IsNg}");
+                EventNotificationCenter.Publish(new DetectionEventNotificationData
+                {
+                    Type = DetectionEventNotificationData.EventType.DetectionFinished,
+                    DetectionObject = detectionObject,
+                });
+                EventNotificationCenter.Publish(new AlgorithmToolAppearanceRefreshNotificationData());
+                return detectionObject;
+            }
+        }
+
+        /// <summary>
+        /// 用工件所在相机流程的各算法工具检测工件区域的图像，任一工具NG则工件NG；NG时按项目设置保存工件图像
+        /// </summary>
+        /// <returns>是否NG</returns>
+        private static bool DetectWorkpiece(Bitmap large, AreaInfo area, long sequence, int index, EVSLib.Settings.ProjectSetting setting)
+        {
+            if (!Instance.getArea(large, area, out var crop, PointF.Empty, BackgroundValue, WorkpieceMargin, WorkpieceMargin))
+            {
+                SendMessage($"工件{index}图像截取失败:{LastError}");
+                return true;
+            }
+
+            using (crop)
+            {
+                var flow = ProjectManager.CurrentProject.GetImageProcessFlow(StitchHelper.Instance.GetFlowIndex(area.center));
+                var ng = false;
+                foreach (var tool in flow?.AlgorithmTools.Where(x => !x.IsDisabled) ?? Enumerable.Empty<EVSCore.AlgorithmTools.IAlgorithmTool>())
+                {
+                    tool.Sequence = sequence;
+                    tool.SetImage((Bitmap)crop.Clone());
+                    tool.Run();
+                    ng |= tool.IsNg;
+                }
+
+                if (ng && setting.SaveNGImage)
+                {
+                    SaveNgImage(crop, GetNgImagePath(sequence, index), setting.SaveNGImageResolution);
+                }
+                return ng;
+            }
+        }
+
+        private static void SaveNgImage(Bitmap image, string path, int resolution)
+        {
+            try
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                var scale = 1 << Math.Max(0, resolution);
+                using (var saved = new Bitmap(image, Math.Max(1, image.Width / scale), Math.Max(1, image.Height / scale)))
+                {
+                    saved.Save(path, Path.GetExtension(path).TrimStart('.').ToImageFormat());
+                }
+            }
+            catch (Exception ex)
+            {
+                LoggerHelper.Error($"保存NG图片({path})出错", ex);
+            }
+        }
+
+        private static void StartCameraLoop()
+        {
+            var cts = new CancellationTokenSource();
+            _cameraLoopCts = cts;
+            Task.Factory.StartNew(() => CameraLoop(cts.Token), cts.Token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
+        }
+
+        private static void StopCameraLoop()
+        {
+            _cameraLoopCts?.Cancel();
+            _cameraLoopCts = null;
+        }
+
+        private static void CameraLoop(CancellationToken token)
+        {
+            while (!token.IsCancellationRequested)
+            {
+                var project = ProjectManager.CurrentProject;
+                var interval = project.LoadSetting<IOControlSetting>(ProjectSettingType.IOControl, false).CameraAutoTriggerInterval;
+                var frames = FetchFrames(project.ImageProcessFlows.OrderBy(x => x.Index).ToList());
+                if (frames == null)
+                {
+                    // A camera that gives no image stops the detection, as the line cannot go on.
+                    Stop();
+                    return;
+                }
+
+                DoDetect(frames);
+                token.WaitHandle.WaitOne(interval);
+            }
+        }
+
+        private static Bitmap[] FetchFrames(List<EVSLib.Project.ImageProcessFlowConfig> flows)
+        {
+            DeviceManager.Instance.TriggerLight();
+            var frames = new Bitmap[flows.Count];
+            for (int i = 0; i < flows.Count; i++)
+            {
+                var camera = flows[i].Camera;
+                var result = camera == null
+                    ? new OperationResult<Bitmap> { Success = false, Message = "没有相机" }
+                    : camera.SoftTrigger()
+                        ? camera.FetchImage((uint)(camera.Config?.TriggerInfo?.FetchTimeoutInMs ?? 1000))
+                        : new OperationResult<Bitmap> { Success = false, Message = "软触发失败" };
+                if (!result.Success)
+                {
+                    SendMessage($"CCD{flows[i].Index + 1}取图失败:{result.Message}");
+                    foreach (var frame in frames)
+                    {
+                        frame?.Dispose();
+                    }
+                    return null;
+                }
+                frames[i] = result.Data;
+            }
+            return frames;
+        }
+
+        private static void SendMessage(string message)
+        {
+            LoggerHelper.Warn(message);
+            EventNotificationCenter.Publish(new MessageEvent { Message = message });
+        }
+    }
+}
