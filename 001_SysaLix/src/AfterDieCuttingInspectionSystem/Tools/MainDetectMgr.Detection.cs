@@ -117,13 +117,17 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
                     SendMessage($"物料{detectionObject.Sequence}拼图失败:{error}");
                 }
 
+                // The results are filled in a new dictionary and set at the end, so readers of the
+                // detecting object never see it change under them.
                 var setting = LoadProjectSetting();
+                var results = new Dictionary<int, bool?>();
                 for (int i = 0; i < positions.Count; i++)
                 {
                     var ng = large == null || DetectWorkpiece(large, positions[i], detectionObject.Sequence, i + 1, setting);
-                    detectionObject.WorkpieceNgResult[i] = ng;
+                    results[i] = ng;
                     DeviceManager.Instance.Yield.Increment(ng);
                 }
+                detectionObject.WorkpieceNgResult = results;
 
                 detectionObject.Image = large;
                 detectionObject.EndTime = DateTime.Now;

@@ -1,0 +1,134 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using SysaLix.AfterDieCuttingInspectionSystem;
+using SysaLix.AfterDieCuttingInspectionSystem.Tools;
+using SysaLix.EVSLib;
+using Xunit;
+
+namespace SysaLix.App.Tests
+{
+    [Collection("MainWindow")]
+    public class DetectionTests
+    {
+        private readonly MainWindowFixture _fixture;
+
+        public DetectionTests(MainWindowFixture fixture)
+        {
+            _fixture = fixture;
+            // Results reach the window through BeginInvoke, which needs its handle.
+            _ = fixture.Form.Handle;
+        }
+
+        private static void WaitFor(Func<bool> done)
+        {
+            var end = DateTime.Now.AddSeconds(20);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+            }
+            Application.DoEvents();
+            Assert.True(done());
+        }
+
+        private DetectionObject DetectFromCameras()
+        {
+            var before = DeviceManager.Instance.DetectingObject;
+            _fixture.Field<BarButtonItem>("biStartDetection").PerformClick();
+            WaitFor(() => DeviceManager.Instance.DetectingObject != before && DeviceManager.Instance.DetectingObject.Finished);
+            _fixture.Field<BarButtonItem>("biStopDetection").PerformClick();
+            return DeviceManager.Instance.DetectingObject;
+        }
+
+        private static bool?[] Results(DetectionObject item) => item.WorkpieceNgResult.OrderBy(x => x.Key).Select(x => x.Value).ToArray();
+
+        [Fact]
+        public void CameraDetectionMarksCleanItemsOkAndDefectiveItemsNg()
+        {
+            var item = DetectFromCameras();
+            Assert.False(MainDetectMgr.IsStarted);
+            Assert.Equal(new bool?[] { false, true, true, false }, Results(item));
+        }
+
+        [Fact]
+        public void LocalImagesAreDetectedAsCameraFramesAndCounted()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "SysaLixLocal");
+            Directory.CreateDirectory(dir);
+            var cameras = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LocalFileCameraDir");
+            File.Copy(Path.Combine(cameras, "CCD2", "001.png"), Path.Combine(dir, "a.png"), true);
+            File.Copy(Path.Combine(cameras, "CCD1", "001.png"), Path.Combine(dir, "b.png"), true);
+            _fixture.Field<BarButtonItem>("biClearStatisticsInfo").PerformClick();
+
+            var task = (Task)typeof(FrmMain).GetMethod("DetectLocalImages", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(_fixture.Form, new object[] { dir });
+            WaitFor(() => task.IsCompleted);
+
+            Assert.Equal(new bool?[] { true, false, false, true }, Results(DeviceManager.Instance.DetectingObject));
+            WaitFor(() => _fixture.Field<LabelControl>("lcTotalCount").Text == "4");
+            Assert.Equal("2", _fixture.Field<LabelControl>("lcNgCount").Text);
+            Assert.Equal("50.00%", _fixture.Field<LabelControl>("lcYield").Text);
+        }
+
+        [Fact]
+        public void ClearingStatisticsResetsCountsAndLabels()
+        {
+            DetectFromCameras();
+            _fixture.Field<BarButtonItem>("biClearStatisticsInfoLink").PerformClick();
+            Assert.Equal(0, DeviceManager.Instance.Yield.Total);
+            Assert.Equal("0", _fixture.Field<LabelControl>("lcTotalCount").Text);
+            Assert.Equal("100.00%", _fixture.Field<LabelControl>("lcYield").Text);
+        }
+
+        [Fact]
+        public void NgImageOfTheFirstNgWorkpieceOpens()
+        {
+            var item = DetectFromCameras();
+            Assert.True(File.Exists(MainDetectMgr.GetNgImagePath(item.Sequence, 2)));
+            Assert.False(File.Exists(MainDetectMgr.GetNgImagePath(item.Sequence, 1)));
+            _fixture.Field<BarButtonItem>("btnViewNgImage").PerformClick();
+            var form = Application.OpenForms.Cast<Form>().Single(x => x.Name == "FrmNgImage");
+            Assert.StartsWith("工件2", form.Text);
+            form.Close();
+        }
+
+        [Fact]
+        public void ToolsAreAddedCopiedAndDeletedAndSaved()
+        {
+            var flow = ProjectManager.CurrentProject.GetImageProcessFlow(1);
+            var tiles = _fixture.Form.CurrentTileControl;
+            _fixture.Field<BarButtonItem>("biAlgorithmToolAdd").PerformClick();
+            Assert.Equal(new[] { "201", "202" }, flow.AlgorithmTools.Select(x => x.Id));
+
+            tiles.SelectedItem = tiles.Groups[0].Items.Single(x => (string)x.Tag == "202");
+            _fixture.Field<BarButtonItem>("bbAlgorithmToolCopy").PerformClick();
+            _fixture.Field<BarButtonItem>("bbAlgorithmToolPaste").PerformClick();
+            Assert.Equal("203", flow.AlgorithmTools.Last().Id);
+            Assert.Equal(0.98, flow.AlgorithmTools.Last().InputProperties["MinFillRatio"].Value);
+
+            _fixture.Field<BarButtonItem>("bbAlgorithmToolDelete").PerformClick();
+            tiles.SelectedItem = tiles.Groups[0].Items.Single(x => (string)x.Tag == "202");
+            _fixture.Field<BarButtonItem>("bbAlgorithmToolDelete").PerformClick();
+            Assert.Equal(new[] { "201" }, flow.AlgorithmTools.Select(x => x.Id));
+            Assert.Equal(new[] { "T101 面积分析", "T201 面积分析" }, tiles.Groups[0].Items.Select(x => x.Text.Replace(" OK", "").Replace(" NG", "")));
+            var saved = File.ReadAllText(Path.Combine(ProjectManager.CurrentProject.ProjectDir, "Project.json"));
+            Assert.DoesNotContain("\"203\"", saved);
+        }
+
+        [Fact]
+        public void DetectionObjectIsNgOnAnyNgAndFinishedOnlyWhenAllAreJudged()
+        {
+            var item = new DetectionObject(1, 2);
+            Assert.False(item.IsNg);
+            item.WorkpieceNgResult[0] = true;
+            Assert.True(item.IsNg);
+            Assert.False(item.Finished);
+            item.WorkpieceNgResult[1] = false;
+            Assert.True(item.Finished);
+            Assert.False(new DetectionObject(2, 0).Finished);
+        }
+    }
+}
