@@ -76,6 +76,54 @@ namespace SysaLix.EVSLib
             return loaded;
         }
 
+        /// <summary>
+        /// 项目是否存在
+        /// </summary>
+        public static bool Exists(string name)
+        {
+            return !string.IsNullOrWhiteSpace(name) && File.Exists(Path.Combine(ProjectsDir, name, ProjectFileKey + ".json"));
+        }
+
+        /// <summary>
+        /// 以当前项目为模板新建项目：复制当前项目目录中的配置文件(图像处理流程、IO等)，名称为新名称。
+        /// 新项目不会被设为当前项目。
+        /// </summary>
+        /// <param name="name">新项目名称(即目录名)</param>
+        /// <returns>新项目</returns>
+        public static ProjectConfig Create(string name)
+        {
+            if (Exists(name))
+            {
+                throw new InvalidOperationException($"项目({name})已存在");
+            }
+
+            var dir = Path.Combine(ProjectsDir, name);
+            Directory.CreateDirectory(dir);
+            var templateDir = CurrentProject?.ProjectDir;
+            if (templateDir != null && Directory.Exists(templateDir))
+            {
+                foreach (var file in Directory.GetFiles(templateDir, "*.json"))
+                {
+                    File.Copy(file, Path.Combine(dir, Path.GetFileName(file)), true);
+                }
+            }
+
+            var project = Read(name) ?? new ProjectConfig();
+            project.Name = name;
+            project.ProjectDir = dir;
+            Save(project);
+            LoggerHelper.Info($"新建项目:{name}");
+            return project;
+        }
+
+        /// <summary>
+        /// 保存项目配置(Project.json)
+        /// </summary>
+        public static void Save(ProjectConfig project)
+        {
+            new JsonStorage(project.ProjectDir).Save(ProjectFileKey, project);
+        }
+
         private static ProjectConfig Read(string name)
         {
             if (string.IsNullOrWhiteSpace(name))

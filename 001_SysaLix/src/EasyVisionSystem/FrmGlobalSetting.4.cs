@@ -3,26 +3,15 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using SysaLix.AppUtils;
 using SysaLix.EasyCanvas;
-using SysaLix.EVSCore.AlgoTools.Params.Enhance;
-using SysaLix.EVSCore.Calibration;
-using SysaLix.EVSCore.Cameras;
-using SysaLix.EVSCore.CoverDetection;
-using SysaLix.EVSCore.Global;
-using SysaLix.EVSFormLib;
-using SysaLix.EVSLib.CopyParams;
 using SysaLix.Log;
 using SysaLix.MultiLanguage;
 using SysaLix.PluginCore;
-using SysaLix.ZMotionHelper;
-using SysaLixSample1.Global;
-using SysaLixSample1.PluginSample.Report;
 using Newtonsoft.Json;
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.Remoting.Messaging;
 using System.Windows.Forms;
-using SysaLix.StyleDesign;
 
 namespace SysaLix.EasyVisionSystem
 {

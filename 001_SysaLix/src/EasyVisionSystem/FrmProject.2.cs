@@ -6,7 +6,6 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Columns;
 using SysaLix.BarCodeScanner;
 using SysaLix.EVSCore;
-using SysaLix.EVSFormLib;
 using SysaLix.MultiLanguage;
 using SysaLix.ZMotion;
 using System;

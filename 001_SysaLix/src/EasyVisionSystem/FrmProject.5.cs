@@ -1,22 +1,12 @@
 using DevExpress.XtraEditors;
-using SysaLix.DebugUtils;
-using SysaLix.EasyCanvas.WindowsForms.Controls;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using SysaLix.BarCodeScanner;
-using SysaLix.Common;
-using SysaLix.Common.OCRUtils;
-using SysaLix.DebugUtils;
-using SysaLix.EasyCanvas.GUI;
-using SysaLix.EasyCanvas.WindowsForms.Controls;
 using SysaLix.EVSCore;
-using SysaLix.EVSFormLib.ProjectPanel;
 using SysaLix.EVSLib;
-using SysaLix.EVSLib.CameraUtils;
 using System;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Mask;
-using SysaLix.EasyCanvas.GUI;
 
 namespace SysaLix.EasyVisionSystem
 {

@@ -19,6 +19,16 @@ namespace SysaLix.EVSLib.Project
         public string Name { get; set; }
 
         /// <summary>
+        /// 项目描述
+        /// </summary>
+        public string Description { get; set; }
+
+        /// <summary>
+        /// 切换到此项目(物料)的IO输入口，-1为无
+        /// </summary>
+        public int ChangeSettingPort { get; set; } = -1;
+
+        /// <summary>
         /// 是否允许增删图像处理流程(CCD)
         /// </summary>
         public bool AllowModifyImageProcessFlowConfigNumber { get; set; }
@@ -60,6 +70,18 @@ namespace SysaLix.EVSLib.Project
                 var setting = new JsonStorage(ProjectDir).Load<T>(type.ToString()) ?? new T();
                 _settings[type] = setting;
                 return setting;
+            }
+        }
+
+        /// <summary>
+        /// 保存项目设置到 设置类型名.json，并作为已读取的设置
+        /// </summary>
+        public void SaveSetting<T>(ProjectSettingType type, T setting) where T : class, new()
+        {
+            lock (_settings)
+            {
+                new JsonStorage(ProjectDir).Save(type.ToString(), setting);
+                _settings[type] = setting;
             }
         }
     }
