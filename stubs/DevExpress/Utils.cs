@@ -78,8 +78,26 @@ namespace DevExpress.Utils
         public object ImageList { get; set; }
     }
 
+    /// <summary>
+    /// The images a form's .resx keeps for an ImageCollection. The stand-in keeps none: a resx entry
+    /// of this type (any text) reads as an empty image list.
+    /// </summary>
+    [TypeConverter(typeof(ImageCollectionStreamerConverter))]
     public class ImageCollectionStreamer
     {
+    }
+
+    public class ImageCollectionStreamerConverter : TypeConverter
+    {
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+        {
+            return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+        }
+
+        public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
+        {
+            return value is string ? new ImageCollectionStreamer() : base.ConvertFrom(context, culture, value);
+        }
     }
 
     public class ImageCollection : Component, ISupportInitialize

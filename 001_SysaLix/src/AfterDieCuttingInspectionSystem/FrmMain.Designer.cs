@@ -77,10 +77,10 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
             // 
             // ribbon items
             // 
-            this.biNewProject = Item("biNewProject", "新建项目", null);
+            this.biNewProject = Item("biNewProject", "新建项目", biNewProject_ItemClick);
             this.biOpenProject = Item("biOpenProject", "打开项目", null);
             this.biDeleteProject = Item("biDeleteProject", "删除项目", null);
-            this.biEditProject = Item("biEditProject", "编辑项目", null);
+            this.biEditProject = Item("biEditProject", "编辑项目", biEditProject_ItemClick);
             this.biOpenProjectLink = Item("biOpenProjectLink", "打开项目", null);
             this.biSaveProjectLink = Item("biSaveProjectLink", "保存项目", null);
             this.biSaveProject = Item("biSaveProject", "保存项目", null);
@@ -88,7 +88,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
             this.pmbiSaveAsProject = Item("pmbiSaveAsProject", "另存为", null);
             this.ambiDeviceSetting = Item("ambiDeviceSetting", "设备设置", null);
             this.ambiCameraSetup = Item("ambiCameraSetup", "相机设置", null);
-            this.ambiGlobalSetting = Item("ambiGlobalSetting", "全局设置", null);
+            this.ambiGlobalSetting = Item("ambiGlobalSetting", "全局设置", ambiGlobalSetting_ItemClick);
             this.ambiCameraCalibration = Item("ambiCameraCalibration", "相机标定", null);
             this.ambiCameraRectify = Item("ambiCameraRectify", "相机校正", null);
             this.ambiProjectSetting = Item("ambiProjectSetting", "项目设置", null);

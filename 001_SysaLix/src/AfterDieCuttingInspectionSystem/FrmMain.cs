@@ -223,8 +223,8 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
         private DateTime _lastDetectionTime = DateTime.Now.AddMinutes(-1);
         private string _lastPathDetectLocalImage = "";
         /// <summary>
-        /// The pens and brushes take their colours from AppSetting when the form is created. Colour
-        /// changes made later are not picked up until the form is built again.
+        /// The pens and brushes take their colours from AppSetting when the form is created, and again
+        /// after the global settings are saved.
         /// </summary>
         private Pen _okPen = new Pen(AppSetting.Instance.Color4OK, 8);
         private Pen _ngPen = new Pen(AppSetting.Instance.Color4NG, 8);

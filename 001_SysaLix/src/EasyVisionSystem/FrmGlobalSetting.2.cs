@@ -177,7 +177,7 @@ namespace SysaLix.EasyVisionSystem
                 // The match ignores case under the current culture, so "$Speed" and "$SPEED" count
                 // as duplicates. The row handle is again compared with list indexes, so the same
                 // row-order rule applies.
-                if ((editorRowIndex != i) && (_algorithmVariables[i].Code.Equals(algorithmVariable.Code, StringComparison.CurrentCultureIgnoreCase)))
+                if ((editorRowIndex != i) && string.Equals(_algorithmVariables[i].Code, algorithmVariable.Code, StringComparison.CurrentCultureIgnoreCase))
                 {
                     algorithmVariable.Code = _gridViewCellOldValue?.ToString();
                     XtraMessageBox.Show("检测变量Code重复", "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -186,7 +186,7 @@ namespace SysaLix.EasyVisionSystem
             }
             // The prefix is added only after the duplicate check, e.g. "Speed" becomes "$Speed",
             // and "$Speed" is left as it is.
-            if (!algorithmVariable.Code.StartsWith("$"))
+            if (!string.IsNullOrEmpty(algorithmVariable.Code) && !algorithmVariable.Code.StartsWith("$"))
             {
                 algorithmVariable.Code = "$" + algorithmVariable.Code;
             }
@@ -236,7 +236,7 @@ namespace SysaLix.EasyVisionSystem
             var supportLangues = MultiLanguageManager.EntryInstance.SupportedLanguages;
             this.cmbLanguages.Properties.Items.AddRange(supportLangues);
             //设定默认选择
-            this.cmbLanguages.SelectedIndex = this.cmbLanguages.Properties.Items.IndexOf(MultiLanguageManager.EntryInstance.CurrentLanguageResource.ToString());
+            this.cmbLanguages.SelectedIndex = this.cmbLanguages.Properties.Items.IndexOf(MultiLanguageManager.EntryInstance.CurrentLanguageResource?.ToString());
             this.ckbEnablePassword.Checked = AppSetting.Instance.PasswordEnabled;
             this.spnInterval.Value = AppSetting.Instance.EnterPasswordIntervalInMinute;
             // The security options can be edited only while the password is enabled.
@@ -366,7 +366,7 @@ namespace SysaLix.EasyVisionSystem
             rgpContinueDetectionForInvalidBarCode.SelectedIndex = _barCodeSetting.ContinueDetectionForInvalidBarCode ? 0 : 1;
             // Refreshing fills _barCodeScanners and the combo before the saved scanner is looked
             // up. The loop below assumes both hold the same items in the same order.
-            btnRefreshBarCodeScanners.PerformClick();
+            btnRefreshBarCodeScanners_Click(btnRefreshBarCodeScanners, EventArgs.Empty);
             for (int i = 0; i < cmbBarCodeScanners.Properties.Items.Count; i++)
             {
                 var item = _barCodeScanners[i];

@@ -297,6 +297,7 @@ namespace SysaLix.EasyVisionSystem
             #endregion
 
             #region 光源
+            _lightSetting.Id = this.cmbLightControllerBrand.Text;
             _lightSetting.Model = new PeripheralModel(this.cmbLightControllerBrand.Text);
             _lightSetting.Channels = (int)this.spnLightControllerChannels.Value;
             _lightSetting.COMPort = this.cmbLightControllerPort.Text;
