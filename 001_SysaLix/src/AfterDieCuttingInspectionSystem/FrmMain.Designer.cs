@@ -87,7 +87,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
             this.pmbiSaveProject = Item("pmbiSaveProject", "保存", null);
             this.pmbiSaveAsProject = Item("pmbiSaveAsProject", "另存为", null);
             this.ambiDeviceSetting = Item("ambiDeviceSetting", "设备设置", null);
-            this.ambiCameraSetup = Item("ambiCameraSetup", "相机设置", null);
+            this.ambiCameraSetup = Item("ambiCameraSetup", "相机设置", ambiCameraSetup_ItemClick);
             this.ambiGlobalSetting = Item("ambiGlobalSetting", "全局设置", null);
             this.ambiCameraCalibration = Item("ambiCameraCalibration", "相机标定", null);
             this.ambiCameraRectify = Item("ambiCameraRectify", "相机校正", null);
@@ -117,7 +117,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
             this.btnAlgorithmToolDependency = Item("btnAlgorithmToolDependency", "算法依赖", null);
             this.btnLog = Item("btnLog", "日志", null);
             this.biDeviceTurning = Item("biDeviceTurning", "设备调试", null);
-            this.biImageSetup = Item("biImageSetup", "图像设置", null);
+            this.biImageSetup = Item("biImageSetup", "图像设置", biImageSetup_ItemClick);
             this.biRepeatability = Item("biRepeatability", "重复性测试", null);
             this.biHelp = Item("biHelp", "帮助", null);
             this.biAbout = Item("biAbout", "关于", null);

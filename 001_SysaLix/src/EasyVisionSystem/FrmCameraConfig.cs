@@ -15,12 +15,11 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTab;
 using DevExpress.XtraTab.Buttons;
 using DevExpress.XtraTab.ViewInfo;
-using SysaLix.AppUtils.WinFormUtil;
+using SysaLix.AppUtils;
 using SysaLix.EasyCanvas;
 using SysaLix.EasyVisionSystem.AppCode;
 using SysaLix.EasyVisionSystem.Notification;
 using SysaLix.EasyVisionSystem.UserControls;
-using SysaLix.EVSArithm.TemplateMatch;
 using SysaLix.EVSCore;
 using SysaLix.EVSCore.AlgorithmTools;
 using SysaLix.EVSCore.Camera;
@@ -31,17 +30,13 @@ using SysaLix.EVSCore.Notification;
 using SysaLix.EVSCore.Preprocessor;
 using SysaLix.EVSCore.Project;
 using SysaLix.EVSLib;
-using SysaLix.EVSLib.Canvas;
 using SysaLix.EVSLib.Cameras;
 using SysaLix.EVSLib.Message;
 using SysaLix.EVSLib.Notification;
 using SysaLix.EVSLib.Project;
-using SysaLix.EVSLib.Serialization.Model;
 using SysaLix.EVSLib.Settings;
 using SysaLix.Log;
 using SysaLix.PluginCore.Plugin;
-using SysaLix.Stitch;
-using SysaLix.Stitch.Algorithm.Steps;
 using SysaLix.AfterDieCuttingInspectionSystem.Properties;
 
 namespace SysaLix.EasyVisionSystem
@@ -181,8 +176,19 @@ namespace SysaLix.EasyVisionSystem
             xtraTabControlCCD.TabPages.Clear();
             _imageProcessFlows.Clear();
             _ccdConfigDictionary.Clear();
+            AddCcdTabPages(_configs);
 
-            foreach (var config in _configs)
+            xtraTabControlCCD.ResumeLayout(false);
+            // Selects by position. OnVisibleChanged selects by page Tag (config.Index) instead.
+            xtraTabControlCCD.SelectedTabPageIndex = _defaultTabIndex;
+        }
+
+        /// <summary>
+        /// 为每个图像处理流程添加一个CCD页，其中每个相机配置一页
+        /// </summary>
+        private void AddCcdTabPages(IEnumerable<ImageProcessFlowConfig> configs)
+        {
+            foreach (var config in configs)
             {
                 var index = config.Index;
 
@@ -225,10 +231,6 @@ namespace SysaLix.EasyVisionSystem
                 xtraTabControlCCD.TabPages.Add(xtraTabPage);
                 tabControlContainer.EndInit();
             }
-
-            xtraTabControlCCD.ResumeLayout(false);
-            // Selects by position. OnVisibleChanged selects by page Tag (config.Index) instead.
-            xtraTabControlCCD.SelectedTabPageIndex = _defaultTabIndex;
         }
 
         /// <summary>
@@ -241,10 +243,14 @@ namespace SysaLix.EasyVisionSystem
                 switch (e.Button.Tag.ToString())
                 {
                     case ADD_CCD:
-                        // No tab is added or removed here. This form's pages change only when
-                        // InitCcdSettingConfig runs again.
+                        // The new flow gets its page at once, so OK (or Cancel, which then saves
+                        // too) finds a page for every flow of the project.
                         var imageProcessFlow = UiInteractionMgr.CurrentProject.CreateProcessFlow();
                         UiInteractionMgr.CurrentProject.AddProcessFlow(imageProcessFlow);
+                        _configs = _configs.Concat(new[] { imageProcessFlow }).ToArray();
+                        AddCcdTabPages(new[] { imageProcessFlow });
+                        xtraTabControl.SelectedTabPageIndex = xtraTabControl.TabPages.Count - 1;
+                        _isModifyConfig = true;
 
                         //添加和删除 CCD，通知设备重启
                         EventNotificationCenter.Send(new CCDOperationNotificationData()
@@ -267,6 +273,12 @@ namespace SysaLix.EasyVisionSystem
                             // The page Tag holds config.Index, not the page position.
                             var ccdIndex = (int)xtraTabControl.SelectedTabPage.Tag;
                             UiInteractionMgr.CurrentProject.DeleteProcessFlow(ccdIndex);
+                            // The page and its views go with the flow.
+                            _configs = _configs.Where(x => x.Index != ccdIndex).ToArray();
+                            _imageProcessFlows.Remove(ccdIndex);
+                            _ccdConfigDictionary.Remove(ccdIndex);
+                            xtraTabControl.TabPages.Remove(xtraTabControl.SelectedTabPage);
+                            _isModifyConfig = true;
                             //添加和删除 CCD，通知设备重启
                             EventNotificationCenter.Send(new CCDOperationNotificationData()
                             {
@@ -490,7 +502,7 @@ namespace SysaLix.EasyVisionSystem
             //应用预处理
             if (preprocessors != null)
             {
-                var preprocessWithMask = preprocessors.Run(refImg, e.Preprocessors, null);
+                var preprocessWithMask = preprocessors.Run(refImg, e.Preprocessors, null, null);
                 if (preprocessWithMask.Success)
                 {
                     SetCanvasImage(preprocessWithMask.Data);
@@ -530,8 +542,8 @@ namespace SysaLix.EasyVisionSystem
 
         private void BtnCancel_Click(object sender, EventArgs e)
         {
-            // Once a config page has been added or deleted, Cancel saves everything, including
-            // other edits, just as OK does. DialogResult is still Cancel.
+            // Once a CCD or a config page has been added or deleted, Cancel saves everything,
+            // including other edits, just as OK does. DialogResult is still Cancel.
             if (_isModifyConfig)
             {
                 SaveCameraConfig();

@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
+using SysaLix.EVSCore.Camera;
 using SysaLix.EVSCore.Project;
 using SysaLix.EVSCore.Storage;
+using SysaLix.PluginCore.Plugin;
 
 namespace SysaLix.EVSLib.Project
 {
@@ -40,6 +42,49 @@ namespace SysaLix.EVSLib.Project
         public ImageProcessFlowConfig GetImageProcessFlow(int index)
         {
             return ImageProcessFlows.FirstOrDefault(x => x.Index == index);
+        }
+
+        /// <summary>
+        /// 新建一个图像处理流程(未加入项目)：序号接在最大序号之后，带一个默认相机配置
+        /// </summary>
+        public ImageProcessFlowConfig CreateProcessFlow()
+        {
+            var index = ImageProcessFlows.Count == 0 ? 0 : ImageProcessFlows.Max(x => x.Index) + 1;
+            var flow = new ImageProcessFlowConfig
+            {
+                Index = index,
+                Name = $"CCD{index + 1}",
+            };
+            flow.CameraConfigs[0] = new CameraConfig();
+            // The camera starts as the first connected camera of the model the last flow uses, and
+            // can be changed in the camera setup.
+            var modelId = ImageProcessFlows.LastOrDefault()?.CameraModelId;
+            flow.Camera = PluginManager.Instance.GetFactory<ICameraControllerFactory>()?.GetController(modelId)?.GetConnectedCameras().FirstOrDefault();
+            return flow;
+        }
+
+        /// <summary>
+        /// 把图像处理流程加入项目
+        /// </summary>
+        public void AddProcessFlow(ImageProcessFlowConfig flow)
+        {
+            ImageProcessFlows.Add(flow);
+        }
+
+        /// <summary>
+        /// 从项目中删除指定序号的图像处理流程
+        /// </summary>
+        public void DeleteProcessFlow(int index)
+        {
+            ImageProcessFlows.RemoveAll(x => x.Index == index);
+        }
+
+        /// <summary>
+        /// 保存图像处理流程(写入项目文件 Project.json)
+        /// </summary>
+        public void SaveProcessFlows()
+        {
+            new JsonStorage(ProjectDir).Save("Project", this);
         }
 
         /// <summary>

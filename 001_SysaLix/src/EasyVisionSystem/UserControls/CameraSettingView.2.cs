@@ -1,11 +1,8 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.DXErrorProvider;
-using SysaLix.EasyVisionSystem.Core;
-using SysaLix.EasyVisionSystem.Properties;
 using SysaLix.EVSCore.Camera;
-using SysaLix.EVSCore.Camera.HalconCamera;
+using SysaLix.EVSCore.Common;
 using SysaLix.EVSCore.ZoomLens;
-using SysaLix.PluginCore.Components;
 using System;
 
 namespace SysaLix.EasyVisionSystem.UserControls
@@ -24,7 +21,7 @@ namespace SysaLix.EasyVisionSystem.UserControls
             // 变焦镜头值发生改变时
             if (_zoomLens != null)
             {
-                _zoomLens.GoTo(trkbZoomLensPosition.Value, false);
+                _zoomLens.GoTo(spnZoomLensPosition.EditValue.ParseInt(), false);
 
                 // Copies the number field into the slider so both controls show the same lens
                 // position.

@@ -99,6 +99,11 @@ namespace SysaLix.EasyVisionSystem.UserControls
             var currentTickCount = Environment.TickCount;
             var cameraController = PluginManager.Instance.GetFactory<ICameraControllerFactory>().GetController(
                 new CameraModel(cmbBrand.Text, cmbModel.Text).Id);
+            // No controller while the model list is being cleared or refilled.
+            if (cameraController == null)
+            {
+                return;
+            }
             // 3D cameras other than the local-file 3D controller are addressed by IP and a connect
             // button instead of an enumerated ID, so the ID, format, size, exposure, gain, gamma
             // and delay rows are hidden for them.
@@ -468,8 +473,8 @@ namespace SysaLix.EasyVisionSystem.UserControls
 
         private void OnCcdSettingChangedHandler(CcdSettingChangedEventNotificationData e)
         {
-            // Only change mode 1 rebinds IO, zoom lens and lighting; other modes are ignored.
-            if (!_initialized || e.ChangeMode != 1)
+            // Only the Update mode rebinds IO, zoom lens and lighting; other modes are ignored.
+            if (!_initialized || e.ChangeMode != CcdSettingMode.Update)
             {
                 return;
             }

@@ -1,0 +1,55 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using SysaLix.AfterDieCuttingInspectionSystem.Setting;
+using SysaLix.EasyVisionSystem;
+using SysaLix.EVSLib;
+
+namespace SysaLix.AfterDieCuttingInspectionSystem
+{
+    /// <summary>
+    /// 主界面：相机设置与图像设置
+    /// </summary>
+    public partial class FrmMain
+    {
+        /// <summary>
+        /// 相机设置：打开当前项目各图像处理流程的相机设置，先显示当前选中的CCD(未选中时为第一个)
+        /// </summary>
+        private void ambiCameraSetup_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            var flows = ProjectManager.CurrentProject.ImageProcessFlows.ToArray();
+            if (flows.Length == 0)
+            {
+                return;
+            }
+
+            var tabIndex = flows.Any(x => x.Index == SelectedCcdIndex) ? SelectedCcdIndex : flows[0].Index;
+            using (var form = new FrmCameraConfig(tabIndex, flows))
+            {
+                form.ShowDialog(this);
+            }
+        }
+
+        /// <summary>
+        /// 图像设置：在一个窗口中同时查看各相机的图像，统一设置曝光和增益
+        /// </summary>
+        private void biImageSetup_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            using (var form = new Form
+            {
+                Text = "图像设置",
+                Size = new Size(1000, 800),
+                StartPosition = FormStartPosition.CenterParent,
+            })
+            {
+                form.Controls.Add(new UserControl.CameraViewerSet
+                {
+                    Cameras = SettingManager.DeviceSetting.Cameras,
+                    Dock = DockStyle.Fill,
+                });
+                form.ShowDialog(this);
+            }
+        }
+    }
+}
