@@ -95,16 +95,16 @@ namespace SysaLix.EasyVisionSystem.UserControls
             // 
             // 相机
             // 
-            this.cmbBrand = new ComboBoxEdit() { Name = "cmbBrand", DropDownStyle = ComboBoxStyle.DropDownList };
-            this.cmbModel = new ComboBoxEdit() { Name = "cmbModel", DropDownStyle = ComboBoxStyle.DropDownList };
-            this.cmbID = new ComboBoxEdit() { Name = "cmbID", DropDownStyle = ComboBoxStyle.DropDownList };
+            this.cmbBrand = NewComboBox("cmbBrand");
+            this.cmbModel = NewComboBox("cmbModel");
+            this.cmbID = NewComboBox("cmbID");
             this.txtId = new TextEdit() { Name = "txtId" };
             this.btnConnect = new SimpleButton() { Name = "btnConnect", Text = "连接" };
-            this.cmbPixelFormat = new ComboBoxEdit() { Name = "cmbPixelFormat", DropDownStyle = ComboBoxStyle.DropDownList };
+            this.cmbPixelFormat = NewComboBox("cmbPixelFormat");
             this.lblImageSize = new LabelControl() { Name = "lblImageSize" };
             this.txtImageWidth = new TextEdit() { Name = "txtImageWidth" };
             this.txtImageHeight = new TextEdit() { Name = "txtImageHeight" };
-            this.cmbExposure = new ComboBoxEdit() { Name = "cmbExposure", DropDownStyle = ComboBoxStyle.DropDownList };
+            this.cmbExposure = NewComboBox("cmbExposure");
             this.cmbExposure.Properties.Items.AddRange(new object[] { "1/10000", "1/5000", "1/2000", "1/1000", "1/500", "1/250", "1/125", "1/60", "1/30", "1/15" });
             this.spnedtExposure = new SpinEdit() { Name = "spnedtExposure", ToolTip = "单位：us" };
             this.spnedtExposure.Properties.IsFloatValue = false;
@@ -164,7 +164,7 @@ namespace SysaLix.EasyVisionSystem.UserControls
             this.radioTriggerMode = new RadioGroup() { Name = "radioTriggerMode" };
             this.radioTriggerMode.Properties.Columns = 2;
             this.radioTriggerMode.Properties.Items.AddRange(new[] { new RadioGroupItem(true, "触发模式"), new RadioGroupItem(false, "连续模式") });
-            this.cmbTriggerSource = new ComboBoxEdit() { Name = "cmbTriggerSource", DropDownStyle = ComboBoxStyle.DropDownList };
+            this.cmbTriggerSource = NewComboBox("cmbTriggerSource");
             this.lookUpInputChannel = NewChannelLookUp("lookUpInputChannel");
             this.lookUpOutputChannel = NewChannelLookUp("lookUpOutputChannel");
             this.txtFetchTimeoutInMs = new TextEdit() { Name = "txtFetchTimeoutInMs", ToolTip = "单位：ms" };
@@ -191,8 +191,8 @@ namespace SysaLix.EasyVisionSystem.UserControls
             // 
             // 变焦镜头
             // 
-            this.cmbZoomLensControllerBrand = new ComboBoxEdit() { Name = "cmbZoomLensControllerBrand", DropDownStyle = ComboBoxStyle.DropDownList };
-            this.cmbZoomLensControllerPort = new ComboBoxEdit() { Name = "cmbZoomLensControllerPort", DropDownStyle = ComboBoxStyle.DropDownList };
+            this.cmbZoomLensControllerBrand = NewComboBox("cmbZoomLensControllerBrand");
+            this.cmbZoomLensControllerPort = NewComboBox("cmbZoomLensControllerPort");
             this.spinZoomLensTimeoutMs = new SpinEdit() { Name = "spinZoomLensTimeoutMs", ToolTip = "单位：ms" };
             this.spinZoomLensTimeoutMs.Properties.IsFloatValue = false;
             this.spinZoomLensTimeoutMs.Properties.MaxValue = 600000m;
@@ -272,6 +272,13 @@ namespace SysaLix.EasyVisionSystem.UserControls
             var layout = new LayoutControl() { Name = name, Dock = DockStyle.Fill };
             layout.Root = new LayoutControlGroup() { Name = "Root", GroupBordersVisible = false };
             return layout;
+        }
+
+        private static ComboBoxEdit NewComboBox(string name)
+        {
+            var comboBox = new ComboBoxEdit() { Name = name };
+            comboBox.Properties.TextEditStyle = TextEditStyles.DisableTextEditor;
+            return comboBox;
         }
 
         private static LookUpEdit NewChannelLookUp(string name)

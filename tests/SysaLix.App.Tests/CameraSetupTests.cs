@@ -1,0 +1,106 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using DevExpress.XtraTab;
+using SysaLix.AfterDieCuttingInspectionSystem.UserControl;
+using SysaLix.EasyCanvas;
+using SysaLix.EasyVisionSystem;
+using SysaLix.EasyVisionSystem.Notification;
+using SysaLix.EasyVisionSystem.UserControls;
+using SysaLix.EVSCore.Notification;
+using SysaLix.EVSLib;
+using Xunit;
+
+namespace SysaLix.App.Tests
+{
+    [Collection("MainWindow")]
+    public class CameraSetupTests
+    {
+        private readonly MainWindowFixture _fixture;
+
+        public CameraSetupTests(MainWindowFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        private static T Get<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>
+        /// Clicks the main window's item and runs act on the dialog it opens, once shown.
+        /// </summary>
+        private void OpenFromMainWindow<T>(string item, Action<T> act) where T : Form
+        {
+            Exception error = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
+                if (form == null) return;
+                timer.Stop();
+                try
+                {
+                    act(form);
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+                if (form.Visible) form.Close();
+            };
+            timer.Start();
+            _fixture.Field<BarButtonItem>(item).PerformClick();
+            timer.Dispose();
+            if (error != null) throw new Exception("in the dialog", error);
+        }
+
+        private static CameraSettingView FocusedView(FrmCameraConfig form)
+        {
+            var ccdPage = Get<XtraTabControl>(form, "xtraTabControlCCD").SelectedTabPage;
+            return (CameraSettingView)((XtraTabControl)ccdPage.Controls[0]).SelectedTabPage.Controls[0];
+        }
+
+        [Fact]
+        public void CameraSetupGrabsIntoTheCanvasAndOkSavesTheChangedParameters()
+        {
+            var saved = new ManualResetEventSlim();
+            var subscription = EventNotificationCenter.Subcribe<CcdConfigFinishedEventNotificationData>(x => saved.Set());
+            try
+            {
+                OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
+                {
+                    Assert.Equal(2, Get<XtraTabControl>(form, "xtraTabControlCCD").TabPages.Count);
+                    Get<SimpleButton>(form, "btnFetch").PerformClick();
+                    var image = Get<Canvas>(form, "_canvas").Image;
+                    Assert.Equal(640, image.Width);
+                    var view = FocusedView(form);
+                    Get<SpinEdit>(view, "spnedtExposure").Value = 5000;
+                    Get<SpinEdit>(view, "spnedtGain").Value = 3;
+                    Get<SimpleButton>(form, "btnOK").PerformClick();
+                });
+
+                Assert.True(saved.Wait(2000));
+                var flow = ProjectManager.CurrentProject.GetImageProcessFlow(0);
+                Assert.Equal(5000, flow.CameraConfigs[0].CameraParamInfo.ExposureInUs);
+                Assert.Equal(3f, flow.Camera.Config.CameraParamInfo.Gain);
+                var json = File.ReadAllText(Path.Combine(ProjectManager.CurrentProject.ProjectDir, "Project.json"));
+                Assert.Contains("\"ExposureInUs\": 5000", json);
+            }
+            finally
+            {
+                EventNotificationCenter.UnSubscribe(subscription);
+                var param = ProjectManager.CurrentProject.GetImageProcessFlow(0).CameraConfigs[0].CameraParamInfo;
+                param.ExposureInUs = 33333;
+                param.Gain = 1;
+                ProjectManager.CurrentProject.SaveProcessFlows();
+            }
+        }
+    }
+}
