@@ -1,7 +1,8 @@
 // Stand-in for DevExpress.XtraTab (DevExpress WinForms): XtraTabControl on TabControl, XtraTabPage on
 // TabPage. TabPages holds every page; pages with PageVisible false are left out of the tab strip.
 // Custom header buttons are shown as extra tabs at the end of the strip: clicking one raises
-// CustomHeaderButtonClick and keeps the current page. Nothing is added inside the pages.
+// CustomHeaderButtonClick (after the click, through the message queue) and keeps the current page.
+// Nothing is added inside the pages.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -251,7 +252,7 @@ namespace DevExpress.XtraTab
         /// </summary>
         private void KeepSelected(TabPage selected)
         {
-            if (selected != null && SelectedTab != selected && base.TabPages.Contains(selected))
+            if (selected is XtraTabPage && SelectedTab != selected && base.TabPages.Contains(selected))
             {
                 SelectedTab = selected;
             }
@@ -268,7 +269,17 @@ namespace DevExpress.XtraTab
             if (e.TabPage?.Tag is CustomHeaderButton button && !(e.TabPage is XtraTabPage))
             {
                 e.Cancel = true;
-                CustomHeaderButtonClick?.Invoke(this, new CustomHeaderButtonEventArgs(button));
+                // Raised once the cancelled selection is over, so a handler may add, remove and
+                // select pages.
+                var clickArgs = new CustomHeaderButtonEventArgs(button);
+                if (IsHandleCreated)
+                {
+                    BeginInvoke(new Action(() => CustomHeaderButtonClick?.Invoke(this, clickArgs)));
+                }
+                else
+                {
+                    CustomHeaderButtonClick?.Invoke(this, clickArgs);
+                }
                 return;
             }
             var args = new TabPageChangingEventArgs(_shownPage, e.TabPage as XtraTabPage);

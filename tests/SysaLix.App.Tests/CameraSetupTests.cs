@@ -42,7 +42,7 @@ namespace SysaLix.App.Tests
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible && x.Modal);
                 if (form == null) return;
                 timer.Stop();
                 try
@@ -59,6 +59,32 @@ namespace SysaLix.App.Tests
             _fixture.Field<BarButtonItem>(item).PerformClick();
             timer.Dispose();
             if (error != null) throw new Exception("in the dialog", error);
+        }
+
+        /// <summary>
+        /// Answers the next message box shown on this thread.
+        /// </summary>
+        private static void AnswerMessageBox(DialogResult answer)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.Modal && !(x is FrmCameraConfig));
+                if (box == null) return;
+                timer.Dispose();
+                box.DialogResult = answer;
+            };
+            timer.Start();
+        }
+
+        /// <summary>
+        /// Clicks a custom header button of a tab control (the stand-in shows it as a tab).
+        /// </summary>
+        private static void ClickHeaderButton(XtraTabControl tabs, string tag)
+        {
+            ((TabControl)tabs).SelectedTab = ((TabControl)tabs).TabPages.Cast<TabPage>()
+                .First(x => (x.Tag as DevExpress.XtraTab.Buttons.CustomHeaderButton)?.Tag?.ToString() == tag);
+            Application.DoEvents();
         }
 
         private static CameraSettingView FocusedView(FrmCameraConfig form)
@@ -101,6 +127,61 @@ namespace SysaLix.App.Tests
                 param.Gain = 1;
                 ProjectManager.CurrentProject.SaveProcessFlows();
             }
+        }
+
+        [Fact]
+        public void CcdsAreAddedAndDeletedFromTheHeaderButtonsAndSaved()
+        {
+            var project = ProjectManager.CurrentProject;
+            var operations = new System.Collections.Generic.List<CCDOperationNotificationData.OperationType>();
+            var subscription = EventNotificationCenter.Subcribe<CCDOperationNotificationData>(x => operations.Add(x.Type));
+            project.AllowModifyImageProcessFlowConfigNumber = true;
+            try
+            {
+                OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
+                {
+                    var tabs = Get<XtraTabControl>(form, "xtraTabControlCCD");
+                    ClickHeaderButton(tabs, "AddCCD");
+                    Assert.Equal(3, tabs.TabPages.Count);
+                    Assert.Equal("CCD3", tabs.SelectedTabPage.Text);
+                    Assert.NotNull(FocusedView(form).Camera);
+                    ClickHeaderButton(tabs, "AddCCD");
+                    tabs.SelectedTabPageIndex = 2;
+                    AnswerMessageBox(DialogResult.Yes);
+                    ClickHeaderButton(tabs, "DeleteCCD");
+                    Assert.Equal(new[] { "CCD1", "CCD2", "CCD4" }, tabs.TabPages.Select(x => x.Text));
+                    Get<SimpleButton>(form, "btnOK").PerformClick();
+                });
+
+                Assert.Equal(new[] { 0, 1, 3 }, project.ImageProcessFlows.Select(x => x.Index));
+                Assert.Equal(3, operations.Count);
+                var json = File.ReadAllText(Path.Combine(project.ProjectDir, "Project.json"));
+                Assert.Contains("\"Name\": \"CCD4\"", json);
+            }
+            finally
+            {
+                EventNotificationCenter.UnSubscribe(subscription);
+                project.AllowModifyImageProcessFlowConfigNumber = false;
+                project.DeleteProcessFlow(3);
+                project.SaveProcessFlows();
+            }
+        }
+
+        [Fact]
+        public void ImageSetupGrabsEveryCameraAtOnce()
+        {
+            OpenFromMainWindow<Form>("biImageSetup", form =>
+            {
+                var viewerSet = form.Controls.OfType<CameraViewerSet>().Single();
+                Assert.Equal(new[] { 0, 1 }, viewerSet.CameraViewers.Keys);
+                Get<Button>(viewerSet, "btnFetchImage").PerformClick();
+                for (var i = 0; i < 100 && viewerSet.CameraViewers.Values.Any(x => x.Image == null); i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+                Assert.All(viewerSet.CameraViewers.Values, x => Assert.Equal(640, x.Image.Width));
+            });
         }
     }
 }
