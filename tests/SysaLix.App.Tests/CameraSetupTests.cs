@@ -183,5 +183,27 @@ namespace SysaLix.App.Tests
                 Assert.All(viewerSet.CameraViewers.Values, x => Assert.Equal(640, x.Image.Width));
             });
         }
+
+        [Fact]
+        public void ZoomLensGoesToTheTypedPositionAndHome()
+        {
+            OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
+            {
+                var view = FocusedView(form);
+                Get<XtraTabControl>(view, "xtraTabControlCamera").SelectedTabPageIndex = 3;
+                var brand = Get<ComboBoxEdit>(view, "cmbZoomLensControllerBrand");
+                var port = Get<ComboBoxEdit>(view, "cmbZoomLensControllerPort");
+                brand.SelectedIndex = brand.Properties.Items.IndexOf("Simulated - ZoomLens");
+                // This machine may have no serial port, so the test offers one.
+                port.Properties.Items.Add("COM9");
+                port.SelectedIndex = port.Properties.Items.IndexOf("COM9");
+                var lens = Get<SysaLix.EVSCore.ZoomLens.IZoomLens>(view, "_zoomLens");
+                Get<SpinEdit>(view, "spnZoomLensPosition").EditValue = 1200;
+                Assert.Equal(1200, lens.GetPosition());
+                Assert.Equal(1200, Get<TrackBarControl>(view, "trkbZoomLensPosition").Value);
+                Get<SimpleButton>(view, "btnZoomLensGoHome").PerformClick();
+                Assert.Equal(0, lens.GetPosition());
+            });
+        }
     }
 }
