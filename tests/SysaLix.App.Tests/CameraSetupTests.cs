@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -12,6 +14,7 @@ using SysaLix.EasyCanvas;
 using SysaLix.EasyVisionSystem;
 using SysaLix.EasyVisionSystem.Notification;
 using SysaLix.EasyVisionSystem.UserControls;
+using SysaLix.EVSCore.Camera.Default;
 using SysaLix.EVSCore.Notification;
 using SysaLix.EVSLib;
 using Xunit;
@@ -203,6 +206,59 @@ namespace SysaLix.App.Tests
                 Assert.Equal(1200, Get<TrackBarControl>(view, "trkbZoomLensPosition").Value);
                 Get<SimpleButton>(view, "btnZoomLensGoHome").PerformClick();
                 Assert.Equal(0, lens.GetPosition());
+            });
+        }
+
+        [Fact]
+        public void LengthPerPixelIsMeasuredFromAGrabbedDotGrid()
+        {
+            // The grid goes first into the folder of CCD1's local file camera.
+            var camera = (LocalFileCamera)ProjectManager.CurrentProject.GetImageProcessFlow(0).Camera;
+            var file = Path.Combine(camera.BaseDir, "000.bmp");
+            // Dark 3x3 dots every 20 pixels on white: 1 unit per 20 pixels.
+            using (var grid = new Bitmap(200, 200, PixelFormat.Format24bppRgb))
+            {
+                using (var g = Graphics.FromImage(grid))
+                {
+                    g.Clear(Color.White);
+                    for (var y = 10; y < 200; y += 20)
+                        for (var x = 10; x < 200; x += 20)
+                            g.FillRectangle(Brushes.Black, x - 1, y - 1, 3, 3);
+                }
+                grid.Save(file, ImageFormat.Bmp);
+            }
+            try
+            {
+                OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
+                {
+                    var view = FocusedView(form);
+                    Get<SimpleButton>(view, "btnLengthPerPixelDetection").PerformClick();
+                    Assert.Equal(0.05, double.Parse(Get<TextEdit>(view, "txtLengthPerPixel").Text), 6);
+                });
+            }
+            finally
+            {
+                File.Delete(file);
+                camera.Start();
+            }
+        }
+
+        [Fact]
+        public void ContinuousGrabFillsTheCanvasUntilToggledOff()
+        {
+            OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
+            {
+                var button = Get<SimpleButton>(form, "btnContinuousFeth");
+                button.PerformClick();
+                Assert.False(Get<SimpleButton>(form, "btnFetch").Enabled);
+                for (var i = 0; i < 100 && Get<Canvas>(form, "_canvas").Image == null; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+                button.PerformClick();
+                Assert.Equal(640, Get<Canvas>(form, "_canvas").Image.Width);
+                Assert.False(Get<bool>(form, "_isContinueCapture"));
             });
         }
     }
