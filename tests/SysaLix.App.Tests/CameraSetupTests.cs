@@ -1,0 +1,265 @@
+using System;
+using System.IO;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using DevExpress.XtraTab;
+using SysaLix.AfterDieCuttingInspectionSystem.UserControl;
+using SysaLix.EasyCanvas;
+using SysaLix.EasyVisionSystem;
+using SysaLix.EasyVisionSystem.Notification;
+using SysaLix.EasyVisionSystem.UserControls;
+using SysaLix.EVSCore.Camera.Default;
+using SysaLix.EVSCore.Notification;
+using SysaLix.EVSLib;
+using Xunit;
+
+namespace SysaLix.App.Tests
+{
+    [Collection("MainWindow")]
+    public class CameraSetupTests
+    {
+        private readonly MainWindowFixture _fixture;
+
+        public CameraSetupTests(MainWindowFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        private static T Get<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>
+        /// Clicks the main window's item and runs act on the dialog it opens, once shown.
+        /// </summary>
+        private void OpenFromMainWindow<T>(string item, Action<T> act) where T : Form
+        {
+            Exception error = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible && x.Modal);
+                if (form == null) return;
+                timer.Stop();
+                try
+                {
+                    act(form);
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+                if (form.Visible) form.Close();
+            };
+            timer.Start();
+            _fixture.Field<BarButtonItem>(item).PerformClick();
+            timer.Dispose();
+            if (error != null) throw new Exception("in the dialog", error);
+        }
+
+        /// <summary>
+        /// Answers the next message box shown on this thread.
+        /// </summary>
+        private static void AnswerMessageBox(DialogResult answer)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.Modal && !(x is FrmCameraConfig));
+                if (box == null) return;
+                timer.Dispose();
+                box.DialogResult = answer;
+            };
+            timer.Start();
+        }
+
+        /// <summary>
+        /// Clicks a custom header button of a tab control (the stand-in shows it as a tab).
+        /// </summary>
+        private static void ClickHeaderButton(XtraTabControl tabs, string tag)
+        {
+            ((TabControl)tabs).SelectedTab = ((TabControl)tabs).TabPages.Cast<TabPage>()
+                .First(x => (x.Tag as DevExpress.XtraTab.Buttons.CustomHeaderButton)?.Tag?.ToString() == tag);
+            Application.DoEvents();
+        }
+
+        private static CameraSettingView FocusedView(FrmCameraConfig form)
+        {
+            var ccdPage = Get<XtraTabControl>(form, "xtraTabControlCCD").SelectedTabPage;
+            return (CameraSettingView)((XtraTabControl)ccdPage.Controls[0]).SelectedTabPage.Controls[0];
+        }
+
+        [Fact]
+        public void CameraSetupGrabsIntoTheCanvasAndOkSavesTheChangedParameters()
+        {
+            var saved = new ManualResetEventSlim();
+            var subscription = EventNotificationCenter.Subcribe<CcdConfigFinishedEventNotificationData>(x => saved.Set());
+            try
+            {
+                OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
+                {
+                    Assert.Equal(2, Get<XtraTabControl>(form, "xtraTabControlCCD").TabPages.Count);
+                    Get<SimpleButton>(form, "btnFetch").PerformClick();
+                    var image = Get<Canvas>(form, "_canvas").Image;
+                    Assert.Equal(640, image.Width);
+                    var view = FocusedView(form);
+                    Get<SpinEdit>(view, "spnedtExposure").Value = 5000;
+                    Get<SpinEdit>(view, "spnedtGain").Value = 3;
+                    Get<SimpleButton>(form, "btnOK").PerformClick();
+                });
+
+                Assert.True(saved.Wait(2000));
+                var flow = ProjectManager.CurrentProject.GetImageProcessFlow(0);
+                Assert.Equal(5000, flow.CameraConfigs[0].CameraParamInfo.ExposureInUs);
+                Assert.Equal(3f, flow.Camera.Config.CameraParamInfo.Gain);
+                var json = File.ReadAllText(Path.Combine(ProjectManager.CurrentProject.ProjectDir, "Project.json"));
+                Assert.Contains("\"ExposureInUs\": 5000", json);
+            }
+            finally
+            {
+                EventNotificationCenter.UnSubscribe(subscription);
+                var param = ProjectManager.CurrentProject.GetImageProcessFlow(0).CameraConfigs[0].CameraParamInfo;
+                param.ExposureInUs = 33333;
+                param.Gain = 1;
+                ProjectManager.CurrentProject.SaveProcessFlows();
+            }
+        }
+
+        [Fact]
+        public void CcdsAreAddedAndDeletedFromTheHeaderButtonsAndSaved()
+        {
+            var project = ProjectManager.CurrentProject;
+            var operations = new System.Collections.Generic.List<CCDOperationNotificationData.OperationType>();
+            var subscription = EventNotificationCenter.Subcribe<CCDOperationNotificationData>(x => operations.Add(x.Type));
+            project.AllowModifyImageProcessFlowConfigNumber = true;
+            try
+            {
+                OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
+                {
+                    var tabs = Get<XtraTabControl>(form, "xtraTabControlCCD");
+                    ClickHeaderButton(tabs, "AddCCD");
+                    Assert.Equal(3, tabs.TabPages.Count);
+                    Assert.Equal("CCD3", tabs.SelectedTabPage.Text);
+                    Assert.NotNull(FocusedView(form).Camera);
+                    ClickHeaderButton(tabs, "AddCCD");
+                    tabs.SelectedTabPageIndex = 2;
+                    AnswerMessageBox(DialogResult.Yes);
+                    ClickHeaderButton(tabs, "DeleteCCD");
+                    Assert.Equal(new[] { "CCD1", "CCD2", "CCD4" }, tabs.TabPages.Select(x => x.Text));
+                    Get<SimpleButton>(form, "btnOK").PerformClick();
+                });
+
+                Assert.Equal(new[] { 0, 1, 3 }, project.ImageProcessFlows.Select(x => x.Index));
+                Assert.Equal(3, operations.Count);
+                var json = File.ReadAllText(Path.Combine(project.ProjectDir, "Project.json"));
+                Assert.Contains("\"Name\": \"CCD4\"", json);
+            }
+            finally
+            {
+                EventNotificationCenter.UnSubscribe(subscription);
+                project.AllowModifyImageProcessFlowConfigNumber = false;
+                project.DeleteProcessFlow(3);
+                project.SaveProcessFlows();
+            }
+        }
+
+        [Fact]
+        public void ImageSetupGrabsEveryCameraAtOnce()
+        {
+            OpenFromMainWindow<Form>("biImageSetup", form =>
+            {
+                var viewerSet = form.Controls.OfType<CameraViewerSet>().Single();
+                Assert.Equal(new[] { 0, 1 }, viewerSet.CameraViewers.Keys);
+                Get<Button>(viewerSet, "btnFetchImage").PerformClick();
+                for (var i = 0; i < 100 && viewerSet.CameraViewers.Values.Any(x => x.Image == null); i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+                Assert.All(viewerSet.CameraViewers.Values, x => Assert.Equal(640, x.Image.Width));
+            });
+        }
+
+        [Fact]
+        public void ZoomLensGoesToTheTypedPositionAndHome()
+        {
+            OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
+            {
+                var view = FocusedView(form);
+                Get<XtraTabControl>(view, "xtraTabControlCamera").SelectedTabPageIndex = 3;
+                var brand = Get<ComboBoxEdit>(view, "cmbZoomLensControllerBrand");
+                var port = Get<ComboBoxEdit>(view, "cmbZoomLensControllerPort");
+                brand.SelectedIndex = brand.Properties.Items.IndexOf("Simulated - ZoomLens");
+                // This machine may have no serial port, so the test offers one.
+                port.Properties.Items.Add("COM9");
+                port.SelectedIndex = port.Properties.Items.IndexOf("COM9");
+                var lens = Get<SysaLix.EVSCore.ZoomLens.IZoomLens>(view, "_zoomLens");
+                Get<SpinEdit>(view, "spnZoomLensPosition").EditValue = 1200;
+                Assert.Equal(1200, lens.GetPosition());
+                Assert.Equal(1200, Get<TrackBarControl>(view, "trkbZoomLensPosition").Value);
+                Get<SimpleButton>(view, "btnZoomLensGoHome").PerformClick();
+                Assert.Equal(0, lens.GetPosition());
+            });
+        }
+
+        [Fact]
+        public void LengthPerPixelIsMeasuredFromAGrabbedDotGrid()
+        {
+            // The grid goes first into the folder of CCD1's local file camera.
+            var camera = (LocalFileCamera)ProjectManager.CurrentProject.GetImageProcessFlow(0).Camera;
+            var file = Path.Combine(camera.BaseDir, "000.bmp");
+            // Dark 3x3 dots every 20 pixels on white: 1 unit per 20 pixels.
+            using (var grid = new Bitmap(200, 200, PixelFormat.Format24bppRgb))
+            {
+                using (var g = Graphics.FromImage(grid))
+                {
+                    g.Clear(Color.White);
+                    for (var y = 10; y < 200; y += 20)
+                        for (var x = 10; x < 200; x += 20)
+                            g.FillRectangle(Brushes.Black, x - 1, y - 1, 3, 3);
+                }
+                grid.Save(file, ImageFormat.Bmp);
+            }
+            try
+            {
+                OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
+                {
+                    var view = FocusedView(form);
+                    Get<SimpleButton>(view, "btnLengthPerPixelDetection").PerformClick();
+                    Assert.Equal(0.05, double.Parse(Get<TextEdit>(view, "txtLengthPerPixel").Text), 6);
+                });
+            }
+            finally
+            {
+                File.Delete(file);
+                camera.Start();
+            }
+        }
+
+        [Fact]
+        public void ContinuousGrabFillsTheCanvasUntilToggledOff()
+        {
+            OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
+            {
+                var button = Get<SimpleButton>(form, "btnContinuousFeth");
+                button.PerformClick();
+                Assert.False(Get<SimpleButton>(form, "btnFetch").Enabled);
+                for (var i = 0; i < 100 && Get<Canvas>(form, "_canvas").Image == null; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+                button.PerformClick();
+                Assert.Equal(640, Get<Canvas>(form, "_canvas").Image.Width);
+                Assert.False(Get<bool>(form, "_isContinueCapture"));
+            });
+        }
+    }
+}
