@@ -171,6 +171,31 @@ namespace SysaLix.App.Tests
         }
 
         [Fact]
+        public void CameraSetupListsAndGrabsASimulatedHikVisionCamera()
+        {
+            try
+            {
+                OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
+                {
+                    var view = FocusedView(form);
+                    var brand = Get<ComboBoxEdit>(view, "cmbBrand");
+                    brand.SelectedIndex = brand.Properties.Items.IndexOf("HikVision");
+                    Assert.NotEmpty(Get<ComboBoxEdit>(view, "cmbModel").Properties.Items);
+                    Assert.NotEmpty(Get<ComboBoxEdit>(view, "cmbID").Properties.Items);
+                    Assert.Equal("HikVision", view.Camera.Model.Brand);
+                    Get<SimpleButton>(form, "btnFetch").PerformClick();
+                    Assert.Equal((int)view.Camera.Width, Get<Canvas>(form, "_canvas").Image.Width);
+                    Get<SimpleButton>(form, "btnCancel").PerformClick();
+                });
+            }
+            finally
+            {
+                ProjectManager.Load(ProjectManager.CurrentProject.Name, false);
+                typeof(AfterDieCuttingInspectionSystem.FrmMain).GetMethod("ReloadProject", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_fixture.Form, null);
+            }
+        }
+
+        [Fact]
         public void ImageSetupGrabsEveryCameraAtOnce()
         {
             OpenFromMainWindow<Form>("biImageSetup", form =>

@@ -140,7 +140,9 @@ namespace SysaLix.EasyVisionSystem.UserControls
                 var camera = PluginManager.Instance.GetFactory<ICameraControllerFactory>().GetController(model.Id)?.GetPeripheral(id);
                 if (camera != null)
                 {
-                    // A camera newly chosen is connected and started, so it can be grabbed from.
+                    // A camera newly chosen takes this page's config and is connected and started, so
+                    // it can be grabbed from.
+                    camera.Config = CameraConfig;
                     if (!camera.Connected)
                     {
                         camera.Init();
