@@ -43,9 +43,8 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
 
         private void SetAlgorithmToolSetting(object sender, EventArgs e)
         {
-            if (FindAlgorithmTool(_selectedAlgorithmToolId) == null)
+            if (GetSelectedAlgorithmTool() == null)
             {
-                MessageCenter.Instance.Warn("请先选择算法工具", MessageMode.ToolTip);
                 return;
             }
             EventNotificationCenter.Send(new AlgorithmToolShowModalEventNotificationData { AlgorithmToolId = _selectedAlgorithmToolId });

@@ -129,10 +129,9 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
 
         private void bbAlgorithmToolCopy_ItemClick(object sender, ItemClickEventArgs e)
         {
-            var tool = FindAlgorithmTool(_selectedAlgorithmToolId);
+            var tool = GetSelectedAlgorithmTool();
             if (tool == null)
             {
-                MessageCenter.Instance.Warn("请先选择算法工具", MessageMode.ToolTip);
                 return;
             }
             _copiedAlgorithmTool = (IAlgorithmTool)tool.Clone();
@@ -155,10 +154,9 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
 
         private void bbAlgorithmToolDelete_ItemClick(object sender, ItemClickEventArgs e)
         {
-            var tool = FindAlgorithmTool(_selectedAlgorithmToolId);
+            var tool = GetSelectedAlgorithmTool();
             if (tool == null)
             {
-                MessageCenter.Instance.Warn("请先选择算法工具", MessageMode.ToolTip);
                 return;
             }
             ProjectManager.CurrentProject.ImageProcessFlows.First(x => x.AlgorithmTools.Contains(tool)).AlgorithmTools.Remove(tool);
@@ -166,6 +164,19 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
             ProjectManager.CurrentProject.SaveProcessFlows();
             OnAlgorithmToolAppearanceRefreshHandler(new AlgorithmToolAppearanceRefreshNotificationData());
             AppendMessage($"已删除算法工具T{tool.Id}");
+        }
+
+        /// <summary>
+        /// 选中的算法工具；未选中时提示用户并返回null
+        /// </summary>
+        private IAlgorithmTool GetSelectedAlgorithmTool()
+        {
+            var tool = FindAlgorithmTool(_selectedAlgorithmToolId);
+            if (tool == null)
+            {
+                MessageCenter.Instance.Warn("请先选择算法工具", MessageMode.ToolTip);
+            }
+            return tool;
         }
 
         private IAlgorithmTool FindAlgorithmTool(string id)
