@@ -65,6 +65,23 @@ namespace SysaLix.App.Tests
         }
 
         /// <summary>
+        /// Selects CCD1's tool T101, so camera setup opens on CCD1, and clears the selection after.
+        /// </summary>
+        private void OpenOnCcd1(Action<FrmCameraConfig> act)
+        {
+            var tiles = _fixture.Form.CurrentTileControl;
+            tiles.SelectedItem = tiles.Groups[0].Items.Single(x => (string)x.Tag == "101");
+            try
+            {
+                OpenFromMainWindow("ambiCameraSetup", act);
+            }
+            finally
+            {
+                tiles.SelectedItem = null;
+            }
+        }
+
+        /// <summary>
         /// Answers the next message box shown on this thread.
         /// </summary>
         private static void AnswerMessageBox(DialogResult answer)
@@ -103,9 +120,10 @@ namespace SysaLix.App.Tests
             var subscription = EventNotificationCenter.Subcribe<CcdConfigFinishedEventNotificationData>(x => saved.Set());
             try
             {
-                OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
+                OpenOnCcd1(form =>
                 {
                     Assert.Equal(2, Get<XtraTabControl>(form, "xtraTabControlCCD").TabPages.Count);
+                    Assert.Equal("CCD1", Get<XtraTabControl>(form, "xtraTabControlCCD").SelectedTabPage.Text);
                     Get<SimpleButton>(form, "btnFetch").PerformClick();
                     var image = Get<Canvas>(form, "_canvas").Image;
                     Assert.Equal(640, image.Width);
@@ -144,10 +162,13 @@ namespace SysaLix.App.Tests
                 OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
                 {
                     var tabs = Get<XtraTabControl>(form, "xtraTabControlCCD");
+                    var messages = _fixture.Field<ListBox>("lbMessage").Items;
+                    messages.Clear();
                     ClickHeaderButton(tabs, "AddCCD");
                     Assert.Equal(3, tabs.TabPages.Count);
                     Assert.Equal("CCD3", tabs.SelectedTabPage.Text);
-                    Assert.NotNull(FocusedView(form).Camera);
+                    Assert.True(((EVSCore.Camera.BaseCamera)FocusedView(form).Camera).Started);
+                    Assert.Contains("当前项目:Default", messages.Cast<string>().Last());
                     ClickHeaderButton(tabs, "AddCCD");
                     tabs.SelectedTabPageIndex = 2;
                     AnswerMessageBox(DialogResult.Yes);
@@ -254,7 +275,7 @@ namespace SysaLix.App.Tests
             }
             try
             {
-                OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
+                OpenOnCcd1(form =>
                 {
                     var view = FocusedView(form);
                     Get<SimpleButton>(view, "btnLengthPerPixelDetection").PerformClick();

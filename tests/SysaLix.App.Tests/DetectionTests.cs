@@ -7,7 +7,11 @@ using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using SysaLix.AfterDieCuttingInspectionSystem;
 using SysaLix.AfterDieCuttingInspectionSystem.Tools;
+using SysaLix.AfterDieCuttingInspectionSystem.Setting;
+using SysaLix.EVSCore.Common;
+using SysaLix.EVSCore.Project;
 using SysaLix.EVSLib;
+using SysaLix.ZMotion;
 using Xunit;
 
 namespace SysaLix.App.Tests
@@ -24,7 +28,7 @@ namespace SysaLix.App.Tests
             _ = fixture.Form.Handle;
         }
 
-        private static void WaitFor(Func<bool> done)
+        internal static void WaitFor(Func<bool> done)
         {
             var end = DateTime.Now.AddSeconds(20);
             while (!done() && DateTime.Now < end)
@@ -87,8 +91,8 @@ namespace SysaLix.App.Tests
         public void NgImageOfTheFirstNgWorkpieceOpens()
         {
             var item = DetectFromCameras();
-            Assert.True(File.Exists(MainDetectMgr.GetNgImagePath(item.Sequence, 2)));
-            Assert.False(File.Exists(MainDetectMgr.GetNgImagePath(item.Sequence, 1)));
+            Assert.True(File.Exists(MainDetectMgr.GetNgImagePath(item, 2)));
+            Assert.False(File.Exists(MainDetectMgr.GetNgImagePath(item, 1)));
             _fixture.Field<BarButtonItem>("btnViewNgImage").PerformClick();
             var form = Application.OpenForms.Cast<Form>().Single(x => x.Name == "FrmNgImage");
             Assert.StartsWith("工件2", form.Text);
@@ -116,6 +120,45 @@ namespace SysaLix.App.Tests
             Assert.Equal(new[] { "T101 面积分析", "T201 面积分析" }, tiles.Groups[0].Items.Select(x => x.Text.Replace(" OK", "").Replace(" NG", "")));
             var saved = File.ReadAllText(Path.Combine(ProjectManager.CurrentProject.ProjectDir, "Project.json"));
             Assert.DoesNotContain("\"203\"", saved);
+        }
+
+        [Fact]
+        public void StatePanelLightsNgForAnNgItemAndMaterialReadyFromTheSensor()
+        {
+            var buttons = _fixture.Field<Panel>("pnlDeviceState").Controls.OfType<Button>();
+            Assert.True(DetectFromCameras().IsNg);
+            WaitFor(() => buttons.Single(x => x.Tag.ToString() == "6").ImageIndex == 2);
+            var material = SettingManager.DeviceSetting.InputPort4MaterialReady;
+            ZMCAux.SetSimulatedInput(material, true);
+            try
+            {
+                WaitFor(() => buttons.Single(x => x.Tag.ToString() == "2").ImageIndex == 1);
+            }
+            finally
+            {
+                ZMCAux.SetSimulatedInput(material, false);
+            }
+        }
+
+        [Fact]
+        public void RawImagesAreSavedAndALaterRunKeepsTheEarlierRunsNgImages()
+        {
+            var setting = ProjectManager.CurrentProject.LoadSetting<EVSLib.Settings.ProjectSetting>(ProjectSettingType.Default, false);
+            setting.SaveRawImage = true;
+            try
+            {
+                var first = DetectFromCameras();
+                var firstNgImage = MainDetectMgr.GetNgImagePath(first, 2);
+                var raw = Path.Combine(Path.GetDirectoryName(firstNgImage), $"{first.Sequence}_CCD2.{setting.SaveRawImageFormat}");
+                Assert.Equal(480, ImageUtility.LoadBitmapFromFile(raw).Height);
+                var second = DetectFromCameras();
+                Assert.NotEqual(Path.GetDirectoryName(firstNgImage), Path.GetDirectoryName(MainDetectMgr.GetNgImagePath(second, 2)));
+                Assert.True(File.Exists(firstNgImage));
+            }
+            finally
+            {
+                setting.SaveRawImage = false;
+            }
         }
 
         [Fact]

@@ -1,11 +1,14 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using SysaLix.AfterDieCuttingInspectionSystem;
 using SysaLix.AfterDieCuttingInspectionSystem.Setting;
 using SysaLix.AfterDieCuttingInspectionSystem.Tools;
+using SysaLix.BarCodeScanner;
+using SysaLix.EVSCore.Project;
 using SysaLix.EVSLib;
 using SysaLix.EVSLib.Common;
 using SysaLix.EVSLib.Settings;
@@ -81,20 +84,59 @@ namespace SysaLix.App.Tests
         }
 
         [Fact]
-        public void SelectedCcdIndexFallsBackToTheToolThenTheCameraCount()
+        public void AToolAddedWithT101SelectedLandsInCcd1()
         {
-            var selected = typeof(FrmMain).GetProperty("SelectedCcdIndex", BindingFlags.NonPublic | BindingFlags.Instance);
-            var toolId = typeof(FrmMain).GetField("_selectedAlgorithmToolId", BindingFlags.NonPublic | BindingFlags.Instance);
-            var form = _fixture.Form;
-            Assert.Equal(2, selected.GetValue(form));
-            form.CurrentCcdIndex = 99;
-            toolId.SetValue(form, "312");
-            Assert.Equal(3, selected.GetValue(form));
-            toolId.SetValue(form, null);
-            Assert.Equal(2, selected.GetValue(form));
-            form.CurrentCcdIndex = 1;
-            Assert.Equal(1, selected.GetValue(form));
-            form.CurrentCcdIndex = 2;
+            var tiles = _fixture.Form.CurrentTileControl;
+            tiles.SelectedItem = tiles.Groups[0].Items.Single(x => (string)x.Tag == "101");
+            _fixture.Field<BarButtonItem>("biAlgorithmToolAdd").PerformClick();
+            Assert.Equal(new[] { "101", "102" }, ProjectManager.CurrentProject.GetImageProcessFlow(0).AlgorithmTools.Select(x => x.Id));
+            _fixture.Field<BarButtonItem>("bbAlgorithmToolDelete").PerformClick();
+            Assert.Equal(new[] { "101" }, ProjectManager.CurrentProject.GetImageProcessFlow(0).AlgorithmTools.Select(x => x.Id));
+        }
+
+        /// <summary>
+        /// Types text as a keyboard-type scanner does: one 8-byte report per key press and one
+        /// for its release (modifier, reserved, key code), then Enter.
+        /// </summary>
+        private static void Scan(string text)
+        {
+            foreach (var c in text + "\n")
+            {
+                var key = c == '\n' ? 0x28 : char.IsDigit(c) ? (c == '0' ? 0x27 : 0x1E + c - '1') : 0x04 + char.ToLowerInvariant(c) - 'a';
+                BarCodeManager.Scanner.OnReport(new byte[] { (byte)(char.IsUpper(c) ? 0x02 : 0), 0, (byte)key, 0, 0, 0, 0, 0 }, 8);
+                BarCodeManager.Scanner.OnReport(new byte[8], 8);
+            }
+        }
+
+        [Fact]
+        public void ScannedCodesFillTheBarCodeFieldUnlessTheyBreakTheLengthRule()
+        {
+            var project = ProjectManager.CurrentProject;
+            var listening = AppSetting.Instance.ApplicationStarupListening;
+            var barCode = _fixture.Field<BarEditItem>("beiBarCode");
+            project.SaveSetting(ProjectSettingType.BarCode, new BarCodeSetting
+            {
+                NeedToVerifyWorkpieceBarCode = true,
+                Scanner = new ScannerInfo { VenderId = 0x0C2E, ProductId = 0x0B61 },
+                Rules = new[] { new LengthRule { MinLength = 3, MaxLength = 4 } },
+            });
+            AppSetting.Instance.ApplicationStarupListening = true;
+            try
+            {
+                BarCodeManager.Init();
+                Scan("Ab12");
+                DetectionTests.WaitFor(() => Equals(barCode.EditValue, "Ab12"));
+                Scan("Ab123");
+                DetectionTests.WaitFor(() => _fixture.Field<ListBox>("lbMessage").Items.Cast<string>().Any(x => x.EndsWith("条码Ab123不符合条码规则")));
+                Assert.Equal("Ab12", barCode.EditValue);
+            }
+            finally
+            {
+                AppSetting.Instance.ApplicationStarupListening = listening;
+                project.SaveSetting(ProjectSettingType.BarCode, new BarCodeSetting());
+                File.Delete(Path.Combine(project.ProjectDir, "BarCode.json"));
+                BarCodeManager.Init();
+            }
         }
     }
 }

@@ -71,7 +71,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
         }
 
         /// <summary>
-        /// 以模态窗口编辑算法工具的输入属性，确定后保存项目
+        /// 以模态窗口编辑算法工具的输入属性，确定后保存项目；超出最小值/最大值的输入不保存
         /// </summary>
         private void OnAlgorithmToolShowModalHandler(AlgorithmToolShowModalEventNotificationData obj)
         {
@@ -105,7 +105,16 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
 
                 for (int i = 0; i < properties.Length; i++)
                 {
-                    properties[i].Value = ParsePropertyValue(properties[i].Property.ValueType, boxes[i].Text, properties[i].Value);
+                    var property = properties[i].Property;
+                    var value = ParsePropertyValue(property.ValueType, boxes[i].Text, properties[i].Value);
+                    var numeric = property.ValueType == PropertyValueType.Int || property.ValueType == PropertyValueType.Double || property.ValueType == PropertyValueType.Float;
+                    if (numeric && ((property.MinValue != null && Convert.ToDouble(value) < Convert.ToDouble(property.MinValue))
+                            || (property.MaxValue != null && Convert.ToDouble(value) > Convert.ToDouble(property.MaxValue))))
+                    {
+                        MessageCenter.Instance.Warn($"{property.Name}超出范围({property.MinValue}~{property.MaxValue})，未修改", MessageMode.ToolTip);
+                        continue;
+                    }
+                    properties[i].Value = value;
                 }
             }
             ProjectManager.CurrentProject.SaveProcessFlows();
@@ -118,7 +127,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
         private void ViewNgImage(int index)
         {
             var detectionObject = DeviceManager.Instance.DetectingObject;
-            var path = detectionObject == null ? null : MainDetectMgr.GetNgImagePath(detectionObject.Sequence, index);
+            var path = detectionObject == null ? null : MainDetectMgr.GetNgImagePath(detectionObject, index);
             if (path == null || !File.Exists(path))
             {
                 MessageCenter.Instance.Warn("没有找到该工件的NG图片", MessageMode.ToolTip);

@@ -52,8 +52,9 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
                     return;
                 }
 
-                // 全局设置只影响工作线程数和结果的显示颜色
+                // 全局设置影响工作线程数、结果的显示颜色和扫码枪的监听
                 TPLUtils.SetWorkerThreadCount(AppSetting.Instance.WorkerThreadCount);
+                BarCodeManager.Init();
                 _okPen = new Pen(AppSetting.Instance.Color4OK, 8);
                 _ngPen = new Pen(AppSetting.Instance.Color4NG, 8);
                 _ngBrush = new SolidBrush(AppSetting.Instance.Color4NG);
@@ -68,6 +69,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
             SettingManager.LoadProjectSetting();
             InitImageProcessFlow();
             DeviceManager.Instance.Init(true);
+            BarCodeManager.Init();
             AppendMessage($"当前项目:{ProjectManager.CurrentProject.Name}");
         }
     }

@@ -14,7 +14,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
     public partial class FrmMain
     {
         /// <summary>
-        /// 相机设置：打开当前项目各图像处理流程的相机设置，先显示当前选中的CCD(未选中时为第一个)
+        /// 相机设置：打开当前项目各图像处理流程的相机设置，先显示SelectedCcdIndex(从1开始)的CCD
         /// </summary>
         private void ambiCameraSetup_ItemClick(object sender, ItemClickEventArgs e)
         {
@@ -24,7 +24,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
                 return;
             }
 
-            var tabIndex = flows.Any(x => x.Index == SelectedCcdIndex) ? SelectedCcdIndex : flows[0].Index;
+            var tabIndex = flows.Any(x => x.Index == SelectedCcdIndex - 1) ? SelectedCcdIndex - 1 : flows[0].Index;
             using (var form = new FrmCameraConfig(tabIndex, flows))
             {
                 form.ShowDialog(this);

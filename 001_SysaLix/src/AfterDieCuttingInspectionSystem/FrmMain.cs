@@ -198,7 +198,6 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
                     return _selectedAlgorithmToolId.Substring(0, _selectedAlgorithmToolId.Length - 2).ParseInt();
                 }
                 // With no camera chosen and no tool selected, the camera total is returned.
-                // InitComponent also starts CurrentCcdIndex at this value.
                 return SettingManager.DeviceSetting.Cameras;
             }
         }
@@ -307,14 +306,20 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
             // The hardware starts last, after the image processing flow is ready to receive
             // frames.
             DeviceManager.Instance.Init(true);
+            BarCodeManager.Init();
         }
 
         private void InitComponent()
         {
 
-            // This starts on the "no specific camera" value taken from the camera count, which
-            // SelectedCcdIndex falls back to when no tool is selected.
-            CurrentCcdIndex = SettingManager.DeviceSetting.Cameras;
+            // This starts on 99, the "no specific camera" value, so SelectedCcdIndex falls back to
+            // the selected tool or to the camera count.
+            CurrentCcdIndex = 99;
+            if (AppSetting.Instance.ApplicationStarupFullScreen)
+            {
+                FormBorderStyle = FormBorderStyle.None;
+                WindowState = FormWindowState.Maximized;
+            }
 
             ((splitContainerControl.Panel1.Controls[0] as SimpleButton)).Click += AddAlgorithmTool;
             (splitContainerControl.Panel1.Controls[1] as SimpleButton).Click += SetAlgorithmToolSetting;
@@ -349,6 +354,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
             EventNotificationCenter.Subcribe<DetectionEventNotificationData>(OnDetectionEventHandler, ref _eventSubcribes, true);
             EventNotificationCenter.Subcribe<DeviceStateChanged>(OnDeviceStateChanged, ref _eventSubcribes, true);
             EventNotificationCenter.Subcribe<MessageEvent>(OnMessageEvent, ref _eventSubcribes, true);
+            EventNotificationCenter.Subcribe<CCDOperationNotificationData>(_ => ReloadProject(), ref _eventSubcribes, true);
 
             MainDetectMgr.BeforeDetectionStartHandler += BeforeDetectionStart;
             MainDetectMgr.AfterDetectionStartHandler += AfterDetectionStart;

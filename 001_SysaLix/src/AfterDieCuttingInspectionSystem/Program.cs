@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using SysaLix.AppUtils;
 using SysaLix.EVSCore.AlgorithmTools;
 using SysaLix.EVSCore.Camera;
 using SysaLix.EVSCore.IOController;
@@ -26,6 +27,11 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
         [STAThread]
         private static void Main()
         {
+            // 程序已在运行时不再启动第二个
+            if (WinFormUtil.ApplicationAlreadyRunning())
+            {
+                return;
+            }
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Startup.Init(PluginTypes);

@@ -16,6 +16,8 @@ namespace SysaLix.BarCodeScanner
         private HidStream _stream;
         private Thread _thread;
         private volatile bool _running;
+        private readonly StringBuilder _barCode = new StringBuilder();
+        private int _lastKey;
 
         public BarCodeScanner(HidDevice device)
         {
@@ -84,46 +86,12 @@ namespace SysaLix.BarCodeScanner
 
         private void ReadLoop()
         {
-            var barCode = new StringBuilder();
             var buffer = new byte[_stream.Device.GetMaxInputReportLength()];
-            var lastKey = 0;
             try
             {
                 while (_running)
                 {
-                    var count = _stream.Read(buffer, 0, buffer.Length);
-                    // 键盘报告：[报告ID,] 修饰键, 保留, 键码...
-                    var offset = count > 8 ? 1 : 0;
-                    if (count < offset + 3)
-                    {
-                        continue;
-                    }
-
-                    var shift = (buffer[offset] & 0x22) != 0;
-                    var key = buffer[offset + 2];
-                    // 按住不放时报告重复，键码为0表示松开
-                    if (key == lastKey)
-                    {
-                        continue;
-                    }
-
-                    lastKey = key;
-                    if (key == 0x28 || key == 0x58)
-                    {
-                        if (barCode.Length > 0)
-                        {
-                            BarCodeReceived?.Invoke(this, barCode.ToString());
-                            barCode.Clear();
-                        }
-                    }
-                    else
-                    {
-                        var c = ToChar(key, shift);
-                        if (c != '\0')
-                        {
-                            barCode.Append(c);
-                        }
-                    }
+                    OnReport(buffer, _stream.Read(buffer, 0, buffer.Length));
                 }
             }
             catch (Exception ex)
@@ -134,6 +102,45 @@ namespace SysaLix.BarCodeScanner
                 }
             }
             _running = false;
+        }
+
+        /// <summary>
+        /// 处理扫码枪发来的一个键盘报告，回车时触发BarCodeReceived
+        /// </summary>
+        public void OnReport(byte[] report, int count)
+        {
+            // 键盘报告：[报告ID,] 修饰键, 保留, 键码...
+            var offset = count > 8 ? 1 : 0;
+            if (count < offset + 3)
+            {
+                return;
+            }
+
+            var shift = (report[offset] & 0x22) != 0;
+            var key = report[offset + 2];
+            // 按住不放时报告重复，键码为0表示松开
+            if (key == _lastKey)
+            {
+                return;
+            }
+
+            _lastKey = key;
+            if (key == 0x28 || key == 0x58)
+            {
+                if (_barCode.Length > 0)
+                {
+                    BarCodeReceived?.Invoke(this, _barCode.ToString());
+                    _barCode.Clear();
+                }
+            }
+            else
+            {
+                var c = ToChar(key, shift);
+                if (c != '\0')
+                {
+                    _barCode.Append(c);
+                }
+            }
         }
 
         private static char ToChar(byte key, bool shift)

@@ -1,4 +1,11 @@
 using System;
+using System.Linq;
+using SysaLix.EVSCore.Notification;
+using SysaLix.EVSCore.Project;
+using SysaLix.EVSLib;
+using SysaLix.EVSLib.Notification;
+using SysaLix.EVSLib.Settings;
+using SysaLix.Log;
 
 namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
 {
@@ -19,13 +26,65 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
     }
 
     /// <summary>
-    /// 条码管理
+    /// 条码管理：设置了程序启动开启监听时，监听当前项目条码设置中选用的扫码枪
     /// </summary>
     public static class BarCodeManager
     {
+        private static BarCodeSetting _setting;
+
         /// <summary>
-        /// 读到条码时触发
+        /// 读到条码时触发(条码需校验时只对通过校验的条码触发)
         /// </summary>
         public static event EventHandler<BarCodeEventArgs> BarCodeEventHandler;
+
+        /// <summary>
+        /// 正在监听的扫码枪，未监听时为null
+        /// </summary>
+        public static BarCodeScanner.BarCodeScanner Scanner { get; private set; }
+
+        /// <summary>
+        /// 最近读到的有效条码
+        /// </summary>
+        public static string CurrentBarCode { get; private set; }
+
+        /// <summary>
+        /// 按全局设置和当前项目的条码设置(重新)开始监听扫码枪，程序启动和设置改变后调用
+        /// </summary>
+        public static void Init()
+        {
+            Scanner?.Stop();
+            Scanner = null;
+            _setting = ProjectManager.CurrentProject?.LoadSetting<BarCodeSetting>(ProjectSettingType.BarCode, false);
+            var info = _setting?.Scanner;
+            if (!AppSetting.Instance.ApplicationStarupListening || info == null || (info.VenderId == 0 && info.ProductId == 0))
+            {
+                return;
+            }
+
+            Scanner = new BarCodeScanner.BarCodeScanner(new BarCodeScanner.HidDevice { VendorId = info.VenderId, ProductId = info.ProductId });
+            Scanner.BarCodeReceived += OnBarCodeReceived;
+            if (!Scanner.Start())
+            {
+                SendMessage($"打开扫码枪({info.VenderId:X4}:{info.ProductId:X4})失败");
+            }
+        }
+
+        private static void OnBarCodeReceived(object sender, string barCode)
+        {
+            if ((_setting.NeedToVerifyLotBarCode || _setting.NeedToVerifyWorkpieceBarCode) && !_setting.Rules.All(x => x.Verify(barCode)))
+            {
+                SendMessage($"条码{barCode}不符合条码规则");
+                return;
+            }
+
+            CurrentBarCode = barCode;
+            BarCodeEventHandler?.Invoke(null, new BarCodeEventArgs(barCode));
+        }
+
+        private static void SendMessage(string message)
+        {
+            LoggerHelper.Warn(message);
+            EventNotificationCenter.Publish(new MessageEvent { Message = message });
+        }
     }
 }

@@ -75,6 +75,11 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
         public Bitmap Image { get; set; }
 
         /// <summary>
+        /// 保存的图片名(不含工件序号和格式)：本次检测的开始时间\[条码_]物料序号
+        /// </summary>
+        public string ImageName { get; set; }
+
+        /// <summary>
         /// 分析区域列表
         /// 用于显示
         /// </summary>

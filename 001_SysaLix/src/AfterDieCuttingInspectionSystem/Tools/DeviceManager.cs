@@ -309,6 +309,11 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
                         if (!inputs.SequenceEqual(lastInputs)
                             && PublishToSubscribers(new InputStateChanged { NewValue = inputs }))
                         {
+                            var materialPort = SettingManager.DeviceSetting.InputPort4MaterialReady;
+                            if (inputs[materialPort] && !lastInputs[materialPort])
+                            {
+                                EventNotificationCenter.Publish(new DeviceStateChanged { State = DeviceState.MaterialReady });
+                            }
                             lastInputs = inputs;
                         }
                     }

@@ -37,6 +37,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
 
         private static readonly object DetectLocker = new object();
         private static long _sequence;
+        private static string _runName = DateTime.Now.ToString("yyyyMMdd_HHmmss_fff");
         private static CancellationTokenSource _cameraLoopCts;
 
         /// <summary>
@@ -55,6 +56,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
         public static Task<int> DetectLocalImages(string[] files)
         {
             var flowCount = ProjectManager.CurrentProject.ImageProcessFlows.Count;
+            NewRun();
             return Task.Factory.StartNew(() =>
             {
                 var ordered = files.OrderBy(x => x, StringComparer.OrdinalIgnoreCase).ToArray();
@@ -79,12 +81,25 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
         }
 
         /// <summary>
-        /// 工件的NG图片路径：程序目录下 NgImages\项目名\物料序号_工件序号(从1开始).格式
+        /// 工件的NG图片路径：程序目录下 NgImages\项目名\本次检测的开始时间\物料序号_工件序号(从1开始).格式，
+        /// 设置了以条码作为图片文件名时为 条码_物料序号_工件序号.格式
         /// </summary>
-        public static string GetNgImagePath(long sequence, int index)
+        public static string GetNgImagePath(DetectionObject detectionObject, int index)
         {
-            var format = LoadProjectSetting().SaveNGImageFormat;
-            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NgImages", ProjectManager.CurrentProject.Name, $"{sequence}_{index}.{format}");
+            return GetImagePath(detectionObject, index.ToString(), LoadProjectSetting().SaveNGImageFormat);
+        }
+
+        private static string GetImagePath(DetectionObject detectionObject, string suffix, string format)
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NgImages", ProjectManager.CurrentProject.Name, $"{detectionObject.ImageName}_{suffix}.{format}");
+        }
+
+        /// <summary>
+        /// 开始一次检测(开始检测或检测本地图片)，这次的图片另存一个目录，不覆盖以前的图片
+        /// </summary>
+        private static void NewRun()
+        {
+            _runName = DateTime.Now.ToString("yyyyMMdd_HHmmss_fff");
         }
 
         private static EVSLib.Settings.ProjectSetting LoadProjectSetting()
@@ -97,8 +112,14 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
             lock (DetectLocker)
             {
                 var positions = SettingManager.ProjectSetting.WorkpiecePositions.ToList();
+                var setting = LoadProjectSetting();
                 var detectionObject = new DetectionObject(Interlocked.Increment(ref _sequence), positions.Count) { AreaInfos = positions };
+                var barCode = BarCodeManager.CurrentBarCode;
+                detectionObject.ImageName = Path.Combine(_runName, setting.UsingBarCodeAsImageFileName && !string.IsNullOrEmpty(barCode)
+                    ? $"{barCode}_{detectionObject.Sequence}"
+                    : detectionObject.Sequence.ToString());
                 DeviceManager.Instance.DetectingObject = detectionObject;
+                EventNotificationCenter.Publish(new DeviceStateChanged { State = DeviceState.Detecting });
                 // Sent synchronously, so the main window clears its canvas before the result arrives.
                 EventNotificationCenter.Send(new DetectionEventNotificationData
                 {
@@ -107,9 +128,13 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
                 });
 
                 var large = StitchHelper.Instance.Stitch(frames, out var error);
-                foreach (var frame in frames)
+                for (int i = 0; i < frames.Length; i++)
                 {
-                    frame.Dispose();
+                    if (setting.SaveRawImage)
+                    {
+                        SaveImage(frames[i], GetImagePath(detectionObject, $"CCD{i + 1}", setting.SaveRawImageFormat), setting.SaveRawImageResolution);
+                    }
+                    frames[i].Dispose();
                 }
                 if (large == null)
                 {
@@ -119,11 +144,10 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
 
                 // The results are filled in a new dictionary and set at the end, so readers of the
                 // detecting object never see it change under them.
-                var setting = LoadProjectSetting();
                 var results = new Dictionary<int, bool?>();
                 for (int i = 0; i < positions.Count; i++)
                 {
-                    var ng = large == null || DetectWorkpiece(large, positions[i], detectionObject.Sequence, i + 1, setting);
+                    var ng = large == null || DetectWorkpiece(large, positions[i], detectionObject, i + 1, setting);
                     results[i] = ng;
                     DeviceManager.Instance.Yield.Increment(ng);
                 }
@@ -132,6 +156,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
                 detectionObject.Image = large;
                 detectionObject.EndTime = DateTime.Now;
                 LoggerHelper.Info($"物料{detectionObject.Sequence}检测完成，NG:{detectionObject.IsNg}");
+                EventNotificationCenter.Publish(new DeviceStateChanged { State = detectionObject.IsNg ? DeviceState.Ng : DeviceState.Ok });
                 EventNotificationCenter.Publish(new DetectionEventNotificationData
                 {
                     Type = DetectionEventNotificationData.EventType.DetectionFinished,
@@ -146,7 +171,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
         /// 用工件所在相机流程的各算法工具检测工件区域的图像，任一工具NG则工件NG；NG时按项目设置保存工件图像
         /// </summary>
         /// <returns>是否NG</returns>
-        private static bool DetectWorkpiece(Bitmap large, AreaInfo area, long sequence, int index, EVSLib.Settings.ProjectSetting setting)
+        private static bool DetectWorkpiece(Bitmap large, AreaInfo area, DetectionObject detectionObject, int index, EVSLib.Settings.ProjectSetting setting)
         {
             if (!Instance.getArea(large, area, out var crop, PointF.Empty, BackgroundValue, WorkpieceMargin, WorkpieceMargin))
             {
@@ -160,7 +185,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
                 var ng = false;
                 foreach (var tool in flow?.AlgorithmTools.Where(x => !x.IsDisabled) ?? Enumerable.Empty<EVSCore.AlgorithmTools.IAlgorithmTool>())
                 {
-                    tool.Sequence = sequence;
+                    tool.Sequence = detectionObject.Sequence;
                     tool.SetImage((Bitmap)crop.Clone());
                     tool.Run();
                     ng |= tool.IsNg;
@@ -168,13 +193,13 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
 
                 if (ng && setting.SaveNGImage)
                 {
-                    SaveNgImage(crop, GetNgImagePath(sequence, index), setting.SaveNGImageResolution);
+                    SaveImage(crop, GetNgImagePath(detectionObject, index), setting.SaveNGImageResolution);
                 }
                 return ng;
             }
         }
 
-        private static void SaveNgImage(Bitmap image, string path, int resolution)
+        private static void SaveImage(Bitmap image, string path, int resolution)
         {
             try
             {
@@ -187,7 +212,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
             }
             catch (Exception ex)
             {
-                LoggerHelper.Error($"保存NG图片({path})出错", ex);
+                LoggerHelper.Error($"保存图片({path})出错", ex);
             }
         }
 

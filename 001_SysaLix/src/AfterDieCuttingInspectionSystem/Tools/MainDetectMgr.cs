@@ -50,6 +50,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
             }
 
             Raise(BeforeDetectionStartHandler);
+            NewRun();
             IsStarted = true;
             StartCameraLoop();
             LoggerHelper.Info("开始检测");
