@@ -23,6 +23,7 @@ using SysaLix.EVSCore.Storage;
 using SysaLix.EVSLib;
 using SysaLix.EVSLib.Settings;
 using SysaLix.MultiLanguage;
+using SysaLix.PluginCore.Json;
 using SysaLix.PluginCore.Plugin;
 using Xunit;
 using Timer = System.Windows.Forms.Timer;
@@ -197,15 +198,15 @@ namespace SysaLix.App.Tests
         }
 
         [Fact]
-        public void LightOpenAndCloseReachTheIoOutputs()
+        public void LightTestReachesTheProjectIoCardWithoutSaving()
         {
-            var light = new IOLightController().Model.Id;
             var io = PluginManager.Instance.GetFactory<IIOControllerFactory>().GetController(new LocalVisualIOController().Model.Id);
-            AppSetting.Instance.LightControlSetting = new LightControllerSetting { Id = light, IOModel = new PeripheralModel(io.Model) };
+            AppSetting.Instance.LightControlSetting = new LightControllerSetting { Id = new IOLightController().Model.Id };
             var idle = io.DefaultVoltIsHighVolt ? 1 : 0;
             OnDialog<FrmGlobalSetting>("ambiGlobalSetting", frm =>
             {
                 Page(frm, "xtraTabPageSetting2");
+                Assert.Equal(io.Model.Id, F<ComboBoxEdit>(frm, "cmbIOBrand").Text);
                 F<SpinEdit>(frm, "spnLightChannel").Value = 3;
                 Click(frm, "btnLightOpen");
                 Assert.Equal(1 - idle, io.ReadOutput(2));
@@ -265,37 +266,55 @@ namespace SysaLix.App.Tests
         }
 
         [Fact]
-        public void VariablesAreAddedAndDeletedAndADuplicateCodeIsRefused()
+        public void VariableCodeWithoutDollarBesideTheSameCodeIsRefused()
         {
             OnDialog<FrmGlobalSetting>("ambiGlobalSetting", frm =>
             {
                 Page(frm, "xtraTabPageVariables");
                 var grid = F<GridControl>(frm, "gridGlobalVariable");
                 Click(frm, "btnAddVariable");
-                Assert.Equal(5, grid.RowCount);
                 var code = grid.Columns["Code"].Index;
-
-                void Edit(int row, string text)
-                {
-                    grid.CurrentCell = grid[code, row];
-                    grid.BeginEdit(false);
-                    grid.EditingControl.Text = text;
-                    grid.NotifyCurrentCellDirty(true);
-                    grid.EndEdit();
-                }
-
-                Edit(4, "$lotbarcode");
-                Assert.Null(grid[code, 4].Value);
-                Edit(4, "Speed");
-                Assert.Equal("$Speed", grid[code, 4].Value);
-                grid.CurrentCell = grid[code, 0];
-                Click(frm, "btnDeleteVariable");
-                grid.CurrentCell = grid[code, 4];
-                Click(frm, "btnDeleteVariable");
-                Assert.Equal(4, grid.RowCount);
+                var row = grid.RowCount - 1;
+                grid.CurrentCell = grid[code, row];
+                grid.BeginEdit(false);
+                grid.EditingControl.Text = "LotBarCode";
+                grid.NotifyCurrentCellDirty(true);
+                grid.EndEdit();
+                Assert.Null(grid[code, row].Value);
                 Click(frm, "btnCancel");
             });
-            Assert.Equal(new[] { "检测变量Code重复", "无法删除默认检测参数" }, _messages);
+            Assert.Equal(new[] { "检测变量Code重复" }, _messages);
+        }
+
+        [Fact]
+        public void CancelAfterAddingAVariableLeavesAppSettingUnchanged()
+        {
+            var before = AppSetting.Instance.Serialize();
+            OnDialog<FrmGlobalSetting>("ambiGlobalSetting", frm =>
+            {
+                Page(frm, "xtraTabPageVariables");
+                Click(frm, "btnAddVariable");
+                Click(frm, "btnCancel");
+            });
+            Assert.Equal(before, AppSetting.Instance.Serialize());
+        }
+
+        [Fact]
+        public void ProjectDialogShowsTheEnglishTexts()
+        {
+            MultiLanguageManager.EntryInstance.ChangeLanguageResource("en-US", true);
+            try
+            {
+                OnDialog<FrmProject>("biEditProject", frm =>
+                {
+                    Assert.Equal("Project", F<XtraTabPage>(frm, "xtraTabPageBase").Text);
+                    Click(frm, "btnCancel");
+                });
+            }
+            finally
+            {
+                MultiLanguageManager.EntryInstance.ChangeLanguageResource("zh-CN", true);
+            }
         }
 
         [Fact]

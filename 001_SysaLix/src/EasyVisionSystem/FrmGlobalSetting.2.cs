@@ -12,6 +12,7 @@ using SysaLix.EVSLib;
 using SysaLix.EVSLib.PLC;
 using SysaLix.EVSLib.Settings;
 using SysaLix.MultiLanguage;
+using SysaLix.PluginCore.Json;
 using SysaLix.PluginCore.Plugin;
 using System;
 using System.Collections.Generic;
@@ -172,6 +173,12 @@ namespace SysaLix.EasyVisionSystem
                 return;
             }
 
+            // The prefix is added before the duplicate check, so "Speed" becomes "$Speed" and is
+            // refused beside an existing "$Speed"; "$Speed" is left as it is.
+            if (!string.IsNullOrEmpty(algorithmVariable.Code) && !algorithmVariable.Code.StartsWith("$"))
+            {
+                algorithmVariable.Code = "$" + algorithmVariable.Code;
+            }
             for (int i = 0; i < _algorithmVariables.Count; i++)
             {
                 // The match ignores case under the current culture, so "$Speed" and "$SPEED" count
@@ -183,12 +190,6 @@ namespace SysaLix.EasyVisionSystem
                     XtraMessageBox.Show("检测变量Code重复", "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-            }
-            // The prefix is added only after the duplicate check, e.g. "Speed" becomes "$Speed",
-            // and "$Speed" is left as it is.
-            if (!string.IsNullOrEmpty(algorithmVariable.Code) && !algorithmVariable.Code.StartsWith("$"))
-            {
-                algorithmVariable.Code = "$" + algorithmVariable.Code;
             }
         }
         /// <summary>
@@ -235,7 +236,8 @@ namespace SysaLix.EasyVisionSystem
             this.cmbLanguages.Properties.Items.Clear();
             var supportLangues = MultiLanguageManager.EntryInstance.SupportedLanguages;
             this.cmbLanguages.Properties.Items.AddRange(supportLangues);
-            //设定默认选择
+            //设定默认选择；取消时恢复打开时的语言
+            _language = MultiLanguageManager.EntryInstance.CurrentLanguage;
             this.cmbLanguages.SelectedIndex = this.cmbLanguages.Properties.Items.IndexOf(MultiLanguageManager.EntryInstance.CurrentLanguageResource?.ToString());
             this.ckbEnablePassword.Checked = AppSetting.Instance.PasswordEnabled;
             this.spnInterval.Value = AppSetting.Instance.EnterPasswordIntervalInMinute;
@@ -243,10 +245,10 @@ namespace SysaLix.EasyVisionSystem
             this.lytctrlSecuritySetting.Enabled = this.ckbEnablePassword.Checked;
             #endregion
             #region 全局设置
-            // The IO control setting is loaded from the current project's shared settings, not
-            // from AppSetting.
-            _ioControlSetting = ProjectManager.CurrentProject.LoadSetting<IOControlSetting>(ProjectSettingType.Shared, false);
-            _defaultSetting = AppSetting.Instance.ProjectSetting;
+            // The IO control setting is the current project's, not AppSetting's.
+            _ioControlSetting = ProjectManager.CurrentProject.LoadSetting<IOControlSetting>(ProjectSettingType.IOControl, false);
+            // 复制一份，取消时不影响全局设置；确定时写回
+            _defaultSetting = AppSetting.Instance.ProjectSetting.SerializingClone();
 
             this.spnEdtPenWidth.EditValue = _defaultSetting.PenWidth;
             this.spnEdtFontSize.EditValue = _defaultSetting.FontSize;
@@ -306,7 +308,7 @@ namespace SysaLix.EasyVisionSystem
             this.cmbLightControllerPort.Properties.DropDownRows = ports.Count;
 
             //加载光源控制器设置
-            _lightSetting = AppSetting.Instance.LightControlSetting;
+            _lightSetting = AppSetting.Instance.LightControlSetting.SerializingClone();
             this.cmbLightControllerBrand.SelectedIndex = this.cmbLightControllerBrand.Properties.Items.IndexOf(_lightSetting.Id);
             this.spnLightControllerChannels.EditValue = _lightSetting.Channels;
             this.cmbLightControllerPort.SelectedIndex = this.cmbLightControllerPort.Properties.Items.IndexOf(_lightSetting.COMPort);
@@ -409,8 +411,7 @@ namespace SysaLix.EasyVisionSystem
                 temp.Add(new AlgorithmVariable { Code = "$WorkPieceBarCodeValid", Name = "工件条码有效性", Value = true, IsDefault = true });
             }
             // BindingList wraps the list it is given, so adding or deleting rows in the grid
-            // changes _defaultSetting.Variables itself. When Variables was null, the changes go
-            // into the new list only.
+            // changes the copy's Variables, which reaches AppSetting only on OK.
             _algorithmVariables = new BindingList<AlgorithmVariable>(temp);
             BindVariableGrid();
             #endregion

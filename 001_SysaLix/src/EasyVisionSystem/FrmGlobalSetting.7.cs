@@ -192,6 +192,9 @@ namespace SysaLix.EasyVisionSystem
         /// </summary>
         private bool SaveFormData()
         {
+            // 界面编辑的是副本，确定时写回
+            AppSetting.Instance.ProjectSetting = _defaultSetting;
+            AppSetting.Instance.LightControlSetting = _lightSetting;
             AppSetting.Save();
             return true;
         }

@@ -22,7 +22,6 @@ using SysaLix.PluginCore.Plugin;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Configuration;
 using System.IO.Ports;
 using System.Windows.Forms;
 
@@ -44,6 +43,7 @@ namespace SysaLix.EasyVisionSystem
         /// </summary>
         BindingList<AlgorithmVariable> _algorithmVariables;
         object _gridViewCellOldValue;
+        string _language;//打开时的语言，取消时恢复
 
         private System.ComponentModel.IContainer components;
         private DevExpress.XtraEditors.PanelControl pnlBottomButtons;
@@ -344,7 +344,8 @@ namespace SysaLix.EasyVisionSystem
                     return;
                 }
                 // The language is switched before the UI is read and saved. If saving then fails
-                // or throws, the switch stays in effect until Cancel reloads the stored language.
+                // or throws, the switch stays in effect until Cancel restores the language the
+                // dialog opened with.
                 MultiLanguageManager
                     .ChangeLanguageResource(GetSelectedLanguage(this.cmbLanguages.Text), true);
                 GetDataFromUI();
@@ -368,9 +369,9 @@ namespace SysaLix.EasyVisionSystem
 
         private void BtnCancel_Click(object sender, EventArgs e)
         {
-            // This reapplies the language stored under the Language app setting, so a language
-            // switch made by a failed OK attempt does not outlast the dialog.
-            MultiLanguageManager.EntryInstance.ChangeLanguageResource(ConfigurationManager.AppSettings["Language"], true);
+            // This reapplies the language that was current when the dialog opened, so a previewed
+            // language does not outlast the dialog.
+            MultiLanguageManager.EntryInstance.ChangeLanguageResource(_language, true);
             this.DialogResult = DialogResult.Cancel;
             this.Close();
         }
@@ -421,8 +422,7 @@ namespace SysaLix.EasyVisionSystem
                 XtraMessageBox.Show("请先选择光源控制器", "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            // This writes the chosen port into the form's _lightSetting object, not a copy, so a
-            // test click also changes the setting object that is later saved.
+            // _lightSetting is the dialog's copy, so the test port reaches AppSetting only on OK.
             _lightSetting.COMPort = this.cmbLightControllerPort.Text;
             lightController.Setting = _lightSetting;
             // If Init fails the method returns before Uninit, so only a successful Init is paired
@@ -516,14 +516,16 @@ namespace SysaLix.EasyVisionSystem
                 this.layoutControlItemIoBrand.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
                 this.layoutControlItemLightControllerPort.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
 
-                //根据光源设置中的IO控制器的类型
-                string ioBrand = string.IsNullOrWhiteSpace(_lightSetting.IOModel.Id) ? _ioControlSetting.Model.Id : _lightSetting.IOModel.Id;
+                //根据光源设置中的IO控制器的类型，未设置时为项目的IO控制器
+                if (string.IsNullOrWhiteSpace(_lightSetting.IOModel.Id))
+                {
+                    _lightSetting.IOModel = new PeripheralModel(_ioControlSetting.Model);
+                }
                 // If the brand is not in the list, IndexOf returns -1, which leaves the IO brand
                 // combo with no selection.
-                int index = this.cmbIOBrand.Properties.Items.IndexOf(ioBrand);
+                int index = this.cmbIOBrand.Properties.Items.IndexOf(_lightSetting.IOModel.Id);
                 this.cmbIOBrand.SelectedIndex = index;
-                // ControlByIO is written straight into _lightSetting when the brand changes, not
-                // only when OK is pressed.
+                // ControlByIO and IOModel go into the dialog's copy, which reaches AppSetting on OK.
                 _lightSetting.ControlByIO = true;
             }
             else

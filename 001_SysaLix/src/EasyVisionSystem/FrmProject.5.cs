@@ -710,6 +710,7 @@ namespace SysaLix.EasyVisionSystem
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "FrmBase";
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FrmProject_FormClosed);
+            this.Shown += new System.EventHandler(this.FrmProject_Shown);
             ((System.ComponentModel.ISupportInitialize)(this.pnlBottomButtons)).EndInit();
             this.pnlBottomButtons.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.groupMainContainer)).EndInit();

@@ -17,6 +17,7 @@ using SysaLix.EVSLib.Output;
 using SysaLix.EVSLib.PLC;
 using SysaLix.EVSLib.Settings;
 using SysaLix.Log;
+using SysaLix.MultiLanguage;
 using SysaLix.PluginCore.Json;
 using SysaLix.PluginCore.Plugin;
 
@@ -561,6 +562,14 @@ namespace SysaLix.EasyVisionSystem
         private void FrmProject_FormClosed(object sender, FormClosedEventArgs e)
         {
             StopScanBarCode();
+        }
+
+        /// <summary>
+        /// 窗体以当前语言显示
+        /// </summary>
+        private void FrmProject_Shown(object sender, EventArgs e)
+        {
+            MultiLanguageManager.EntryInstance?.LoadFormResource(this);
         }
         #endregion
     }

@@ -44,7 +44,5 @@ namespace SysaLix.EVSCore.Project
         #endregion
 
         IOControl, //IO控制器参数
-
-        Shared,    //共享参数
     }
 }
