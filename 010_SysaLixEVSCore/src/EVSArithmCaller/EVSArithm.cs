@@ -7,7 +7,7 @@ namespace EVSArithmCaller
 {
     /// <summary>
     /// 图像基础算法：子图截取与回写、灰度转换、按拾取颜色（HSV）抽取
-    /// 支持8位灰度、24位和32位位图
+    /// 支持8位灰度、24位和32位位图（灰度转换支持任意像素格式）
     /// </summary>
     public class EVSArithm
     {
@@ -96,17 +96,27 @@ namespace EVSArithmCaller
         }
 
         /// <summary>
-        /// 转为8位灰度图；彩色图被替换为新的灰度图（原图释放）
+        /// 转为8位灰度图；彩色图被替换为新的灰度图（原图释放）。
+        /// 其他像素格式（1/4位、16位、调色板彩色等）先经24位转换
         /// </summary>
         public bool DIB2Gray(ref Bitmap bitmap)
         {
             if (bitmap == null)
                 return Fail("图像为空");
             var bpp = BytesPerPixel(bitmap.PixelFormat);
-            if (bpp == 0)
-                return Fail("不支持的图像格式:" + bitmap.PixelFormat);
-            if (bpp == 1)
+            if (bpp == 1 && IsGrayPalette(bitmap.Palette))
                 return true;
+            if (bpp < 3)
+            {
+                var rgb = new Bitmap(bitmap.Width, bitmap.Height, PixelFormat.Format24bppRgb);
+                using (var graphics = Graphics.FromImage(rgb))
+                {
+                    graphics.DrawImage(bitmap, new Rectangle(0, 0, rgb.Width, rgb.Height));
+                }
+                bitmap.Dispose();
+                bitmap = rgb;
+                bpp = 3;
+            }
 
             var gray = MapToGray(bitmap, bpp, (r, g, b) => Gray(r, g, b));
             bitmap.Dispose();
@@ -187,6 +197,20 @@ namespace EVSArithmCaller
                 default:
                     return 0;
             }
+        }
+
+        /// <summary>
+        /// 调色板第i项为灰度(i,i,i)时，索引即灰度值
+        /// </summary>
+        private static bool IsGrayPalette(ColorPalette palette)
+        {
+            for (int i = 0; i < palette.Entries.Length; i++)
+            {
+                var c = palette.Entries[i];
+                if (c.R != i || c.G != i || c.B != i)
+                    return false;
+            }
+            return true;
         }
 
         private static int ColorBytesPerPixel(Bitmap src)
