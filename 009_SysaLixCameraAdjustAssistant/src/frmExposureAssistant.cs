@@ -276,6 +276,7 @@ namespace SysaLix.CameraAdjustAssistant
             this.pbViewDst.SizeMode = PictureBoxSizeMode.StretchImage;
             this.pbViewDst.TabIndex = 0;
             this.pbViewDst.TabStop = false;
+            this.lblResemble.AutoSize = true;
             this.lblResemble.Font = new Font("宋体", 12f, FontStyle.Regular, GraphicsUnit.Point, 0x86);
             this.lblResemble.ForeColor = Color.White;
             this.lblResemble.Location = new Point(0x44, 9);
