@@ -12,9 +12,7 @@ namespace CommonFunc
         /// </summary>
         public static double getDistance(float[] p1, float[] p2)
         {
-            double dx = p2[0] - p1[0];
-            double dy = p2[1] - p1[1];
-            return Math.Sqrt(dx * dx + dy * dy);
+            return SysaLix.Geometry.DistanceUtility.GetDistance4Point2Point(new double[] { p1[0], p1[1] }, new double[] { p2[0], p2[1] });
         }
 
         /// <summary>
