@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Configuration;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -10,21 +12,26 @@ using SysaLix.EVSCore.Camera;
 using SysaLix.EVSCore.Common;
 using SysaLix.PluginCore;
 using SysaLix.PluginCore.Plugin;
+using SysaLix.ZMotion;
 using ValvaLio;
 
 namespace LibraryExample
 {
     /// <summary>
-    /// 库调用示例：二维码、条码、DPM、区域分析、标定，以及曝光助手
+    /// 库调用示例：二维码、条码、DPM、区域分析、标定、曝光助手，以及运动控制卡
     /// </summary>
     public static class Program
     {
         [STAThread]
         public static int Main(string[] args)
         {
+            if (args.Length == 1 && args[0] == "motion")
+            {
+                return Motion(ConfigurationManager.AppSettings["MotionCardIp"]);
+            }
             if (args.Length < 2)
             {
-                Console.WriteLine("LibraryExample qr|barcode|dpm|area|calibrate|exposure <image> [<image>...]");
+                Console.WriteLine("LibraryExample qr|barcode|dpm|area|calibrate|exposure <image> [<image>...] | LibraryExample motion");
                 return 1;
             }
             var images = args.Skip(1).Select(x => ImageUtility.ConvertToGray8(new Bitmap(x))).ToArray();
@@ -79,6 +86,74 @@ namespace LibraryExample
                     return 0;
             }
             return Fail("未知命令: " + args[0]);
+        }
+
+        /// <summary>
+        /// 运动控制卡(013)：轴参数、TABLE读写、两轴回零、到位检查与多轴位置；卡的地址为配置MotionCardIp
+        /// </summary>
+        private static int Motion(string ip)
+        {
+            if (ZMCAux.ZAux_OpenEth(ip, out var handle) != 0) return Fail("运动控制卡连接失败: " + ip);
+            try
+            {
+                var axes = new List<int> { 0, 1 };
+                foreach (var axis in axes)
+                {
+                    // 轴0、轴1的原点开关接输入2、3
+                    ZMCAux.ZAux_Direct_SetAtype(handle, axis, 1);
+                    ZMCAux.ZAux_Direct_SetDatumIn(handle, axis, 2 + axis);
+                    ZMCAux.ZAux_Direct_SetSpeed(handle, axis, 200);
+                }
+                var types = new int[4];
+                if (ZMCHelperClass.GetMultiParam(handle, "ATYPE", 4, types) != 0) return Fail("读取轴参数失败");
+                Console.WriteLine("轴类型 ATYPE(0..3): " + string.Join(" ", types));
+
+                var table = Enumerable.Range(0, 40).Select(i => i * 0.5).ToArray();
+                var read = new double[25];
+                if (ZMCHelperClass.TableWriteDouble2(handle, 1000, 40, table, 0) != 0 || ZMCHelperClass.TableReadDouble(handle, 1015, 25, read, 0) != 0)
+                {
+                    return Fail("TABLE读写失败");
+                }
+                Console.WriteLine("TABLE(1015..1039): " + string.Join(" ", read));
+
+                var failed = ZMCHelperClass.HomeWoAlarm(handle, axes, new List<int> { 4, 4 }, new uint[2]);
+                if (failed != 0 || !WaitIdle(handle, axes)) return Fail($"轴{failed}回零失败");
+                Console.WriteLine("轴0、轴1回零完成");
+
+                ZMCAux.ZAux_Direct_Single_MoveAbs(handle, 0, 100);
+                ZMCAux.ZAux_Direct_Single_MoveAbs(handle, 1, 50);
+                WaitIdle(handle, axes);
+                foreach (var axis in axes)
+                {
+                    // 卡上的BASIC程序把轴位置(IEEE浮点，占两个寄存器)写到MODBUS寄存器11000起；模拟卡上没有程序，由这里写入
+                    float mpos = 0;
+                    ZMCAux.ZAux_Direct_GetMpos(handle, axis, ref mpos);
+                    var bytes = BitConverter.GetBytes(mpos);
+                    ZMCAux.ZAux_Execute(handle, $"MODBUS_REG({11000 + axis * 2})={BitConverter.ToUInt16(bytes, 0)}", new System.Text.StringBuilder(64), 64);
+                    ZMCAux.ZAux_Execute(handle, $"MODBUS_REG({11001 + axis * 2})={BitConverter.ToUInt16(bytes, 2)}", new System.Text.StringBuilder(64), 64);
+                    Console.WriteLine($"轴{axis}到位: {(ZMCHelperClass.CheckINPos(handle, axis, 0.01) == -1 ? "是" : "否")}");
+                }
+                var positions = new float[2];
+                if (ZMCHelperClass.GetMultiMpos(handle, 0, 2, positions, 0) != 0) return Fail("读取多轴位置失败");
+                Console.WriteLine("多轴位置 MPOS(0..1): " + string.Join(" ", positions));
+                return 0;
+            }
+            finally
+            {
+                ZMCAux.ZAux_Close(handle);
+            }
+        }
+
+        private static bool WaitIdle(IntPtr handle, List<int> axes)
+        {
+            var end = DateTime.Now.AddSeconds(10);
+            int idle = 0;
+            while (axes.Any(axis => ZMCAux.ZAux_Direct_GetIfIdle(handle, axis, ref idle) != 0 || idle != -1))
+            {
+                if (DateTime.Now > end) return false;
+                System.Threading.Thread.Sleep(20);
+            }
+            return true;
         }
 
         private static int Fail(string message)
