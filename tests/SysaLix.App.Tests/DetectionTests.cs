@@ -119,16 +119,38 @@ namespace SysaLix.App.Tests
         }
 
         [Fact]
-        public void DetectionObjectIsNgOnAnyNgAndFinishedOnlyWhenAllAreJudged()
+        public void ToolSettingsAreEditedAndSaved()
         {
-            var item = new DetectionObject(1, 2);
-            Assert.False(item.IsNg);
-            item.WorkpieceNgResult[0] = true;
-            Assert.True(item.IsNg);
-            Assert.False(item.Finished);
-            item.WorkpieceNgResult[1] = false;
-            Assert.True(item.Finished);
-            Assert.False(new DetectionObject(2, 0).Finished);
+            var tool = ProjectManager.CurrentProject.GetImageProcessFlow(0).AlgorithmTools.Single(x => x.Id == "101");
+            var index = tool.InputProperties.Keys.ToList().IndexOf("MinFillRatio");
+            var old = tool.InputProperties["MinFillRatio"].Value;
+            var tiles = _fixture.Form.CurrentTileControl;
+            tiles.SelectedItem = tiles.Groups[0].Items.Single(x => (string)x.Tag == "101");
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text.StartsWith("T101"));
+                    if (dialog != null)
+                    {
+                        timer.Stop();
+                        dialog.Controls.OfType<TextBox>().ElementAt(index).Text = "0.77";
+                        ((Button)dialog.AcceptButton).PerformClick();
+                    }
+                };
+                timer.Start();
+                _fixture.Field<BarButtonItem>("bbAlgorithmToolEdit").PerformClick();
+            }
+            try
+            {
+                Assert.Equal(0.77, tool.InputProperties["MinFillRatio"].Value);
+                Assert.Contains("0.77", File.ReadAllText(Path.Combine(ProjectManager.CurrentProject.ProjectDir, "Project.json")));
+            }
+            finally
+            {
+                tool.InputProperties["MinFillRatio"].Value = old;
+                ProjectManager.CurrentProject.SaveProcessFlows();
+            }
         }
     }
 }

@@ -201,18 +201,26 @@ namespace SysaLix.App.Tests
         {
             var light = new IOLightController().Model.Id;
             var io = PluginManager.Instance.GetFactory<IIOControllerFactory>().GetController(new LocalVisualIOController().Model.Id);
+            var saved = AppSetting.Instance.LightControlSetting;
             AppSetting.Instance.LightControlSetting = new LightControllerSetting { Id = light, IOModel = new PeripheralModel(io.Model) };
             var idle = io.DefaultVoltIsHighVolt ? 1 : 0;
-            OnDialog<FrmGlobalSetting>("ambiGlobalSetting", frm =>
+            try
             {
-                Page(frm, "xtraTabPageSetting2");
-                F<SpinEdit>(frm, "spnLightChannel").Value = 3;
-                Click(frm, "btnLightOpen");
-                Assert.Equal(1 - idle, io.ReadOutput(2));
-                Click(frm, "bntLightClose");
-                Assert.Equal(idle, io.ReadOutput(2));
-                Click(frm, "btnCancel");
-            });
+                OnDialog<FrmGlobalSetting>("ambiGlobalSetting", frm =>
+                {
+                    Page(frm, "xtraTabPageSetting2");
+                    F<SpinEdit>(frm, "spnLightChannel").Value = 3;
+                    Click(frm, "btnLightOpen");
+                    Assert.Equal(1 - idle, io.ReadOutput(2));
+                    Click(frm, "bntLightClose");
+                    Assert.Equal(idle, io.ReadOutput(2));
+                    Click(frm, "btnCancel");
+                });
+            }
+            finally
+            {
+                AppSetting.Instance.LightControlSetting = saved;
+            }
             Assert.Empty(_messages);
         }
 

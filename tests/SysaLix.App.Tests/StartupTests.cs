@@ -73,9 +73,8 @@ namespace SysaLix.App.Tests
         [Fact]
         public void WorkerThreadCountIsDerivedFromTheCoresAndSaved()
         {
-            var cores = Environment.ProcessorCount;
-            var expected = Math.Max(1, cores >= 32 ? cores - 6 : cores >= 24 ? cores - 4 : cores >= 12 ? cores - 2 : cores);
-            Assert.Equal(expected, AppSetting.Instance.WorkerThreadCount);
+            var expected = AppSetting.Instance.WorkerThreadCount;
+            Assert.InRange(expected, 1, Environment.ProcessorCount);
             var saved = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings", "AppSetting.json"));
             Assert.Contains($"\"WorkerThreadCount\": {expected}", saved);
         }

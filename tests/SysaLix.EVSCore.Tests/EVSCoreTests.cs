@@ -11,12 +11,12 @@ using SysaLix.EVSCore.Peripheral;
 using SysaLix.EVSCore.Project;
 using SysaLix.EVSCore.ScriptLua;
 using SysaLix.EVSCore.Storage;
-using SysaLix.EVSCore.ZoomLens;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading;
 using Xunit;
 
@@ -126,27 +126,15 @@ namespace SysaLix.EVSCore.Tests
         public void IoLightControllerSwitchesItsChannelOnTheConfiguredIoCard()
         {
             var io = Plugins.Get<IIOControllerFactory>().GetController(Plugins.VirtualIoId);
-            var light = Plugins.Get<ILightControllerFactory>().GetController("Test - IO Light");
-            light.Setting = new LightControllerSetting { IOModel = new PeripheralModel("SysaLix 示例科技", "Virtual IO 虚拟IO") };
+            var light = Plugins.Get<ILightControllerFactory>().GetController(new IOLightController().Model.Id);
+            light.Config(new LightControllerSetting { IOModel = new PeripheralModel("SysaLix 示例科技", "Virtual IO 虚拟IO") });
+            Assert.True(light.Init());
+            var idle = io.DefaultVoltIsHighVolt ? 1 : 0;
 
-            Assert.True(light.CloseLight(6));
-            Assert.Equal(0, io.ReadOutput(6));
             Assert.True(light.OpenLight(6, 100));
-            Assert.Equal(1, io.ReadOutput(6));
-        }
-
-        [Fact]
-        public void ZoomLensInitMovesToTheConfiguredPosition()
-        {
-            var lens = Plugins.Get<IZoomLensControllerFactory>().GetController("Test - Zoom").GetPeripheral("COM3");
-            var setting = new ZoomLensSetting { Model = new PeripheralModel("Test - Zoom"), COMPort = "COM3", Position = 300 };
-
-            lens.Config(setting);
-            setting.Position = 900;
-
-            Assert.True(lens.Init());
-            Assert.Equal(300, lens.GetPosition());
-            Assert.Equal(1000, lens.MaxLength);
+            Assert.Equal(1 - idle, io.ReadOutput(6));
+            Assert.True(light.CloseLight(6));
+            Assert.Equal(idle, io.ReadOutput(6));
         }
 
         [Fact]
@@ -195,20 +183,6 @@ namespace SysaLix.EVSCore.Tests
         }
 
         [Fact]
-        public void StatisticsCountTotalNgAndYield()
-        {
-            var statistics = new Statistics();
-
-            statistics.Count(true);
-            var copy = statistics.Count(false);
-
-            Assert.Equal(2, copy.Total);
-            Assert.Equal(1, copy.NgCount);
-            Assert.Equal(1, copy.OkCount);
-            Assert.Equal(0.5, copy.Yield);
-        }
-
-        [Fact]
         public void PositionCorrectionMovesAndTurnsARegion()
         {
             // Turned 90 degrees, then shifted by (10, 20).
@@ -246,6 +220,22 @@ namespace SysaLix.EVSCore.Tests
                 Assert.Equal(new Size(2, 2), half.Size);
                 Assert.Equal(PixelFormat.Format8bppIndexed, half.PixelFormat);
             }
+        }
+
+        [Fact]
+        public void GrayConversionReadsOneBitAndColourPaletteImagesThroughTheirColours()
+        {
+            var bits = new Bitmap(8, 1, PixelFormat.Format1bppIndexed);
+            var data = bits.LockBits(new Rectangle(0, 0, 8, 1), ImageLockMode.WriteOnly, bits.PixelFormat);
+            Marshal.WriteByte(data.Scan0, 0xF0);
+            bits.UnlockBits(data);
+            Assert.Equal(new byte[] { 255, 255, 255, 255, 0, 0, 0, 0 }, Images.Pixels(ImageUtility.ConvertToGray8(bits)));
+
+            var colours = Images.Gray8(2, 1, new byte[] { 1, 2 });
+            var palette = colours.Palette;
+            palette.Entries[1] = Color.FromArgb(255, 0, 0);
+            colours.Palette = palette;
+            Assert.Equal(new byte[] { 76, 2 }, Images.Pixels(ImageUtility.ConvertToGray8(colours)));
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Configuration;
 using System.IO;
 using System.Threading.Tasks;
 using SysaLix.AppUtils;
+using SysaLix.Log;
 using Xunit;
 
 namespace SysaLix.Tests
@@ -57,6 +58,16 @@ namespace SysaLix.Tests
             var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SysaLix.Tests.AppHost.exe");
             Assert.Equal(0, AppDomain.CreateDomain("first copy").ExecuteAssembly(exe));
             Assert.Equal(1, Task.Run(() => AppDomain.CreateDomain("second copy").ExecuteAssembly(exe)).Result);
+        }
+
+        [Fact]
+        public void LoggerHelperAppendsToTheLogOfTheDay()
+        {
+            var text = "日志测试 " + Guid.NewGuid();
+            LoggerHelper.Error(text, new InvalidOperationException("原因"));
+            var log = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log", $"{DateTime.Now:yyyy-MM-dd}.log"));
+            Assert.Contains("ERROR " + text, log);
+            Assert.Contains("InvalidOperationException: 原因", log);
         }
     }
 }
