@@ -201,19 +201,27 @@ namespace SysaLix.App.Tests
         public void LightTestReachesTheProjectIoCardWithoutSaving()
         {
             var io = PluginManager.Instance.GetFactory<IIOControllerFactory>().GetController(new LocalVisualIOController().Model.Id);
+            var saved = AppSetting.Instance.LightControlSetting;
             AppSetting.Instance.LightControlSetting = new LightControllerSetting { Id = new IOLightController().Model.Id };
             var idle = io.DefaultVoltIsHighVolt ? 1 : 0;
-            OnDialog<FrmGlobalSetting>("ambiGlobalSetting", frm =>
+            try
             {
-                Page(frm, "xtraTabPageSetting2");
-                Assert.Equal(io.Model.Id, F<ComboBoxEdit>(frm, "cmbIOBrand").Text);
-                F<SpinEdit>(frm, "spnLightChannel").Value = 3;
-                Click(frm, "btnLightOpen");
-                Assert.Equal(1 - idle, io.ReadOutput(2));
-                Click(frm, "bntLightClose");
-                Assert.Equal(idle, io.ReadOutput(2));
-                Click(frm, "btnCancel");
-            });
+                OnDialog<FrmGlobalSetting>("ambiGlobalSetting", frm =>
+                {
+                    Page(frm, "xtraTabPageSetting2");
+                    Assert.Equal(io.Model.Id, F<ComboBoxEdit>(frm, "cmbIOBrand").Text);
+                    F<SpinEdit>(frm, "spnLightChannel").Value = 3;
+                    Click(frm, "btnLightOpen");
+                    Assert.Equal(1 - idle, io.ReadOutput(2));
+                    Click(frm, "bntLightClose");
+                    Assert.Equal(idle, io.ReadOutput(2));
+                    Click(frm, "btnCancel");
+                });
+            }
+            finally
+            {
+                AppSetting.Instance.LightControlSetting = saved;
+            }
             Assert.Empty(_messages);
         }
 
