@@ -178,6 +178,18 @@ namespace DevExpress.XtraEditors
             base.OnValueChanged(e);
             EditValueChanged?.Invoke(this, e);
         }
+
+        /// <summary>
+        /// Mono marks the value it shows as not typed and clears the mark on the text change that
+        /// follows; a value shown with unchanged text leaves the mark, and the next typed text was
+        /// then never parsed. Cleared here, typed text is committed when the value is read or the
+        /// editor is left.
+        /// </summary>
+        protected override void UpdateEditText()
+        {
+            base.UpdateEditText();
+            ChangingText = false;
+        }
     }
 
     public class ComboBoxEdit : ComboBox, BaseEdit
@@ -582,6 +594,16 @@ namespace DevExpress.XtraEditors
             TickStyle = TickStyle.None;
             Properties.Changed = ApplyProperties;
             ApplyProperties();
+            // Mono's TrackBar raises ValueChanged without calling OnValueChanged, so the value is
+            // followed through the event.
+            ValueChanged += (sender, e) =>
+            {
+                if (!_applying)
+                {
+                    _value = base.Value;
+                }
+                EditValueChanged?.Invoke(this, e);
+            };
         }
 
         public RepositoryItemTrackBar Properties { get; } = new RepositoryItemTrackBar();
@@ -630,15 +652,6 @@ namespace DevExpress.XtraEditors
             _applying = false;
         }
 
-        protected override void OnValueChanged(EventArgs e)
-        {
-            if (!_applying)
-            {
-                _value = base.Value;
-            }
-            base.OnValueChanged(e);
-            EditValueChanged?.Invoke(this, e);
-        }
     }
 
     public class ZoomTrackBarControl : TrackBarControl
