@@ -140,14 +140,18 @@ namespace SysaLix.EasyVisionSystem.UserControls
                 var camera = PluginManager.Instance.GetFactory<ICameraControllerFactory>().GetController(model.Id)?.GetPeripheral(id);
                 if (camera != null)
                 {
-                    // A camera newly chosen takes this page's config and is connected and started, so
-                    // it can be grabbed from.
+                    // A camera newly chosen takes this page's config with its own image size (an
+                    // empty ROI is the full frame) and is connected and started, so it can be
+                    // grabbed from.
+                    CameraConfig.CameraParamInfo.ROI = camera.Connected ? new System.Drawing.Rectangle(0, 0, (int)camera.Width, (int)camera.Height) : System.Drawing.Rectangle.Empty;
                     camera.Config = CameraConfig;
                     if (!camera.Connected)
                     {
                         camera.Init();
                     }
                     Camera = camera;
+                    txtImageWidth.Text = CameraConfig.CameraParamInfo.ROI.Width.ToString();
+                    txtImageHeight.Text = CameraConfig.CameraParamInfo.ROI.Height.ToString();
                 }
             }
 

@@ -295,6 +295,11 @@ namespace SysaLix.EasyVisionSystem.UserControls
         private static LayoutControlItem AddItem(LayoutControl layout, Control control, string text, int column, int row, int x = 0, int width = 220)
         {
             control.Location = new Point(100 + column * 240 + x, 8 + row * 30);
+            // A track bar keeps the row's height, so it covers no control of the rows below.
+            if (control is TrackBarControl trackBar)
+            {
+                trackBar.Properties.AutoSize = false;
+            }
             control.Size = new Size(width, 24);
             layout.Controls.Add(control);
             var item = new LayoutControlItem() { Name = "item" + control.Name, Control = control, Text = text, TextVisible = !string.IsNullOrEmpty(text) };

@@ -377,6 +377,7 @@ namespace SysaLix.EasyVisionSystem.UserControls
             UpdateCameraTrigger();
             UpdateCameraLight();
             UpdateZoomLens();
+            CameraConfig.LengthPerPixel = txtLengthPerPixel.Text.ParseFloat(CameraConfig.LengthPerPixel);
             // The camera gets a serialised copy with an "-Clone" suffix on its Id, so later edits
             // to CameraConfig reach the camera only through another call here.
             var cloneConfig = CameraConfig.SerializingClone();
