@@ -87,7 +87,8 @@ namespace SysaLix.EVSCore.Camera.Default
             {
                 // Each subfolder becomes a camera; with no subfolders the root folder itself is
                 // the single default camera.
-                var dirs = Directory.GetDirectories(CameraConstants.LocalFileCameraFolder);
+                // Numbered in name order, which GetDirectories does not give on every system.
+                var dirs = Directory.GetDirectories(CameraConstants.LocalFileCameraFolder).OrderBy(x => x, StringComparer.OrdinalIgnoreCase).ToArray();
                 if (dirs.Length == 0)
                 {
                     result.Add(new LocalFileCameraInfo()
