@@ -4,13 +4,16 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
+using SysaLix.EVSCore.AlgorithmTools;
 using SysaLix.EVSCore.Notification;
 using SysaLix.EVSCore.Preprocessor;
+using SysaLix.PluginCore.Plugin;
 
 namespace SysaLix.EasyVisionSystem
 {
     /// <summary>
-    /// 图像预处理编辑弹出窗：启用/停用、删除预处理器，预览效果(发送PreprocessorPreviewNotification)
+    /// 图像预处理编辑弹出窗：添加、启用/停用、删除预处理器，预览效果(发送PreprocessorPreviewNotification)
     /// </summary>
     public class FrmPopupPreprocessor : XtraForm
     {
@@ -42,8 +45,28 @@ namespace SysaLix.EasyVisionSystem
                 _lstPreprocessors.Items.RemoveAt(index);
             };
             bar.Controls.AddRange(new Control[] { btnCancel, btnOK, btnPreview, btnDelete });
+
+            // 添加：程序提供的预处理器(可见的)
+            var factory = PluginManager.Instance.GetFactory<IAlgorithmControllerFactory>();
+            var infos = factory.PreprocessorInfos.Where(x => x.Visible).OrderBy(x => x.Sequence).ToArray();
+            var addBar = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34 };
+            var cmbPreprocessor = new ComboBoxEdit { Name = "cmbPreprocessor", Width = 150 };
+            cmbPreprocessor.Properties.TextEditStyle = TextEditStyles.DisableTextEditor;
+            cmbPreprocessor.Properties.Items.AddRange(infos.Select(x => x.Name).ToArray());
+            cmbPreprocessor.SelectedIndex = infos.Length > 0 ? 0 : -1;
+            var btnAdd = new SimpleButton { Name = "btnAdd", Text = "添加" };
+            btnAdd.Click += (sender, e) =>
+            {
+                var index = cmbPreprocessor.SelectedIndex;
+                if (index < 0) return;
+                var preprocessor = factory.GetPreprocessor(infos[index].Code);
+                _preprocessors.Add(preprocessor);
+                _lstPreprocessors.Items.Add(preprocessor.Name, preprocessor.IsActive);
+            };
+            addBar.Controls.AddRange(new Control[] { cmbPreprocessor, btnAdd });
             Controls.Add(_lstPreprocessors);
             Controls.Add(bar);
+            Controls.Add(addBar);
             AcceptButton = btnOK;
             CancelButton = btnCancel;
         }
