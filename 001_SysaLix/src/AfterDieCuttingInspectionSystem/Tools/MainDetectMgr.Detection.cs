@@ -13,6 +13,7 @@ using SysaLix.EVSCore.IOController;
 using SysaLix.EVSCore.Notification;
 using SysaLix.EVSCore.Project;
 using SysaLix.EVSLib;
+using SysaLix.EVSLib.Cameras;
 using SysaLix.EVSLib.Notification;
 using SysaLix.Log;
 using static AnalyseArea.Environment;
@@ -229,22 +230,23 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
             var frames = new Bitmap[flows.Count];
             for (int i = 0; i < flows.Count; i++)
             {
+                // Grabbed as camera setup grabs, by the trigger settings of the camera's config,
+                // and preprocessed by that config's preprocessors as their preview shows.
                 var camera = flows[i].Camera;
-                var result = camera == null
-                    ? new OperationResult<Bitmap> { Success = false, Message = "没有相机" }
-                    : camera.SoftTrigger()
-                        ? camera.FetchImage((uint)(camera.Config?.TriggerInfo?.FetchTimeoutInMs ?? 1000))
-                        : new OperationResult<Bitmap> { Success = false, Message = "软触发失败" };
-                if (!result.Success)
+                var config = camera?.Config;
+                var result = CameraCaptureImageMgr.FetchSingleImage(new FetchSingleImageParam(flows[i].Index, 0, false, false), camera, config);
+                var processed = result.Success ? config.Preprocessors.Run(result.Data.BitmapImage, null, null) : null;
+                if (processed?.Success != true)
                 {
-                    SendMessage($"CCD{flows[i].Index + 1}取图失败:{result.Message}");
+                    SendMessage($"CCD{flows[i].Index + 1}取图失败:{processed?.Message ?? result.Message}");
+                    result.Data?.Dispose();
                     foreach (var frame in frames)
                     {
                         frame?.Dispose();
                     }
                     return null;
                 }
-                frames[i] = result.Data;
+                frames[i] = processed.Data;
             }
             return frames;
         }
