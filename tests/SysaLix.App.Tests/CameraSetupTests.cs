@@ -109,9 +109,12 @@ namespace SysaLix.App.Tests
                     Get<SimpleButton>(form, "btnFetch").PerformClick();
                     var image = Get<Canvas>(form, "_canvas").Image;
                     Assert.Equal(640, image.Width);
+                    // The sliders are moved as the mouse moves them, through the track bar itself.
+                    ((TrackBar)Get<ZoomTrackBarControl>(form, "zoomImageBar")).Value = 5000;
+                    Assert.Equal(0.5f, Get<Canvas>(form, "_canvas").Scale);
                     var view = FocusedView(form);
                     Get<SpinEdit>(view, "spnedtExposure").Value = 5000;
-                    Get<SpinEdit>(view, "spnedtGain").Value = 3;
+                    ((TrackBar)Get<TrackBarControl>(view, "trackBarGain")).Value = 3;
                     Get<SimpleButton>(form, "btnOK").PerformClick();
                 });
 
@@ -133,12 +136,98 @@ namespace SysaLix.App.Tests
         }
 
         [Fact]
+        public void TypedSpinValuesAreTheOnesSaved()
+        {
+            try
+            {
+                OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
+                {
+                    var view = FocusedView(form);
+                    Get<XtraTabControl>(view, "xtraTabControlCamera").SelectedTabPageIndex = 1;
+                    // Typed as a user does after selecting all: into the editor's text box.
+                    Get<SpinEdit>(view, "spnedtSingalNeglectCount").Controls.OfType<TextBox>().Single().Text = "2";
+                    Get<SpinEdit>(view, "spinDetectThreadCount").Controls.OfType<TextBox>().Single().Text = "3";
+                    Get<SimpleButton>(form, "btnOK").PerformClick();
+                });
+
+                var flow = ProjectManager.CurrentProject.GetImageProcessFlow(0);
+                Assert.Equal(2, flow.SingalNeglectCount);
+                Assert.Equal(3, flow.DetectThreadCount);
+            }
+            finally
+            {
+                var flow = ProjectManager.CurrentProject.GetImageProcessFlow(0);
+                flow.SingalNeglectCount = 0;
+                flow.DetectThreadCount = 1;
+                flow.CameraConfigs[0].TriggerInfo.IgnoreSingalCount = 0;
+                ProjectManager.CurrentProject.SaveProcessFlows();
+            }
+        }
+
+        [Fact]
+        public void PreprocessorAddedInThePopupChangesThePreviewAndTheDetectedFrame()
+        {
+            try
+            {
+                OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
+                {
+                    Get<SimpleButton>(form, "btnFetch").PerformClick();
+                    var canvas = Get<Canvas>(form, "_canvas");
+                    // The sample images are gray 230 around gray 60 workpieces.
+                    Assert.Equal(230, canvas.Image.GetPixel(10, 10).R);
+                    var view = FocusedView(form);
+                    Exception error = null;
+                    var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                    timer.Tick += (sender, e) =>
+                    {
+                        var popup = Application.OpenForms.OfType<FrmPopupPreprocessor>().FirstOrDefault(x => x.Visible);
+                        if (popup == null) return;
+                        timer.Dispose();
+                        try
+                        {
+                            var combo = (ComboBoxEdit)popup.Controls.Find("cmbPreprocessor", true).Single();
+                            combo.SelectedIndex = combo.Properties.Items.IndexOf("灰度阈值");
+                            ((SimpleButton)popup.Controls.Find("btnAdd", true).Single()).PerformClick();
+                            ((SimpleButton)popup.Controls.Find("btnPreview", true).Single()).PerformClick();
+                            for (var i = 0; i < 100 && canvas.Image.GetPixel(10, 10).R == 230; i++)
+                            {
+                                Application.DoEvents();
+                                Thread.Sleep(10);
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            error = ex;
+                        }
+                        popup.DialogResult = DialogResult.OK;
+                    };
+                    timer.Start();
+                    Get<XtraTabControl>(view, "xtraTabControlCamera").SelectedTabPage = Get<XtraTabPage>(view, "tbpgPreProcessors");
+                    if (error != null) throw new Exception("in the popup", error);
+                    Assert.Equal(255, canvas.Image.GetPixel(10, 10).R);
+                    Get<SimpleButton>(form, "btnOK").PerformClick();
+                });
+
+                var item = DetectionTests.DetectFromCameras(_fixture);
+                // CCD1's frame is thresholded, CCD2's (its right half) is not.
+                Assert.Equal(255, item.Image.GetPixel(10, 10).R);
+                Assert.Equal(230, item.Image.GetPixel(item.Image.Width - 10, 10).R);
+            }
+            finally
+            {
+                var flow = ProjectManager.CurrentProject.GetImageProcessFlow(0);
+                flow.CameraConfigs[0].Preprocessors.Clear();
+                flow.Camera.Config.Preprocessors.Clear();
+                ProjectManager.CurrentProject.SaveProcessFlows();
+            }
+        }
+
+        [Fact]
         public void CcdsAreAddedAndDeletedFromTheHeaderButtonsAndSaved()
         {
             var project = ProjectManager.CurrentProject;
             var operations = new System.Collections.Generic.List<CCDOperationNotificationData.OperationType>();
             var subscription = EventNotificationCenter.Subcribe<CCDOperationNotificationData>(x => operations.Add(x.Type));
-            project.AllowModifyImageProcessFlowConfigNumber = true;
             try
             {
                 OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
@@ -164,7 +253,6 @@ namespace SysaLix.App.Tests
             finally
             {
                 EventNotificationCenter.UnSubscribe(subscription);
-                project.AllowModifyImageProcessFlowConfigNumber = false;
                 project.DeleteProcessFlow(3);
                 project.SaveProcessFlows();
             }
@@ -183,8 +271,10 @@ namespace SysaLix.App.Tests
                     Assert.NotEmpty(Get<ComboBoxEdit>(view, "cmbModel").Properties.Items);
                     Assert.NotEmpty(Get<ComboBoxEdit>(view, "cmbID").Properties.Items);
                     Assert.Equal("HikVision", view.Camera.Model.Brand);
+                    // The simulated camera's own size, not the LocalFile camera's 640 x 480.
+                    Assert.Equal("1280", Get<TextEdit>(view, "txtImageWidth").Text);
                     Get<SimpleButton>(form, "btnFetch").PerformClick();
-                    Assert.Equal((int)view.Camera.Width, Get<Canvas>(form, "_canvas").Image.Width);
+                    Assert.Equal(1280, Get<Canvas>(form, "_canvas").Image.Width);
                     Get<SimpleButton>(form, "btnCancel").PerformClick();
                 });
             }
@@ -231,6 +321,7 @@ namespace SysaLix.App.Tests
                 Assert.Equal(1200, Get<TrackBarControl>(view, "trkbZoomLensPosition").Value);
                 Get<SimpleButton>(view, "btnZoomLensGoHome").PerformClick();
                 Assert.Equal(0, lens.GetPosition());
+                Assert.Equal(0m, Get<SpinEdit>(view, "spnZoomLensPosition").Value);
             });
         }
 
@@ -259,10 +350,16 @@ namespace SysaLix.App.Tests
                     var view = FocusedView(form);
                     Get<SimpleButton>(view, "btnLengthPerPixelDetection").PerformClick();
                     Assert.Equal(0.05, double.Parse(Get<TextEdit>(view, "txtLengthPerPixel").Text), 6);
+                    Get<SimpleButton>(form, "btnOK").PerformClick();
                 });
+                Assert.Equal(0.05f, ProjectManager.CurrentProject.GetImageProcessFlow(0).CameraConfigs[0].LengthPerPixel);
+                var json = File.ReadAllText(Path.Combine(ProjectManager.CurrentProject.ProjectDir, "Project.json"));
+                Assert.Contains("\"LengthPerPixel\": 0.05", json);
             }
             finally
             {
+                ProjectManager.CurrentProject.GetImageProcessFlow(0).CameraConfigs[0].LengthPerPixel = 1;
+                ProjectManager.CurrentProject.SaveProcessFlows();
                 File.Delete(file);
                 camera.Start();
             }

@@ -24,7 +24,7 @@ namespace SysaLix.App.Tests
             _ = fixture.Form.Handle;
         }
 
-        private static void WaitFor(Func<bool> done)
+        internal static void WaitFor(Func<bool> done)
         {
             var end = DateTime.Now.AddSeconds(20);
             while (!done() && DateTime.Now < end)
@@ -35,12 +35,12 @@ namespace SysaLix.App.Tests
             Assert.True(done());
         }
 
-        private DetectionObject DetectFromCameras()
+        internal static DetectionObject DetectFromCameras(MainWindowFixture fixture)
         {
             var before = DeviceManager.Instance.DetectingObject;
-            _fixture.Field<BarButtonItem>("biStartDetection").PerformClick();
+            fixture.Field<BarButtonItem>("biStartDetection").PerformClick();
             WaitFor(() => DeviceManager.Instance.DetectingObject != before && DeviceManager.Instance.DetectingObject.Finished);
-            _fixture.Field<BarButtonItem>("biStopDetection").PerformClick();
+            fixture.Field<BarButtonItem>("biStopDetection").PerformClick();
             return DeviceManager.Instance.DetectingObject;
         }
 
@@ -49,7 +49,7 @@ namespace SysaLix.App.Tests
         [Fact]
         public void CameraDetectionMarksCleanItemsOkAndDefectiveItemsNg()
         {
-            var item = DetectFromCameras();
+            var item = DetectFromCameras(_fixture);
             Assert.False(MainDetectMgr.IsStarted);
             Assert.Equal(new bool?[] { false, true, true, false }, Results(item));
         }
@@ -76,7 +76,7 @@ namespace SysaLix.App.Tests
         [Fact]
         public void ClearingStatisticsResetsCountsAndLabels()
         {
-            DetectFromCameras();
+            DetectFromCameras(_fixture);
             _fixture.Field<BarButtonItem>("biClearStatisticsInfoLink").PerformClick();
             Assert.Equal(0, DeviceManager.Instance.Yield.Total);
             Assert.Equal("0", _fixture.Field<LabelControl>("lcTotalCount").Text);
@@ -86,7 +86,7 @@ namespace SysaLix.App.Tests
         [Fact]
         public void NgImageOfTheFirstNgWorkpieceOpens()
         {
-            var item = DetectFromCameras();
+            var item = DetectFromCameras(_fixture);
             Assert.True(File.Exists(MainDetectMgr.GetNgImagePath(item.Sequence, 2)));
             Assert.False(File.Exists(MainDetectMgr.GetNgImagePath(item.Sequence, 1)));
             _fixture.Field<BarButtonItem>("btnViewNgImage").PerformClick();

@@ -92,6 +92,8 @@ namespace SysaLix.EVSCore.Tests
                 var cameras = factory.GetController("LocalFile - Generic").GetConnectedCameras();
 
                 Assert.Equal(2, cameras.Length);
+                // Numbered in name order (TrivalId-001 is A), whatever order the folders are listed in.
+                Assert.Equal(new[] { "A", "B" }, cameras.OrderBy(x => x.Id).Select(x => Path.GetFileName(((LocalFileCamera)x).BaseDir)));
                 foreach (LocalFileCamera camera in cameras)
                 {
                     Assert.True(camera.Init().Success);
