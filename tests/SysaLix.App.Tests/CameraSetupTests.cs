@@ -273,6 +273,7 @@ namespace SysaLix.App.Tests
                     Assert.Equal("HikVision", view.Camera.Model.Brand);
                     // The simulated camera's own size, not the LocalFile camera's 640 x 480.
                     Assert.Equal("1280", Get<TextEdit>(view, "txtImageWidth").Text);
+                    Assert.Equal("1024", Get<TextEdit>(view, "txtImageHeight").Text);
                     Get<SimpleButton>(form, "btnFetch").PerformClick();
                     Assert.Equal(1280, Get<Canvas>(form, "_canvas").Image.Width);
                     Get<SimpleButton>(form, "btnCancel").PerformClick();

@@ -150,8 +150,9 @@ namespace SysaLix.EasyVisionSystem.UserControls
                         camera.Init();
                     }
                     Camera = camera;
-                    txtImageWidth.Text = CameraConfig.CameraParamInfo.ROI.Width.ToString();
-                    txtImageHeight.Text = CameraConfig.CameraParamInfo.ROI.Height.ToString();
+                    var size = CameraConfig.CameraParamInfo.ROI.Size;
+                    txtImageWidth.Text = size.Width.ToString();
+                    txtImageHeight.Text = size.Height.ToString();
                 }
             }
 
