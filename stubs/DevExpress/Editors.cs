@@ -651,7 +651,6 @@ namespace DevExpress.XtraEditors
             base.Value = Math.Max(Minimum, Math.Min(Maximum, _value));
             _applying = false;
         }
-
     }
 
     public class ZoomTrackBarControl : TrackBarControl
