@@ -39,12 +39,12 @@ namespace SysaLix.App.Tests
             Assert.True(done());
         }
 
-        private DetectionObject DetectFromCameras()
+        internal static DetectionObject DetectFromCameras(MainWindowFixture fixture)
         {
             var before = DeviceManager.Instance.DetectingObject;
-            _fixture.Field<BarButtonItem>("biStartDetection").PerformClick();
+            fixture.Field<BarButtonItem>("biStartDetection").PerformClick();
             WaitFor(() => DeviceManager.Instance.DetectingObject != before && DeviceManager.Instance.DetectingObject.Finished);
-            _fixture.Field<BarButtonItem>("biStopDetection").PerformClick();
+            fixture.Field<BarButtonItem>("biStopDetection").PerformClick();
             return DeviceManager.Instance.DetectingObject;
         }
 
@@ -53,7 +53,7 @@ namespace SysaLix.App.Tests
         [Fact]
         public void CameraDetectionMarksCleanItemsOkAndDefectiveItemsNg()
         {
-            var item = DetectFromCameras();
+            var item = DetectFromCameras(_fixture);
             Assert.False(MainDetectMgr.IsStarted);
             Assert.Equal(new bool?[] { false, true, true, false }, Results(item));
         }
@@ -80,7 +80,7 @@ namespace SysaLix.App.Tests
         [Fact]
         public void ClearingStatisticsResetsCountsAndLabels()
         {
-            DetectFromCameras();
+            DetectFromCameras(_fixture);
             _fixture.Field<BarButtonItem>("biClearStatisticsInfoLink").PerformClick();
             Assert.Equal(0, DeviceManager.Instance.Yield.Total);
             Assert.Equal("0", _fixture.Field<LabelControl>("lcTotalCount").Text);
@@ -90,7 +90,7 @@ namespace SysaLix.App.Tests
         [Fact]
         public void NgImageOfTheFirstNgWorkpieceOpens()
         {
-            var item = DetectFromCameras();
+            var item = DetectFromCameras(_fixture);
             Assert.True(File.Exists(MainDetectMgr.GetNgImagePath(item, 2)));
             Assert.False(File.Exists(MainDetectMgr.GetNgImagePath(item, 1)));
             _fixture.Field<BarButtonItem>("btnViewNgImage").PerformClick();
@@ -126,7 +126,7 @@ namespace SysaLix.App.Tests
         public void StatePanelLightsNgForAnNgItemAndMaterialReadyFromTheSensor()
         {
             var buttons = _fixture.Field<Panel>("pnlDeviceState").Controls.OfType<Button>();
-            Assert.True(DetectFromCameras().IsNg);
+            Assert.True(DetectFromCameras(_fixture).IsNg);
             WaitFor(() => buttons.Single(x => x.Tag.ToString() == "6").ImageIndex == 2);
             var material = SettingManager.DeviceSetting.InputPort4MaterialReady;
             ZMCAux.SetSimulatedInput(material, true);
@@ -147,11 +147,11 @@ namespace SysaLix.App.Tests
             setting.SaveRawImage = true;
             try
             {
-                var first = DetectFromCameras();
+                var first = DetectFromCameras(_fixture);
                 var firstNgImage = MainDetectMgr.GetNgImagePath(first, 2);
                 var raw = Path.Combine(Path.GetDirectoryName(firstNgImage), $"{first.Sequence}_CCD2.{setting.SaveRawImageFormat}");
                 Assert.Equal(480, ImageUtility.LoadBitmapFromFile(raw).Height);
-                var second = DetectFromCameras();
+                var second = DetectFromCameras(_fixture);
                 Assert.NotEqual(Path.GetDirectoryName(firstNgImage), Path.GetDirectoryName(MainDetectMgr.GetNgImagePath(second, 2)));
                 Assert.True(File.Exists(firstNgImage));
             }
