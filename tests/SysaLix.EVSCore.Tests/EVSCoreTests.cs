@@ -140,27 +140,30 @@ namespace SysaLix.EVSCore.Tests
         }
 
         [Fact]
-        public void AlgorithmToolFromAPluginRunsItsPreprocessorChainOnTheSearchRegion()
+        public void AlgorithmToolFromThePluginsRunsItsPreprocessorChain()
         {
+            // A dark 20x20 workpiece (100) with a lighter 6x8 notch (150) in its left side on a
+            // back light (220): only a threshold between 100 and 150 shows the notch.
+            var pixels = Enumerable.Repeat((byte)220, 40 * 40).ToArray();
+            for (int y = 10; y < 30; y++)
+                for (int x = 10; x < 30; x++)
+                    pixels[y * 40 + x] = (byte)(x < 16 && y >= 16 && y < 24 ? 150 : 100);
             var factory = Plugins.Get<IAlgorithmControllerFactory>();
-            Assert.Contains(factory.AlgorithmToolInfos, x => x.Code == "TestMeanGray");
-            var tool = Assert.IsType<MeanGrayTool>(factory.GetAlgorithm("TestMeanGray"));
+            var tool = Assert.IsType<AreaAnalysisAlgorithmTool>(factory.GetAlgorithm("AreaAnalysis"));
             tool.Id = "101";
             tool.Sequence = 7;
-            tool.Preprocessors.AddPreprocessors(new List<Preprocessor.IPreprocessor> { factory.GetPreprocessor("TestInvert") });
-            tool.CanvasTools.Add(new CanvasToolInfo
-            {
-                RoiMode = CanvasToolMode.Search,
-                RoiData = new SetRectRoi { Location = new PointF(2, 2), Width = 4, Height = 4 }
-            });
-            tool.OutputProperties["Mean"].HighLimit = 100.0;
-            tool.SetImage(Images.Gray8(8, 4, 50));
+            tool.SetImage(Images.Gray8(40, 40, pixels));
+            Assert.True(tool.Run().Success);
+            Assert.False(tool.IsNg);
 
+            var threshold = factory.GetPreprocessor("GrayThreshold");
+            threshold.InputProperties[Preprocessor.GrayThresholdPreprocessor.Threshold].Value = 128;
+            tool.Preprocessors.AddPreprocessors(new List<Preprocessor.IPreprocessor> { threshold });
+            tool.SetImage(Images.Gray8(40, 40, pixels));
             var result = tool.Run();
 
             Assert.True(result.Success, result.Message);
-            Assert.Equal(new byte[] { 205, 205, 205, 205, 50, 50, 50, 50 }, Images.Pixels(tool.Image).Take(8));
-            Assert.Equal(127.5, tool.OutputProperties["Mean"].Value);
+            Assert.Equal(new byte[] { 255, 0 }, Images.Pixels(tool.Image).Skip(20 * 40 + 15).Take(2));
             Assert.True(tool.IsNg);
             Assert.Equal(1, tool.YieldStatistics.NgCount);
             Assert.Equal(true, EVSDataMgr.GetLuaNode("T101.NG", "7").Value);
@@ -169,19 +172,19 @@ namespace SysaLix.EVSCore.Tests
         [Fact]
         public void DataTreeKeepsToolOutputsUnderTheToolSequence()
         {
-            var tool = new MeanGrayTool { Id = "201", Sequence = 424242 };
-            var mean = tool.OutputProperties["Mean"];
-            mean.Value = 42.5;
-            mean.HighLimit = 100.0;
+            var tool = new AreaAnalysisAlgorithmTool { Id = "201", Sequence = 424242 };
+            var fill = tool.OutputProperties[AreaAnalysisAlgorithmTool.FillRatio];
+            fill.Value = 0.5;
+            fill.LowerLimit = 0.98;
 
             EVSData.SetAlgorithmToolPropertyValues(tool);
             tool.ResetOutputPropertyValues();
-            mean.HighLimit = null;
+            fill.LowerLimit = null;
             EVSData.GetAlgorithmToolPropertyValues(tool);
 
-            Assert.Equal(42.5, mean.Value);
-            Assert.Equal(100.0, mean.HighLimit);
-            Assert.Equal(42.5, EVSData.GetNodeByPath(EVSData.ProcessVariable, "424242.201.Mean.Value").Data);
+            Assert.Equal(0.5, fill.Value);
+            Assert.Equal(0.98, fill.LowerLimit);
+            Assert.Equal(0.5, EVSData.GetNodeByPath(EVSData.ProcessVariable, "424242.201.FillRatio.Value").Data);
         }
 
         [Fact]

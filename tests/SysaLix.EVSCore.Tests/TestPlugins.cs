@@ -1,11 +1,8 @@
 using SysaLix.EVSCore.AlgorithmTools;
 using SysaLix.EVSCore.Camera;
 using SysaLix.EVSCore.Common;
-using SysaLix.EVSCore.Common.Property;
 using SysaLix.EVSCore.IOController;
 using SysaLix.EVSCore.Light;
-using SysaLix.EVSCore.Peripheral;
-using SysaLix.EVSCore.Preprocessor;
 using SysaLix.EVSCore.ZoomLens;
 using SysaLix.PluginCore;
 using SysaLix.PluginCore.Plugin;
@@ -13,8 +10,6 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
-
-[assembly: PluginLib("SysaLix.EVSCore.Tests")]
 
 namespace SysaLix.EVSCore.Tests
 {
@@ -79,43 +74,6 @@ namespace SysaLix.EVSCore.Tests
                 Marshal.Copy(data.Scan0 + y * data.Stride, result, y * bitmap.Width, bitmap.Width);
             bitmap.UnlockBits(data);
             return result;
-        }
-    }
-
-    public class TestAlgorithmController : AlgorithmController
-    {
-    }
-
-    [AlgorithmTool("Test", "TestMeanGray", "平均灰度")]
-    public class MeanGrayTool : AbstractAlgorithmCanvasTool
-    {
-        public override InputProperty[] GetInputProperties() => new InputProperty[0];
-
-        public override OutputProperty[] GetOutputProperties() => new[]
-        {
-            new OutputProperty { Code = "Mean", Name = "平均灰度", ValueType = PropertyValueType.Double, IsJudgeCondition = true }
-        };
-
-        protected override OperationResult DoRun(bool editMode = false)
-        {
-            var pixels = Images.Pixels(Image);
-            double sum = 0;
-            foreach (var p in pixels) sum += p;
-            OutputProperties["Mean"].Value = sum / pixels.Length;
-            return new OperationResult { Success = true };
-        }
-    }
-
-    [Preprocessor("TestInvert", "反相")]
-    public class InvertPreprocessor : AbstractPreprocessor
-    {
-        public override InputProperty[] GetInputProperties() => new InputProperty[0];
-
-        public override OperationResult<Bitmap> Run(Bitmap image, DetectionRegion detectionRegion = null)
-        {
-            var pixels = Images.Pixels(image);
-            for (int i = 0; i < pixels.Length; i++) pixels[i] = (byte)(255 - pixels[i]);
-            return new OperationResult<Bitmap> { Success = true, Data = Images.Gray8(image.Width, image.Height, pixels) };
         }
     }
 }
