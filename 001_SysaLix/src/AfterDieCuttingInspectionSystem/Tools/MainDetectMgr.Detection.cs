@@ -128,14 +128,33 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
                     DetectionObject = detectionObject,
                 });
 
-                var large = StitchHelper.Instance.Stitch(frames, out var error);
+                var flows = ProjectManager.CurrentProject.ImageProcessFlows.OrderBy(x => x.Index).ToList();
                 for (int i = 0; i < frames.Length; i++)
                 {
                     if (setting.SaveRawImage)
                     {
                         SaveImage(frames[i], GetImagePath(detectionObject, $"CCD{i + 1}", setting.SaveRawImageFormat), setting.SaveRawImageResolution);
                     }
-                    frames[i].Dispose();
+                    // The camera config's preprocessors, as their preview in camera setup shows.
+                    var preprocessors = i < flows.Count ? flows[i].Camera?.Config?.Preprocessors : null;
+                    if (preprocessors != null && preprocessors.GetPreprocessors().Any())
+                    {
+                        var processed = preprocessors.Run(frames[i], null, null);
+                        if (!processed.Success)
+                        {
+                            SendMessage($"CCD{flows[i].Index + 1}预处理失败:{processed.Message}");
+                        }
+                        else if (processed.Data != frames[i])
+                        {
+                            frames[i].Dispose();
+                            frames[i] = processed.Data;
+                        }
+                    }
+                }
+                var large = StitchHelper.Instance.Stitch(frames, out var error);
+                foreach (var frame in frames)
+                {
+                    frame.Dispose();
                 }
                 if (large == null)
                 {
@@ -255,23 +274,19 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
             var frames = new Bitmap[flows.Count];
             for (int i = 0; i < flows.Count; i++)
             {
-                // Grabbed as camera setup grabs, by the trigger settings of the camera's config,
-                // and preprocessed by that config's preprocessors as their preview shows.
+                // Grabbed as camera setup grabs, by the trigger settings of the camera's config.
                 var camera = flows[i].Camera;
-                var config = camera?.Config;
-                var result = CameraCaptureImageMgr.FetchSingleImage(new FetchSingleImageParam(flows[i].Index, 0, false, false), camera, config);
-                var processed = result.Success ? config.Preprocessors.Run(result.Data.BitmapImage, null, null) : null;
-                if (processed?.Success != true)
+                var result = CameraCaptureImageMgr.FetchSingleImage(new FetchSingleImageParam(flows[i].Index, 0, false, false), camera, camera?.Config);
+                if (!result.Success)
                 {
-                    SendMessage($"CCD{flows[i].Index + 1}取图失败:{processed?.Message ?? result.Message}");
-                    result.Data?.Dispose();
+                    SendMessage($"CCD{flows[i].Index + 1}取图失败:{result.Message}");
                     foreach (var frame in frames)
                     {
                         frame?.Dispose();
                     }
                     return null;
                 }
-                frames[i] = processed.Data;
+                frames[i] = result.Data.BitmapImage;
             }
             return frames;
         }
