@@ -108,11 +108,7 @@ namespace EVSArithmCaller
                 return true;
             if (bpp < 3)
             {
-                var rgb = new Bitmap(bitmap.Width, bitmap.Height, PixelFormat.Format24bppRgb);
-                using (var graphics = Graphics.FromImage(rgb))
-                {
-                    graphics.DrawImage(bitmap, new Rectangle(0, 0, rgb.Width, rgb.Height));
-                }
+                var rgb = bitmap.CloneAs24Bitmap();
                 bitmap.Dispose();
                 bitmap = rgb;
                 bpp = 3;

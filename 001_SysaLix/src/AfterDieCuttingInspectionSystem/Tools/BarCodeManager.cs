@@ -1,11 +1,8 @@
 using System;
 using System.Linq;
-using SysaLix.EVSCore.Notification;
 using SysaLix.EVSCore.Project;
 using SysaLix.EVSLib;
-using SysaLix.EVSLib.Notification;
 using SysaLix.EVSLib.Settings;
-using SysaLix.Log;
 
 namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
 {
@@ -65,7 +62,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
             Scanner.BarCodeReceived += OnBarCodeReceived;
             if (!Scanner.Start())
             {
-                SendMessage($"打开扫码枪({info.VenderId:X4}:{info.ProductId:X4})失败");
+                DeviceManager.SendMessage($"打开扫码枪({info.VenderId:X4}:{info.ProductId:X4})失败");
             }
         }
 
@@ -73,18 +70,12 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
         {
             if ((_setting.NeedToVerifyLotBarCode || _setting.NeedToVerifyWorkpieceBarCode) && !_setting.Rules.All(x => x.Verify(barCode)))
             {
-                SendMessage($"条码{barCode}不符合条码规则");
+                DeviceManager.SendMessage($"条码{barCode}不符合条码规则");
                 return;
             }
 
             CurrentBarCode = barCode;
             BarCodeEventHandler?.Invoke(null, new BarCodeEventArgs(barCode));
-        }
-
-        private static void SendMessage(string message)
-        {
-            LoggerHelper.Warn(message);
-            EventNotificationCenter.Publish(new MessageEvent { Message = message });
         }
     }
 }

@@ -369,7 +369,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
         /// <summary>
         /// 记录日志并发送消息通知(主界面显示在消息列表中)
         /// </summary>
-        private static void SendMessage(string message)
+        internal static void SendMessage(string message)
         {
             LoggerHelper.Warn(message);
             EventNotificationCenter.Publish(new MessageEvent { Message = message });

@@ -67,7 +67,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
                     var frames = ordered.Skip(i).Take(flowCount).Select(ImageUtility.LoadBitmapFromFile).ToArray();
                     if (frames.Any(x => x == null))
                     {
-                        SendMessage("图像读取失败:" + string.Join(",", ordered.Skip(i).Take(flowCount).Select(Path.GetFileName)));
+                        DeviceManager.SendMessage("图像读取失败:" + string.Join(",", ordered.Skip(i).Take(flowCount).Select(Path.GetFileName)));
                         continue;
                     }
                     DoDetect(frames);
@@ -75,7 +75,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
                 }
                 if (ordered.Length % flowCount != 0)
                 {
-                    SendMessage($"图片个数({ordered.Length})不是相机个数({flowCount})的整数倍，最后{ordered.Length % flowCount}张未检测");
+                    DeviceManager.SendMessage($"图片个数({ordered.Length})不是相机个数({flowCount})的整数倍，最后{ordered.Length % flowCount}张未检测");
                 }
                 return count;
             }, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default);
@@ -142,7 +142,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
                         var processed = preprocessors.Run(frames[i], null, null);
                         if (!processed.Success)
                         {
-                            SendMessage($"CCD{flows[i].Index + 1}预处理失败:{processed.Message}");
+                            DeviceManager.SendMessage($"CCD{flows[i].Index + 1}预处理失败:{processed.Message}");
                         }
                         else if (processed.Data != frames[i])
                         {
@@ -159,7 +159,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
                 if (large == null)
                 {
                     // Without an image nothing can be judged good, so every workpiece is NG.
-                    SendMessage($"物料{detectionObject.Sequence}拼图失败:{error}");
+                    DeviceManager.SendMessage($"物料{detectionObject.Sequence}拼图失败:{error}");
                 }
 
                 // The results are filled in a new dictionary and set at the end, so readers of the
@@ -195,7 +195,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
         {
             if (!Instance.getArea(large, area, out var crop, PointF.Empty, BackgroundValue, WorkpieceMargin, WorkpieceMargin))
             {
-                SendMessage($"工件{index}图像截取失败:{LastError}");
+                DeviceManager.SendMessage($"工件{index}图像截取失败:{LastError}");
                 return true;
             }
 
@@ -279,7 +279,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
                 var result = CameraCaptureImageMgr.FetchSingleImage(new FetchSingleImageParam(flows[i].Index, 0, false, false), camera, camera?.Config);
                 if (!result.Success)
                 {
-                    SendMessage($"CCD{flows[i].Index + 1}取图失败:{result.Message}");
+                    DeviceManager.SendMessage($"CCD{flows[i].Index + 1}取图失败:{result.Message}");
                     foreach (var frame in frames)
                     {
                         frame?.Dispose();
@@ -289,12 +289,6 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
                 frames[i] = result.Data.BitmapImage;
             }
             return frames;
-        }
-
-        private static void SendMessage(string message)
-        {
-            LoggerHelper.Warn(message);
-            EventNotificationCenter.Publish(new MessageEvent { Message = message });
         }
     }
 }
