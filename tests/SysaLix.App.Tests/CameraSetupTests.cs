@@ -154,6 +154,44 @@ namespace SysaLix.App.Tests
         }
 
         [Fact]
+        public void CancelDropsTheEditsOfCameraSetup()
+        {
+            var flow = ProjectManager.CurrentProject.GetImageProcessFlow(0);
+            var exposure = flow.CameraConfigs[0].CameraParamInfo.ExposureInUs;
+            OpenOnCcd1(form =>
+            {
+                Get<SpinEdit>(FocusedView(form), "spnedtExposure").Value = 30000;
+                Get<SimpleButton>(form, "btnCancel").PerformClick();
+            });
+            Assert.Equal(exposure, flow.CameraConfigs[0].CameraParamInfo.ExposureInUs);
+            Assert.Equal(exposure, flow.Camera.Config.CameraParamInfo.ExposureInUs);
+        }
+
+        [Fact]
+        public void AfterCameraSetupEachCameraHoldsItsFirstConfigAgain()
+        {
+            var flow = ProjectManager.CurrentProject.GetImageProcessFlow(0);
+            try
+            {
+                OpenOnCcd1(form =>
+                {
+                    var configs = (XtraTabControl)Get<XtraTabControl>(form, "xtraTabControlCCD").SelectedTabPage.Controls[0];
+                    ClickHeaderButton(configs, "AddConfig");
+                    configs.SelectedTabPageIndex = 1;
+                    Get<SpinEdit>(FocusedView(form), "spnedtExposure").Value = 5000;
+                    Get<SimpleButton>(form, "btnOK").PerformClick();
+                });
+                Assert.Equal(5000, flow.CameraConfigs[1].CameraParamInfo.ExposureInUs);
+                Assert.Same(flow.CameraConfigs[0], flow.Camera.Config);
+            }
+            finally
+            {
+                flow.CameraConfigs.Remove(1);
+                ProjectManager.CurrentProject.SaveProcessFlows();
+            }
+        }
+
+        [Fact]
         public void TypedSpinValuesAreTheOnesSaved()
         {
             try
@@ -282,29 +320,21 @@ namespace SysaLix.App.Tests
         [Fact]
         public void CameraSetupListsAndGrabsASimulatedHikVisionCamera()
         {
-            try
+            OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
             {
-                OpenFromMainWindow<FrmCameraConfig>("ambiCameraSetup", form =>
-                {
-                    var view = FocusedView(form);
-                    var brand = Get<ComboBoxEdit>(view, "cmbBrand");
-                    brand.SelectedIndex = brand.Properties.Items.IndexOf("HikVision");
-                    Assert.NotEmpty(Get<ComboBoxEdit>(view, "cmbModel").Properties.Items);
-                    Assert.NotEmpty(Get<ComboBoxEdit>(view, "cmbID").Properties.Items);
-                    Assert.Equal("HikVision", view.Camera.Model.Brand);
-                    // The simulated camera's own size, not the LocalFile camera's 640 x 480.
-                    Assert.Equal("1280", Get<TextEdit>(view, "txtImageWidth").Text);
-                    Assert.Equal("1024", Get<TextEdit>(view, "txtImageHeight").Text);
-                    Get<SimpleButton>(form, "btnFetch").PerformClick();
-                    Assert.Equal(1280, Get<Canvas>(form, "_canvas").Image.Width);
-                    Get<SimpleButton>(form, "btnCancel").PerformClick();
-                });
-            }
-            finally
-            {
-                ProjectManager.Load(ProjectManager.CurrentProject.Name, false);
-                typeof(AfterDieCuttingInspectionSystem.FrmMain).GetMethod("ReloadProject", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_fixture.Form, null);
-            }
+                var view = FocusedView(form);
+                var brand = Get<ComboBoxEdit>(view, "cmbBrand");
+                brand.SelectedIndex = brand.Properties.Items.IndexOf("HikVision");
+                Assert.NotEmpty(Get<ComboBoxEdit>(view, "cmbModel").Properties.Items);
+                Assert.NotEmpty(Get<ComboBoxEdit>(view, "cmbID").Properties.Items);
+                Assert.Equal("HikVision", view.Camera.Model.Brand);
+                // The simulated camera's own size, not the LocalFile camera's 640 x 480.
+                Assert.Equal("1280", Get<TextEdit>(view, "txtImageWidth").Text);
+                Assert.Equal("1024", Get<TextEdit>(view, "txtImageHeight").Text);
+                Get<SimpleButton>(form, "btnFetch").PerformClick();
+                Assert.Equal(1280, Get<Canvas>(form, "_canvas").Image.Width);
+                Get<SimpleButton>(form, "btnCancel").PerformClick();
+            });
         }
 
         [Fact]

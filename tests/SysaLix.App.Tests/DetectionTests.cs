@@ -162,11 +162,14 @@ namespace SysaLix.App.Tests
         }
 
         [Fact]
-        public void ToolSettingsAreEditedAndSaved()
+        public void ToolSettingsAreSavedWithinTheirLimitsAndAValueOutsideIsRefused()
         {
             var tool = ProjectManager.CurrentProject.GetImageProcessFlow(0).AlgorithmTools.Single(x => x.Id == "101");
-            var index = tool.InputProperties.Keys.ToList().IndexOf("MinFillRatio");
-            var old = tool.InputProperties["MinFillRatio"].Value;
+            var keys = tool.InputProperties.Keys.ToList();
+            var oldRatio = tool.InputProperties["MinFillRatio"].Value;
+            var oldBrightErr = tool.InputProperties["BrightErr"].Value;
+            var logFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log", $"{DateTime.Now:yyyy-MM-dd}.log");
+            var logLength = File.Exists(logFile) ? File.ReadAllText(logFile).Length : 0;
             var tiles = _fixture.Form.CurrentTileControl;
             tiles.SelectedItem = tiles.Groups[0].Items.Single(x => (string)x.Tag == "101");
             using (var timer = new Timer { Interval = 50 })
@@ -177,7 +180,9 @@ namespace SysaLix.App.Tests
                     if (dialog != null)
                     {
                         timer.Stop();
-                        dialog.Controls.OfType<TextBox>().ElementAt(index).Text = "0.77";
+                        dialog.Controls.OfType<TextBox>().ElementAt(keys.IndexOf("MinFillRatio")).Text = "0.77";
+                        // 灰度差 takes 1 to 255.
+                        dialog.Controls.OfType<TextBox>().ElementAt(keys.IndexOf("BrightErr")).Text = "300";
                         ((Button)dialog.AcceptButton).PerformClick();
                     }
                 };
@@ -187,11 +192,13 @@ namespace SysaLix.App.Tests
             try
             {
                 Assert.Equal(0.77, tool.InputProperties["MinFillRatio"].Value);
+                Assert.Equal(oldBrightErr, tool.InputProperties["BrightErr"].Value);
                 Assert.Contains("0.77", File.ReadAllText(Path.Combine(ProjectManager.CurrentProject.ProjectDir, "Project.json")));
+                Assert.Contains("灰度差超出范围(1~255)，未修改", File.ReadAllText(logFile).Substring(logLength));
             }
             finally
             {
-                tool.InputProperties["MinFillRatio"].Value = old;
+                tool.InputProperties["MinFillRatio"].Value = oldRatio;
                 ProjectManager.CurrentProject.SaveProcessFlows();
                 tiles.SelectedItem = null;
             }

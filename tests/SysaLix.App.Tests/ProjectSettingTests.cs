@@ -274,7 +274,7 @@ namespace SysaLix.App.Tests
         }
 
         [Fact]
-        public void VariableCodeWithoutDollarBesideTheSameCodeIsRefused()
+        public void VariablesAreDeletedAndADefaultOneOrADuplicateCodeIsRefused()
         {
             OnDialog<FrmGlobalSetting>("ambiGlobalSetting", frm =>
             {
@@ -289,9 +289,14 @@ namespace SysaLix.App.Tests
                 grid.NotifyCurrentCellDirty(true);
                 grid.EndEdit();
                 Assert.Null(grid[code, row].Value);
+                grid.CurrentCell = grid[code, 0];
+                Click(frm, "btnDeleteVariable");
+                grid.CurrentCell = grid[code, row];
+                Click(frm, "btnDeleteVariable");
+                Assert.Equal(row, grid.RowCount);
                 Click(frm, "btnCancel");
             });
-            Assert.Equal(new[] { "检测变量Code重复" }, _messages);
+            Assert.Equal(new[] { "检测变量Code重复", "无法删除默认检测参数" }, _messages);
         }
 
         [Fact]

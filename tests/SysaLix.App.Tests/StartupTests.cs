@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -8,7 +7,6 @@ using SysaLix.AfterDieCuttingInspectionSystem;
 using SysaLix.AfterDieCuttingInspectionSystem.Setting;
 using SysaLix.AfterDieCuttingInspectionSystem.Tools;
 using SysaLix.BarCodeScanner;
-using SysaLix.EVSCore.Project;
 using SysaLix.EVSLib;
 using SysaLix.EVSLib.Common;
 using SysaLix.EVSLib.Settings;
@@ -74,15 +72,6 @@ namespace SysaLix.App.Tests
         }
 
         [Fact]
-        public void WorkerThreadCountIsDerivedFromTheCoresAndSaved()
-        {
-            var expected = AppSetting.Instance.WorkerThreadCount;
-            Assert.InRange(expected, 1, Environment.ProcessorCount);
-            var saved = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings", "AppSetting.json"));
-            Assert.Contains($"\"WorkerThreadCount\": {expected}", saved);
-        }
-
-        [Fact]
         public void AToolAddedWithT101SelectedLandsInCcd1()
         {
             var tiles = _fixture.Form.CurrentTileControl;
@@ -110,15 +99,16 @@ namespace SysaLix.App.Tests
         [Fact]
         public void ScannedCodesFillTheBarCodeFieldUnlessTheyBreakTheLengthRule()
         {
-            var project = ProjectManager.CurrentProject;
             var listening = AppSetting.Instance.ApplicationStarupListening;
+            var setting = AppSetting.Instance.BarCodeSetting;
             var barCode = _fixture.Field<BarEditItem>("beiBarCode");
-            project.SaveSetting(ProjectSettingType.BarCode, new BarCodeSetting
+            // The scanner and rules of 全局设置's 扫码配置 page.
+            AppSetting.Instance.BarCodeSetting = new BarCodeSetting
             {
                 NeedToVerifyWorkpieceBarCode = true,
                 Scanner = new ScannerInfo { VenderId = 0x0C2E, ProductId = 0x0B61 },
                 Rules = new[] { new LengthRule { MinLength = 3, MaxLength = 4 } },
-            });
+            };
             AppSetting.Instance.ApplicationStarupListening = true;
             try
             {
@@ -132,8 +122,7 @@ namespace SysaLix.App.Tests
             finally
             {
                 AppSetting.Instance.ApplicationStarupListening = listening;
-                project.SaveSetting(ProjectSettingType.BarCode, new BarCodeSetting());
-                File.Delete(Path.Combine(project.ProjectDir, "BarCode.json"));
+                AppSetting.Instance.BarCodeSetting = setting;
                 BarCodeManager.Init();
             }
         }

@@ -35,7 +35,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
         }
 
         /// <summary>
-        /// 每个图像处理流程的相机使用其第一个相机配置
+        /// 每个图像处理流程的相机使用其第一个相机配置，已连接的相机同时写入其参数
         /// </summary>
         private void InitImageProcessFlow()
         {
@@ -44,6 +44,10 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
                 if (flow.Camera != null && flow.CameraConfigs.TryGetValue(0, out var config))
                 {
                     flow.Camera.Config = config;
+                    if (flow.Camera.Connected)
+                    {
+                        flow.Camera.StoreCameraParam();
+                    }
                 }
             }
         }

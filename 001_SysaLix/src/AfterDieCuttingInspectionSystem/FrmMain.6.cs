@@ -29,6 +29,8 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
             {
                 form.ShowDialog(this);
             }
+            // The pages hand their configs to the cameras; each camera takes its first config again.
+            InitImageProcessFlow();
         }
 
         /// <summary>

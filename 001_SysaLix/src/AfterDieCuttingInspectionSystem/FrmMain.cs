@@ -306,7 +306,6 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
             // The hardware starts last, after the image processing flow is ready to receive
             // frames.
             DeviceManager.Instance.Init(true);
-            BarCodeManager.Init();
         }
 
         private void InitComponent()
@@ -362,6 +361,8 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
             MainDetectMgr.AfterDetectionStopHandler += AfterDetectionStop;
 
             BarCodeManager.BarCodeEventHandler += BarCodeManager_BarCodeEventHandler;
+            // Started once MessageEvent is subscribed, so a scanner that fails to open is listed.
+            BarCodeManager.Init();
 
             ambiGlobalSetting.Visibility = SettingManager.DeviceSetting.MenuGlobalSettingVisible ? BarItemVisibility.Always : BarItemVisibility.Never;
 

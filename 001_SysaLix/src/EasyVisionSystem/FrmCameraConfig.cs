@@ -714,7 +714,9 @@ namespace SysaLix.EasyVisionSystem
             var camera = imageProcessFlow.Camera;
             // Keys are expected to run from 0 to Count-1, since InitCcdSettingConfig passes each
             // position in turn. Only the isNewAdded branch replaces config when no entry is found.
+            // The page edits a copy, which SaveCameraConfig hands to the flow.
             imageProcessFlow.CameraConfigs.TryGetValue(configIndex, out var config);
+            config = config?.Clone();
 
             //添加一对一的界面
             var ccdSetting = new CameraSettingView()

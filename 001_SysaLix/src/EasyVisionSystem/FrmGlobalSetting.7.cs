@@ -202,7 +202,7 @@ namespace SysaLix.EasyVisionSystem
 
         #region 常规
         /// <summary>
-        /// 预览所选语言(确定时保存，取消时恢复)
+        /// 在本窗体预览所选语言(确定时切换并保存；取消时程序的语言不变，空白语言也是)
         /// </summary>
         private void cmbLanguages_SelectedValueChanged(object sender, EventArgs e)
         {
@@ -210,7 +210,7 @@ namespace SysaLix.EasyVisionSystem
             {
                 return;
             }
-            MultiLanguageManager.EntryInstance.ChangeLanguageResource(GetSelectedLanguage(this.cmbLanguages.Text), true);
+            MultiLanguageManager.EntryInstance.LoadFormResource(this, GetSelectedLanguage(this.cmbLanguages.Text));
         }
 
         /// <summary>

@@ -369,8 +369,8 @@ namespace SysaLix.EasyVisionSystem
 
         private void BtnCancel_Click(object sender, EventArgs e)
         {
-            // This reapplies the language that was current when the dialog opened, so a previewed
-            // language does not outlast the dialog.
+            // A preview changes only this dialog; after an OK whose save failed, this reapplies the
+            // language that was current when the dialog opened.
             MultiLanguageManager.EntryInstance.ChangeLanguageResource(_language, true);
             this.DialogResult = DialogResult.Cancel;
             this.Close();

@@ -28,7 +28,7 @@ namespace SysaLix.EasyVisionSystem
             StartPosition = FormStartPosition.Manual;
             ShowInTaskbar = false;
 
-            _lstPreprocessors = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true };
+            _lstPreprocessors = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true, DisplayMember = nameof(IPreprocessor.Name) };
             _lstPreprocessors.ItemCheck += (sender, e) => _preprocessors[e.Index].IsActive = e.NewValue == CheckState.Checked;
 
             var bar = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
@@ -61,7 +61,7 @@ namespace SysaLix.EasyVisionSystem
                 if (index < 0) return;
                 var preprocessor = factory.GetPreprocessor(infos[index].Code);
                 _preprocessors.Add(preprocessor);
-                _lstPreprocessors.Items.Add(preprocessor.Name, preprocessor.IsActive);
+                _lstPreprocessors.Items.Add(preprocessor, preprocessor.IsActive);
             };
             addBar.Controls.AddRange(new Control[] { cmbPreprocessor, btnAdd });
             Controls.Add(_lstPreprocessors);
@@ -83,7 +83,7 @@ namespace SysaLix.EasyVisionSystem
                 _lstPreprocessors.Items.Clear();
                 foreach (var preprocessor in _preprocessors)
                 {
-                    _lstPreprocessors.Items.Add(preprocessor.Name, preprocessor.IsActive);
+                    _lstPreprocessors.Items.Add(preprocessor, preprocessor.IsActive);
                 }
             }
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using SysaLix.EVSCore.Project;
 using SysaLix.EVSLib;
 using SysaLix.EVSLib.Settings;
 
@@ -23,7 +22,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
     }
 
     /// <summary>
-    /// 条码管理：设置了程序启动开启监听时，监听当前项目条码设置中选用的扫码枪
+    /// 条码管理：设置了程序启动开启监听时，监听全局设置的扫码配置中选用的扫码枪
     /// </summary>
     public static class BarCodeManager
     {
@@ -45,13 +44,13 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
         public static string CurrentBarCode { get; private set; }
 
         /// <summary>
-        /// 按全局设置和当前项目的条码设置(重新)开始监听扫码枪，程序启动和设置改变后调用
+        /// 按全局设置的扫码配置(重新)开始监听扫码枪，程序启动和设置改变后调用
         /// </summary>
         public static void Init()
         {
             Scanner?.Stop();
             Scanner = null;
-            _setting = ProjectManager.CurrentProject?.LoadSetting<BarCodeSetting>(ProjectSettingType.BarCode, false);
+            _setting = AppSetting.Instance.BarCodeSetting;
             var info = _setting?.Scanner;
             if (!AppSetting.Instance.ApplicationStarupListening || info == null || (info.VenderId == 0 && info.ProductId == 0))
             {

@@ -133,7 +133,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
                 {
                     if (setting.SaveRawImage)
                     {
-                        SaveImage(frames[i], GetImagePath(detectionObject, $"CCD{i + 1}", setting.SaveRawImageFormat), setting.SaveRawImageResolution);
+                        SaveImage(frames[i], GetImagePath(detectionObject, $"CCD{(i < flows.Count ? flows[i].Index : i) + 1}", setting.SaveRawImageFormat), setting.SaveRawImageResolution);
                     }
                     // The camera config's preprocessors, as their preview in camera setup shows.
                     var preprocessors = i < flows.Count ? flows[i].Camera?.Config?.Preprocessors : null;
@@ -286,7 +286,8 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
                     }
                     return null;
                 }
-                frames[i] = result.Data.BitmapImage;
+                // A 3D camera's frame is its picture.
+                frames[i] = result.Data.DisplayImage;
             }
             return frames;
         }
