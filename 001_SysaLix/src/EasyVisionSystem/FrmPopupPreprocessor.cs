@@ -61,7 +61,8 @@ namespace SysaLix.EasyVisionSystem
                 if (index < 0) return;
                 var preprocessor = factory.GetPreprocessor(infos[index].Code);
                 _preprocessors.Add(preprocessor);
-                _lstPreprocessors.Items.Add(preprocessor, preprocessor.IsActive);
+                // Ticked once added: Mono paints a row added ticked as unticked.
+                _lstPreprocessors.SetItemChecked(_lstPreprocessors.Items.Add(preprocessor), preprocessor.IsActive);
             };
             addBar.Controls.AddRange(new Control[] { cmbPreprocessor, btnAdd });
             Controls.Add(_lstPreprocessors);
