@@ -2,6 +2,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Views.Grid;
 using SysaLix.BarCodeScanner;
+using SysaLix.EasyVisionSystem.AppCode;
 using SysaLix.EVSCore;
 using SysaLix.EVSCore.AlgorithmTools;
 using SysaLix.EVSCore.IOController;
@@ -391,25 +392,7 @@ namespace SysaLix.EasyVisionSystem
             #endregion
 
             #region 检测参数
-            var temp = _defaultSetting.Variables ?? new List<AlgorithmVariable>();
-            // The four built-in variables are added only when missing. The match is
-            // case-sensitive, and an existing entry keeps its own IsDefault flag.
-            if (temp.All(x => x.Code != "$LotBarCode"))
-            {
-                temp.Add(new AlgorithmVariable { Code = "$LotBarCode", Name = "Lot条码", Value = "", IsDefault = true });
-            }
-            if (temp.All(x => x.Code != "$LotBarCodeValid"))
-            {
-                temp.Add(new AlgorithmVariable { Code = "$LotBarCodeValid", Name = "Lot条码有效性", Value = true, IsDefault = true });
-            }
-            if (temp.All(x => x.Code != "$WorkPieceBarCode"))
-            {
-                temp.Add(new AlgorithmVariable { Code = "$WorkPieceBarCode", Name = "工件条码", Value = "", IsDefault = true });
-            }
-            if (temp.All(x => x.Code != "$WorkPieceBarCodeValid"))
-            {
-                temp.Add(new AlgorithmVariable { Code = "$WorkPieceBarCodeValid", Name = "工件条码有效性", Value = true, IsDefault = true });
-            }
+            var temp = SettingFormUtil.AddDefaultVariables(_defaultSetting.Variables ?? new List<AlgorithmVariable>());
             // BindingList wraps the list it is given, so adding or deleting rows in the grid
             // changes the copy's Variables, which reaches AppSetting only on OK.
             _algorithmVariables = new BindingList<AlgorithmVariable>(temp);

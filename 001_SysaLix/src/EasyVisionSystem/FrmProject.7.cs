@@ -169,24 +169,8 @@ namespace SysaLix.EasyVisionSystem
             #endregion
 
             #region 检测参数
-            var variables = _defaultSetting.Variables ?? new List<AlgorithmVariable>();
+            var variables = SettingFormUtil.AddDefaultVariables(_defaultSetting.Variables ?? new List<AlgorithmVariable>());
             _defaultSetting.Variables = variables;
-            if (variables.All(x => x.Code != "$LotBarCode"))
-            {
-                variables.Add(new AlgorithmVariable { Code = "$LotBarCode", Name = "Lot条码", Value = "", IsDefault = true });
-            }
-            if (variables.All(x => x.Code != "$LotBarCodeValid"))
-            {
-                variables.Add(new AlgorithmVariable { Code = "$LotBarCodeValid", Name = "Lot条码有效性", Value = true, IsDefault = true });
-            }
-            if (variables.All(x => x.Code != "$WorkPieceBarCode"))
-            {
-                variables.Add(new AlgorithmVariable { Code = "$WorkPieceBarCode", Name = "工件条码", Value = "", IsDefault = true });
-            }
-            if (variables.All(x => x.Code != "$WorkPieceBarCodeValid"))
-            {
-                variables.Add(new AlgorithmVariable { Code = "$WorkPieceBarCodeValid", Name = "工件条码有效性", Value = true, IsDefault = true });
-            }
             _algorithmVariables = new BindingList<AlgorithmVariable>(variables);
             this.gridGlobalVariable.DataSource = _algorithmVariables;
             this.gridGlobalVariableView.RefreshData();

@@ -1,14 +1,17 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Globalization;
 using System.Security.Cryptography;
 using System.IO.Ports;
 using System.Text;
+using SysaLix.EVSCore.AlgorithmTools;
 using SysaLix.EVSCore.Peripheral;
 
 namespace SysaLix.EasyVisionSystem.AppCode
 {
     /// <summary>
-    /// 项目设置与全局设置窗体共用的串口处理
+    /// 项目设置与全局设置窗体共用的串口、密码和检测参数处理
     /// </summary>
     internal static class SettingFormUtil
     {
@@ -79,6 +82,33 @@ namespace SysaLix.EasyVisionSystem.AppCode
             {
                 return BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(password))).Replace("-", "");
             }
+        }
+
+        /// <summary>
+        /// 补上缺少的四个默认检测参数(Lot条码、工件条码及其有效性)，返回同一列表
+        /// </summary>
+        public static List<AlgorithmVariable> AddDefaultVariables(List<AlgorithmVariable> variables)
+        {
+            // The four built-in variables are added only when missing. The match is
+            // case-sensitive, and an existing entry keeps its own IsDefault flag.
+            if (variables.All(x => x.Code != "$LotBarCode"))
+            {
+                variables.Add(new AlgorithmVariable { Code = "$LotBarCode", Name = "Lot条码", Value = "", IsDefault = true });
+            }
+            if (variables.All(x => x.Code != "$LotBarCodeValid"))
+            {
+                variables.Add(new AlgorithmVariable { Code = "$LotBarCodeValid", Name = "Lot条码有效性", Value = true, IsDefault = true });
+            }
+            if (variables.All(x => x.Code != "$WorkPieceBarCode"))
+            {
+                variables.Add(new AlgorithmVariable { Code = "$WorkPieceBarCode", Name = "工件条码", Value = "", IsDefault = true });
+            }
+            if (variables.All(x => x.Code != "$WorkPieceBarCodeValid"))
+            {
+                variables.Add(new AlgorithmVariable { Code = "$WorkPieceBarCodeValid", Name = "工件条码有效性", Value = true, IsDefault = true });
+            }
+
+            return variables;
         }
     }
 }
