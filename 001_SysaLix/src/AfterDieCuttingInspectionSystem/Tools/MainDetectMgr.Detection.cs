@@ -131,18 +131,20 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
                 var flows = ProjectManager.CurrentProject.ImageProcessFlows.OrderBy(x => x.Index).ToList();
                 for (int i = 0; i < frames.Length; i++)
                 {
+                    var flow = i < flows.Count ? flows[i] : null;
+                    var ccd = $"CCD{(flow?.Index ?? i) + 1}";
                     if (setting.SaveRawImage)
                     {
-                        SaveImage(frames[i], GetImagePath(detectionObject, $"CCD{(i < flows.Count ? flows[i].Index : i) + 1}", setting.SaveRawImageFormat), setting.SaveRawImageResolution);
+                        SaveImage(frames[i], GetImagePath(detectionObject, ccd, setting.SaveRawImageFormat), setting.SaveRawImageResolution);
                     }
                     // The camera config's preprocessors, as their preview in camera setup shows.
-                    var preprocessors = i < flows.Count ? flows[i].Camera?.Config?.Preprocessors : null;
+                    var preprocessors = flow?.Camera?.Config?.Preprocessors;
                     if (preprocessors != null && preprocessors.GetPreprocessors().Any())
                     {
                         var processed = preprocessors.Run(frames[i], null, null);
                         if (!processed.Success)
                         {
-                            DeviceManager.SendMessage($"CCD{flows[i].Index + 1}预处理失败:{processed.Message}");
+                            DeviceManager.SendMessage($"{ccd}预处理失败:{processed.Message}");
                         }
                         else if (processed.Data != frames[i])
                         {
