@@ -122,11 +122,16 @@ namespace DevExpress.XtraBars
             return link;
         }
 
-        internal virtual void Refresh()
+        /// <summary>
+        /// The text each link shows.
+        /// </summary>
+        internal virtual string LinkText => _caption;
+
+        internal void Refresh()
         {
             foreach (var link in Links)
             {
-                link.Text = _caption;
+                link.Text = LinkText;
                 link.Enabled = _enabled;
                 link.Visible = Shown;
             }
@@ -184,14 +189,10 @@ namespace DevExpress.XtraBars
             return link;
         }
 
-        internal override void Refresh()
-        {
-            base.Refresh();
-            foreach (var link in Links)
-            {
-                link.Text = _editValue?.ToString() ?? "";
-            }
-        }
+        /// <summary>
+        /// The edit's box shows its value only.
+        /// </summary>
+        internal override string LinkText => _editValue?.ToString() ?? "";
     }
 
     /// <summary>

@@ -14,9 +14,11 @@ using SysaLix.EasyCanvas;
 using SysaLix.EasyVisionSystem;
 using SysaLix.EasyVisionSystem.Notification;
 using SysaLix.EasyVisionSystem.UserControls;
+using SysaLix.EVSCore.Camera;
 using SysaLix.EVSCore.Camera.Default;
 using SysaLix.EVSCore.Notification;
 using SysaLix.EVSLib;
+using SysaLix.PluginCore.Plugin;
 using Xunit;
 
 namespace SysaLix.App.Tests
@@ -157,14 +159,31 @@ namespace SysaLix.App.Tests
         public void CancelDropsTheEditsOfCameraSetup()
         {
             var flow = ProjectManager.CurrentProject.GetImageProcessFlow(0);
+            var local = flow.Camera;
             var exposure = flow.CameraConfigs[0].CameraParamInfo.ExposureInUs;
-            OpenOnCcd1(form =>
+            // A HikVision camera writes each parameter it is given back into its config.
+            var camera = PluginManager.Instance.GetFactory<ICameraControllerFactory>().GetController(new CameraModel("HikVision", "Generic").Id).GetConnectedCameras().First();
+            camera.Config = flow.CameraConfigs[0];
+            camera.Init();
+            flow.Camera = camera;
+            try
             {
-                Get<SpinEdit>(FocusedView(form), "spnedtExposure").Value = 30000;
-                Get<SimpleButton>(form, "btnCancel").PerformClick();
-            });
-            Assert.Equal(exposure, flow.CameraConfigs[0].CameraParamInfo.ExposureInUs);
-            Assert.Equal(exposure, flow.Camera.Config.CameraParamInfo.ExposureInUs);
+                OpenOnCcd1(form =>
+                {
+                    Get<SpinEdit>(FocusedView(form), "spnedtExposure").Value = 15000;
+                    Get<SimpleButton>(form, "btnCancel").PerformClick();
+                });
+                Assert.Equal(exposure, flow.CameraConfigs[0].CameraParamInfo.ExposureInUs);
+                Assert.Equal(exposure, camera.Config.CameraParamInfo.ExposureInUs);
+                Assert.Equal(exposure, camera.GetExposure());
+            }
+            finally
+            {
+                camera.Uninit();
+                flow.CameraConfigs[0].CameraParamInfo.ExposureInUs = exposure;
+                flow.Camera = local;
+                local.Config = flow.CameraConfigs[0];
+            }
         }
 
         [Fact]
@@ -187,6 +206,7 @@ namespace SysaLix.App.Tests
             finally
             {
                 flow.CameraConfigs.Remove(1);
+                flow.Camera.Config = flow.CameraConfigs[0];
                 ProjectManager.CurrentProject.SaveProcessFlows();
             }
         }

@@ -59,6 +59,22 @@ namespace SysaLix.App.Tests
         }
 
         [Fact]
+        public void ToolsOfACcdNumberedAfterADeletedCcdRunOnItsFrame()
+        {
+            // CCD1 and CCD3, as 添加CCD and then 删除CCD on CCD2 leave them: CCD3's frame is the second.
+            var flow = ProjectManager.CurrentProject.GetImageProcessFlow(1);
+            flow.Index = 2;
+            try
+            {
+                Assert.Equal(new bool?[] { false, true, true, false }, Results(DetectFromCameras(_fixture)));
+            }
+            finally
+            {
+                flow.Index = 1;
+            }
+        }
+
+        [Fact]
         public void LocalImagesAreDetectedAsCameraFramesAndCounted()
         {
             var dir = Path.Combine(Path.GetTempPath(), "SysaLixLocal");
@@ -199,6 +215,7 @@ namespace SysaLix.App.Tests
             finally
             {
                 tool.InputProperties["MinFillRatio"].Value = oldRatio;
+                tool.InputProperties["BrightErr"].Value = oldBrightErr;
                 ProjectManager.CurrentProject.SaveProcessFlows();
                 tiles.SelectedItem = null;
             }

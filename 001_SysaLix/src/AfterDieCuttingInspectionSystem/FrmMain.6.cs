@@ -25,6 +25,12 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
             }
 
             var tabIndex = flows.Any(x => x.Index == SelectedCcdIndex - 1) ? SelectedCcdIndex - 1 : flows[0].Index;
+            // The pages' edits reach the camera, which may write them into its config (HikVision), so the camera holds
+            // a copy while the dialog is open and the flow's configs change only on OK.
+            foreach (var flow in flows.Where(x => x.Camera?.Config != null))
+            {
+                flow.Camera.Config = flow.Camera.Config.Clone();
+            }
             using (var form = new FrmCameraConfig(tabIndex, flows))
             {
                 form.ShowDialog(this);

@@ -203,7 +203,8 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
 
             using (crop)
             {
-                var flow = ProjectManager.CurrentProject.GetImageProcessFlow(StitchHelper.Instance.GetFlowIndex(area.center));
+                // The frame's position among the flows ordered by Index, as DoDetect stitches them.
+                var flow = ProjectManager.CurrentProject.ImageProcessFlows.OrderBy(x => x.Index).ElementAtOrDefault(StitchHelper.Instance.GetFlowIndex(area.center));
                 var ng = false;
                 foreach (var tool in flow?.AlgorithmTools.Where(x => !x.IsDisabled) ?? Enumerable.Empty<EVSCore.AlgorithmTools.IAlgorithmTool>())
                 {
