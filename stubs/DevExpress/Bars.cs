@@ -184,7 +184,9 @@ namespace DevExpress.XtraBars
 
         internal override ToolStripItem NewLink(bool inMenu)
         {
-            var link = new ToolStripTextBox { AutoSize = false, Width = EditWidth };
+            var link = new ToolStripTextBox();
+            // Mono's tool strip gives a text box its control's minimum width only.
+            link.TextBox.MinimumSize = new Size(EditWidth, 0);
             link.TextChanged += (sender, e) => _editValue = link.Text;
             return link;
         }
