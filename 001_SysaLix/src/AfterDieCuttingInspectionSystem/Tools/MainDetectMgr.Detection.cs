@@ -169,7 +169,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
                 var results = new Dictionary<int, bool?>();
                 for (int i = 0; i < positions.Count; i++)
                 {
-                    var ng = large == null || DetectWorkpiece(large, positions[i], detectionObject, i + 1, setting);
+                    var ng = large == null || DetectWorkpiece(large, positions[i], flows, detectionObject, i + 1, setting);
                     results[i] = ng;
                     DeviceManager.Instance.Yield.Increment(ng);
                 }
@@ -193,7 +193,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
         /// 用工件所在相机流程的各算法工具检测工件区域的图像，任一工具NG则工件NG；NG时按项目设置保存工件图像
         /// </summary>
         /// <returns>是否NG</returns>
-        private static bool DetectWorkpiece(Bitmap large, AreaInfo area, DetectionObject detectionObject, int index, EVSLib.Settings.ProjectSetting setting)
+        private static bool DetectWorkpiece(Bitmap large, AreaInfo area, List<EVSLib.Project.ImageProcessFlowConfig> flows, DetectionObject detectionObject, int index, EVSLib.Settings.ProjectSetting setting)
         {
             if (!Instance.getArea(large, area, out var crop, PointF.Empty, BackgroundValue, WorkpieceMargin, WorkpieceMargin))
             {
@@ -203,8 +203,8 @@ namespace SysaLix.AfterDieCuttingInspectionSystem.Tools
 
             using (crop)
             {
-                // The frame's position among the flows ordered by Index, as DoDetect stitches them.
-                var flow = ProjectManager.CurrentProject.ImageProcessFlows.OrderBy(x => x.Index).ElementAtOrDefault(StitchHelper.Instance.GetFlowIndex(area.center));
+                // The flows are ordered by Index, as the frames that were stitched.
+                var flow = flows.ElementAtOrDefault(StitchHelper.Instance.GetFlowIndex(area.center));
                 var ng = false;
                 foreach (var tool in flow?.AlgorithmTools.Where(x => !x.IsDisabled) ?? Enumerable.Empty<EVSCore.AlgorithmTools.IAlgorithmTool>())
                 {
