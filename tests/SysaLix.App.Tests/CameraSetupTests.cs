@@ -9,15 +9,18 @@ using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
+using SysaLix.AfterDieCuttingInspectionSystem;
 using SysaLix.AfterDieCuttingInspectionSystem.UserControl;
 using SysaLix.EasyCanvas;
 using SysaLix.EasyVisionSystem;
 using SysaLix.EasyVisionSystem.Notification;
 using SysaLix.EasyVisionSystem.UserControls;
+using SysaLix.EVSCore.AlgorithmTools;
 using SysaLix.EVSCore.Camera;
 using SysaLix.EVSCore.Camera.Default;
 using SysaLix.EVSCore.Notification;
 using SysaLix.EVSLib;
+using SysaLix.EVSLib.Project;
 using SysaLix.PluginCore.Plugin;
 using Xunit;
 
@@ -317,10 +320,17 @@ namespace SysaLix.App.Tests
                     Assert.True(((EVSCore.Camera.BaseCamera)FocusedView(form).Camera).Started);
                     Assert.Contains("当前项目:Default", messages.Cast<string>().Last());
                     ClickHeaderButton(tabs, "AddCCD");
+                    // CCD3 gets a tool, as the main window adds one; deleting CCD3 takes its tile away.
+                    var tool = (IAlgorithmTool)project.GetImageProcessFlow(0).AlgorithmTools[0].Clone();
+                    typeof(FrmMain).GetMethod("AddAlgorithmTool", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(ImageProcessFlowConfig), typeof(IAlgorithmTool) }, null)
+                        .Invoke(_fixture.Form, new object[] { project.GetImageProcessFlow(2), tool });
+                    var tiles = _fixture.Form.CurrentTileControl.Groups[0].Items;
+                    Assert.Contains(tiles, x => (string)x.Tag == "301");
                     tabs.SelectedTabPageIndex = 2;
                     AnswerMessageBox(DialogResult.Yes);
                     ClickHeaderButton(tabs, "DeleteCCD");
                     Assert.Equal(new[] { "CCD1", "CCD2", "CCD4" }, tabs.TabPages.Select(x => x.Text));
+                    Assert.DoesNotContain(tiles, x => (string)x.Tag == "301");
                     Get<SimpleButton>(form, "btnOK").PerformClick();
                 });
 

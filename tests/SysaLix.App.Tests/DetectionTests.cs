@@ -24,8 +24,6 @@ namespace SysaLix.App.Tests
         public DetectionTests(MainWindowFixture fixture)
         {
             _fixture = fixture;
-            // Results reach the window through BeginInvoke, which needs its handle.
-            _ = fixture.Form.Handle;
         }
 
         internal static void WaitFor(Func<bool> done)

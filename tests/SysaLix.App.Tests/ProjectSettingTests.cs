@@ -154,6 +154,7 @@ namespace SysaLix.App.Tests
         public void EditProjectSavesAndReloadsIt()
         {
             var before = ProjectManager.CurrentProject;
+            var location = before.LoadSetting<ProjectSetting>(ProjectSettingType.Default, true).NgAlgorithmToolIdsStringLocation;
             try
             {
                 OnDialog<FrmProject>("biEditProject", frm =>
@@ -169,6 +170,9 @@ namespace SysaLix.App.Tests
             }
             finally
             {
+                var setting = ProjectManager.CurrentProject.LoadSetting<ProjectSetting>(ProjectSettingType.Default, true);
+                setting.NgAlgorithmToolIdsStringLocation = location;
+                ProjectManager.CurrentProject.SaveSetting(ProjectSettingType.Default, setting);
                 ProjectManager.CurrentProject.Description = null;
                 ProjectManager.Save(ProjectManager.CurrentProject);
             }
@@ -177,24 +181,35 @@ namespace SysaLix.App.Tests
         [Fact]
         public void GlobalSettingsOkSavesAndCancelRestoresTheLanguage()
         {
-            OnDialog<FrmGlobalSetting>("ambiGlobalSetting", frm =>
+            var fontSize = AppSetting.Instance.FontSize;
+            var colorOk = AppSetting.Instance.Color4OK;
+            try
             {
-                Select(frm, "cmbLanguages", "简体中文(zh-CN)");
-                F<ComboBoxEdit>(frm, "cmbFontSize").EditValue = "11";
-                F<ColorPickEdit>(frm, "colorPicEditOK").Color = Color.Blue;
-                Click(frm, "btnOK");
-            });
-            var saved = new JsonStorage(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings")).Load<AppSetting>("AppSetting");
-            Assert.Equal(11, saved.FontSize);
-            Assert.Equal(Color.Blue.ToArgb(), saved.Color4OK.ToArgb());
+                OnDialog<FrmGlobalSetting>("ambiGlobalSetting", frm =>
+                {
+                    Select(frm, "cmbLanguages", "简体中文(zh-CN)");
+                    F<ComboBoxEdit>(frm, "cmbFontSize").EditValue = "11";
+                    F<ColorPickEdit>(frm, "colorPicEditOK").Color = Color.Blue;
+                    Click(frm, "btnOK");
+                });
+                var saved = new JsonStorage(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings")).Load<AppSetting>("AppSetting");
+                Assert.Equal(11, saved.FontSize);
+                Assert.Equal(Color.Blue.ToArgb(), saved.Color4OK.ToArgb());
 
-            OnDialog<FrmGlobalSetting>("ambiGlobalSetting", frm =>
+                OnDialog<FrmGlobalSetting>("ambiGlobalSetting", frm =>
+                {
+                    Select(frm, "cmbLanguages", "English(en-US)");
+                    Assert.Equal("OK", F<SimpleButton>(frm, "btnOK").Text);
+                    Click(frm, "btnCancel");
+                });
+                Assert.Equal("zh-CN", MultiLanguageManager.EntryInstance.CurrentLanguage);
+            }
+            finally
             {
-                Select(frm, "cmbLanguages", "English(en-US)");
-                Assert.Equal("OK", F<SimpleButton>(frm, "btnOK").Text);
-                Click(frm, "btnCancel");
-            });
-            Assert.Equal("zh-CN", MultiLanguageManager.EntryInstance.CurrentLanguage);
+                AppSetting.Instance.FontSize = fontSize;
+                AppSetting.Instance.Color4OK = colorOk;
+                AppSetting.Save();
+            }
         }
 
         [Fact]

@@ -26,6 +26,8 @@ namespace SysaLix.App.Tests
             PluginTypes = (Type[])program.GetField("PluginTypes", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             Startup.Init(PluginTypes);
             Form = new FrmMain();
+            // Results reach the window through BeginInvoke, which needs its handle, as Application.Run creates it.
+            _ = Form.Handle;
         }
 
         public Type[] PluginTypes { get; }

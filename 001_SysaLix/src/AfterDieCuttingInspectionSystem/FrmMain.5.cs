@@ -5,6 +5,7 @@ using SysaLix.AfterDieCuttingInspectionSystem.Setting;
 using SysaLix.AfterDieCuttingInspectionSystem.Tools;
 using SysaLix.EasyVisionSystem;
 using SysaLix.EasyVisionSystem.AppCode;
+using SysaLix.EasyVisionSystem.Notification;
 using SysaLix.EVSLib;
 using SysaLix.EVSLib.Common;
 using SysaLix.EVSLib.Settings;
@@ -62,12 +63,13 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
         }
 
         /// <summary>
-        /// 项目或设置改变后重新读取项目设置、图像处理流程并重新初始化设备
+        /// 项目或设置改变后重新读取项目设置、图像处理流程和工具列表并重新初始化设备
         /// </summary>
         private void ReloadProject()
         {
             SettingManager.LoadProjectSetting();
             InitImageProcessFlow();
+            OnAlgorithmToolAppearanceRefreshHandler(new AlgorithmToolAppearanceRefreshNotificationData());
             DeviceManager.Instance.Init(true);
             BarCodeManager.Init();
             AppendMessage($"当前项目:{ProjectManager.CurrentProject.Name}");
