@@ -139,8 +139,10 @@ namespace SysaLix.AppUtils
             {
                 // 调用后将不再搜索当前目录
                 SetDllDirectory(path);
-                // Because each SetDllDirectory call replaces the last, after recursion only the
-                // last directory visited stays in the search path.
+                // Because each SetDllDirectory call replaces the last, every directory visited is
+                // also appended to PATH so it stays in the search path after recursion.
+                Environment.SetEnvironmentVariable("PATH",
+                    Environment.GetEnvironmentVariable("PATH") + Path.PathSeparator + Path.GetFullPath(path));
                 if (includeSubDir)
                 {
                     //遍历子目录
