@@ -78,6 +78,7 @@ namespace StitchCaller
             public static extern void getSubGrayExt(IntPtr puchGray8, int nWidth, int nStride, int nHeight,
                                   IntPtr puchSubGray8, int nSubWidth, int nSubStride, int nSubHeight, int nStartX, int nStartY, int nScaleDeg, [MarshalAs(UnmanagedType.I1)] bool bAvg);
             [DllImport("StitchArithm.dll", CallingConvention = CallingConvention.Cdecl)]
+            [return: MarshalAs(UnmanagedType.I1)]
             public static extern bool mapPicture2Base(string szCalibrationStringBase, string szCalibrationString, IntPtr puchGray,
                                                       int nWidth, int nStride, int nHeight);
             /// <summary>
@@ -194,6 +195,12 @@ namespace StitchCaller
                 // The dimensions are swapped here: width takes the source height and height takes
                 // the source width.
                 GrayDst = new Bitmap(GraySrc.Height,GraySrc.Width, PixelFormat.Format8bppIndexed);
+                ColorPalette palette = GrayDst.Palette;
+                for (int i = 0; i < palette.Entries.Length; i++)
+                {
+                    palette.Entries[i] = Color.FromArgb(i, i, i);
+                }
+                GrayDst.Palette = palette;
             }
             BitmapData bmpDataSrc = GraySrc.LockBits(new Rectangle(0, 0, GraySrc.Width, GraySrc.Height), ImageLockMode.ReadWrite, GraySrc.PixelFormat);
             BitmapData bmpDataDst = GrayDst.LockBits(new Rectangle(0, 0, GrayDst.Width, GrayDst.Height), ImageLockMode.ReadWrite, GrayDst.PixelFormat);

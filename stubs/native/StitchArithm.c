@@ -373,9 +373,8 @@ bool stitchGray2GlobalGray16(u16 *G, int wg, int sg, int hg, double sx, double s
     return stitch(G, wg, sg, hg, sx, sy, ppp, leftTop, F, w, s, h, cs, fade, 16);
 }
 
-/* Remaps the image in place from its own calibration into the base calibration's pixels. The
- * managed import has no I1 marshalling, so this returns a 4-byte BOOL. */
-int mapPicture2Base(const char *csBase, const char *cs, u8 *g, int w, int s, int h)
+/* Remaps the image in place from its own calibration into the base calibration's pixels. */
+bool mapPicture2Base(const char *csBase, const char *cs, u8 *g, int w, int s, int h)
 {
     Calib kb, k;
     if (!parse(csBase, &kb) || !parse(cs, &k)) return 0;
