@@ -53,9 +53,9 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
                 catch (Exception e)
                 {
                     LoggerHelper.Error(string.Join(",", new[] { Model.Id }) + "相机初始化环境失败", e);
+                    return false;
                 }
-            // Reached when already initialized, and also when enumeration threw, so an exception
-            // still reports success.
+            // Reached only when already initialized.
             return true;
         }
 
