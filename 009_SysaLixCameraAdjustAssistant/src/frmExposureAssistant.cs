@@ -63,12 +63,19 @@ namespace SysaLix.CameraAdjustAssistant
             this.m_bUpdating = true;
             if (this.m_pcImgRequester != null)
             {
-                if (this.pbViewSrc.Image != null)
-            	{
-            		this.pbViewSrc.Image.Dispose();
-            	}
-                Bitmap bmp = this.m_pcImgRequester.Invoke();
-                this.pbViewSrc.Image = bmp;
+                try
+                {
+                    Bitmap bmp = this.m_pcImgRequester.Invoke();
+                    if (this.pbViewSrc.Image != null)
+                    {
+                        this.pbViewSrc.Image.Dispose();
+                    }
+                    this.pbViewSrc.Image = bmp;
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
             }
             else
             {
