@@ -152,6 +152,10 @@ namespace SysaLix.EVSCore.Tests
             var tool = Assert.IsType<AreaAnalysisAlgorithmTool>(factory.GetAlgorithm("AreaAnalysis"));
             tool.Id = "101";
             tool.Sequence = 7;
+            // A run skipped by the execution condition does not hide the NG of a later run.
+            tool.ExecutionCondition.Type = ExecutionType.AlwaysNoExecution;
+            Assert.True(tool.Run().Success);
+            tool.ExecutionCondition.Type = ExecutionType.AlwaysExecution;
             tool.SetImage(Images.Gray8(40, 40, pixels));
             Assert.True(tool.Run().Success);
             Assert.False(tool.IsNg);

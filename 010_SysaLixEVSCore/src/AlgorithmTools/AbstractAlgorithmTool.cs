@@ -642,6 +642,7 @@ namespace SysaLix.EVSCore.AlgorithmTools
             LoggerHelper.Debug(logHeader + "算法处理开始");
 
             ResetOutputPropertyValues();
+            IsCancelExecute = false;
 
             try
             {
@@ -697,13 +698,12 @@ namespace SysaLix.EVSCore.AlgorithmTools
                     }
                     else
                     {
-                        // In edit mode the image flows the other way. This tool's image is handed
-                        // to the source tool, that tool runs, and its result is taken back. Both
-                        // tools then hold the same bitmap object, so disposing either one affects
-                        // the other.
-                        SourceImageAlgorithmTool.SetImage(Image);
+                        // In edit mode the image flows the other way. A copy of this tool's image
+                        // is handed to the source tool, that tool runs, and a copy of its result
+                        // is taken back. Each tool then holds its own bitmap object.
+                        SourceImageAlgorithmTool.SetImage(Image?.Clone() as Bitmap);
                         SourceImageAlgorithmTool.Run(editMode);
-                        SetImage(SourceImageAlgorithmTool.Image);
+                        SetImage(SourceImageAlgorithmTool.Image?.Clone() as Bitmap);
                     }
                 }
 
