@@ -33,6 +33,7 @@ namespace SysaLix.EVSCore.Camera.Default
         public LocalFileCamera()
         {
             Config = new CameraConfig();
+            _fetchResetEvent = new AutoResetEvent(false);
         }
 
         public LocalFileCamera(ICameraModel model, string id)
@@ -56,12 +57,13 @@ namespace SysaLix.EVSCore.Camera.Default
         }
 
         /// <summary>
-        /// The event is disposed on disconnect and never recreated, so triggering or fetching after
-        /// a reconnect throws ObjectDisposedException.
+        /// The event is disposed on disconnect and replaced by a fresh one, so triggering or fetching
+        /// after a reconnect still works.
         /// </summary>
         public override OperationResult Disconnect()
         {
             _fetchResetEvent?.Dispose();
+            _fetchResetEvent = new AutoResetEvent(false);
             return base.Disconnect();
         }
 
