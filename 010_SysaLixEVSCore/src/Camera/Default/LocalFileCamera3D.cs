@@ -54,14 +54,17 @@ namespace SysaLix.EVSCore.Camera.Default
         public LocalFileCamera3D(ICameraModel model, string id, string dir) : base(model, id)
         {
             this.Config = new CameraConfig();
-            // The event is created only here, so a camera built with the parameterless constructor
-            // has no event to trigger or wait on.
+            // The event is created here and again by Start when missing, so a camera built with the
+            // parameterless constructor has no event to trigger or wait on until it is started.
             BaseDir = dir;
             _fetchResetEvent = new AutoResetEvent(false);
         }
 
         public override EVSCore.Common.OperationResult Start()
         {
+            if (_fetchResetEvent == null)
+                _fetchResetEvent = new AutoResetEvent(false);
+            this.Started = true;
             var result = ReloadCameraDir();
             this.Started = result.Success;
             return result;
@@ -70,6 +73,7 @@ namespace SysaLix.EVSCore.Camera.Default
         public override OperationResult Disconnect()
         {
             _fetchResetEvent?.Dispose();
+            _fetchResetEvent = null;
             return base.Disconnect();
         }
 
