@@ -41,9 +41,8 @@ namespace SysaLix.EVSCore.Camera
 
             foreach (var image in Images)
             {
-                // Only images that have a BitmapImage are disposed; 3D-only images are skipped
-                // here.
-                if (image?.BitmapImage != null)
+                // Every captured image is disposed, including 3D-only images.
+                if (image != null)
                 {
                     image.Dispose();
                 }
