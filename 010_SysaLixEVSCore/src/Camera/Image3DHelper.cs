@@ -84,10 +84,13 @@ namespace SysaLix.EVSCore.Camera
                     // 写3D图像数据
                     var rectBmp = new Rectangle(0, 0, bmp3D.Width, bmp3D.Height);
                     var bitmapData = bmp3D.LockBits(rectBmp, ImageLockMode.ReadOnly, bmp3D.PixelFormat);
-                    // The padded stride bytes are written too. Load3DImage copies the packed
-                    // layout only when the stride is unpadded.
-                    byte[] rgbValues = new byte[bitmapData.Stride * bitmapData.Height];
-                    Marshal.Copy(bitmapData.Scan0, rgbValues, 0, rgbValues.Length);
+                    // Rows are written packed, width*2 bytes each, without the stride padding,
+                    // as Load3DImage expects.
+                    byte[] rgbValues = new byte[bitmapData.Width * 2 * bitmapData.Height];
+                    for (int i = 0; i < bitmapData.Height; i++)
+                    {
+                        Marshal.Copy(IntPtr.Add(bitmapData.Scan0, i * bitmapData.Stride), rgbValues, i * bitmapData.Width * 2, bitmapData.Width * 2);
+                    }
                     bw.Write(rgbValues, 0, rgbValues.Length);
 
                     bmp3D.UnlockBits(bitmapData);
@@ -294,16 +297,17 @@ namespace SysaLix.EVSCore.Camera
             var srcBitmapData = image.LockBits(new Rectangle(0, 0, image.Width, image.Height), ImageLockMode.ReadWrite, image.PixelFormat);
             var size = image.Width * image.Height;
             var srcPtrFirstPixel = (short*)srcBitmapData.Scan0.ToPointer();
-            // Indexing by Width*Height assumes rows are packed, with Stride equal to Width*2.
+            // Rows are addressed by Stride, which may include padding.
             for (int i = 0; i < size; i++)
             {
-                if (srcPtrFirstPixel[i] < minGray)
+                short srcValue = srcPtrFirstPixel[(i / image.Width) * (srcBitmapData.Stride / 2) + i % image.Width];
+                if (srcValue < minGray)
                 {
-                    minGray = srcPtrFirstPixel[i];
+                    minGray = srcValue;
                 }
-                if (srcPtrFirstPixel[i] > maxGray)
+                if (srcValue > maxGray)
                 {
-                    maxGray = srcPtrFirstPixel[i];
+                    maxGray = srcValue;
                 }
             }
             // For example, min 100 and max 610 give ratio 2, so 354 maps to 127. A flat image
@@ -318,10 +322,10 @@ namespace SysaLix.EVSCore.Camera
             for (int i = 0; i < size; i++)
             {
                 // 最小值为黑（灰度值0），最大值为白（灰度值255），其中间根据 （最大值-最小值）/255  * 灰度值 作为该点最终的灰度值。
-                int grayValue = (int)((srcPtrFirstPixel[i] - minGray) / ratio);
+                int grayValue = (int)((srcPtrFirstPixel[(i / image.Width) * (srcBitmapData.Stride / 2) + i % image.Width] - minGray) / ratio);
                 // Out-of-range results are set to 0 (black), not clamped to 255.
                 grayValue = grayValue > 255 ? 0 : grayValue < 0 ? 0 : grayValue;
-                destPtrFirstPixel[i] = (byte)grayValue;
+                destPtrFirstPixel[(i / image.Width) * destBitmapData.Stride + i % image.Width] = (byte)grayValue;
             }
             image.UnlockBits(srcBitmapData);
             bmp.UnlockBits(destBitmapData);
@@ -383,8 +387,11 @@ namespace SysaLix.EVSCore.Camera
 
             Bitmap image = new Bitmap(width, height, PixelFormat.Format8bppIndexed);
             var destBitmapData = image.LockBits(new Rectangle(0, 0, image.Width, image.Height), ImageLockMode.ReadWrite, image.PixelFormat);
-            // The copy assumes Stride equals width, that is, width is a multiple of 4.
-            Marshal.Copy(grayValue, 0, destBitmapData.Scan0, width * height);
+            // Copied row by row, since Stride may be padded beyond width.
+            for (int i = 0; i < height; i++)
+            {
+                Marshal.Copy(grayValue, i * width, IntPtr.Add(destBitmapData.Scan0, i * destBitmapData.Stride), width);
+            }
             image.UnlockBits(destBitmapData);
 
             ImageUtility.SetGray8Palette(image);
