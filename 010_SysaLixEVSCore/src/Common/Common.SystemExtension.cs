@@ -158,7 +158,7 @@ namespace SysaLix.EVSCore.Common
             if (string.IsNullOrWhiteSpace(input) || input.Length <= 4) return input;
 
             var startIndex = input.Length - len;
-            return input.Substring(startIndex, len);
+            return input.Substring(Math.Max(0, startIndex));
         }
 
         public static System.Drawing.Image ToValidImage(this System.Drawing.Image input, System.Drawing.Image defaultImage = null)
