@@ -206,11 +206,11 @@ namespace SysaLix.EVSCore.Common
         /// <returns></returns>
         public static Bitmap LoadBitmap(string filename)
         {
-            // OpenOrCreate creates an empty file when the path is missing, and the Bitmap
-            // constructor then throws on it.
-            using (var fs = new FileStream(filename, FileMode.OpenOrCreate))
+            // The file is opened for reading only, and a missing path throws without creating
+            // a file.
+            using (var fs = new FileStream(filename, FileMode.Open, FileAccess.Read))
+            using (var bmpTemp = new Bitmap(fs))
             {
-                var bmpTemp = new Bitmap(fs);
                 // The pixels are copied into a new bitmap so the result does not depend on the
                 // stream, which is closed on return.
                 var destBitmap = new Bitmap(bmpTemp.Width, bmpTemp.Height, bmpTemp.PixelFormat);
@@ -336,7 +336,7 @@ namespace SysaLix.EVSCore.Common
             {
                 using (var g = Graphics.FromImage(bmpSelector))
                 {
-                    g.DrawImage(bitmap, Point.Empty);
+                    g.DrawImage(bitmap, new Rectangle(Point.Empty, bitmap.Size));
                 }
                 return ConvertToGray8(bmpSelector);
             }
@@ -514,9 +514,12 @@ namespace SysaLix.EVSCore.Common
             {
                 using (var fs = File.OpenRead(filename))
                 {
-                    // GDI+ can need the stream for the image's lifetime, and this one is closed on
-                    // return.
-                    return Image.FromStream(fs);
+                    // GDI+ can need the stream for the image's lifetime, so the data is copied to a
+                    // memory stream that stays open with the image.
+                    var ms = new MemoryStream();
+                    fs.CopyTo(ms);
+                    ms.Position = 0;
+                    return Image.FromStream(ms);
                 }
             }
             catch (Exception ex)
