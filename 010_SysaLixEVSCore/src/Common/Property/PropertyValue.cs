@@ -51,13 +51,12 @@ namespace SysaLix.EVSCore.Common.Property
                 {
                     var target = inputProperties[dependency.Code];
                     bool thisValue = false;
-                    // Equals is called on dependency.Value, so a dependency with a null Value
-                    // throws here.
-                    if (dependency.VisibleWhenEqual && dependency.Value.Equals(target.Value))
+                    // A dependency with a null Value matches only a null target value.
+                    if (dependency.VisibleWhenEqual && object.Equals(dependency.Value, target.Value))
                     {
                         thisValue = true;
                     }
-                    if (!dependency.VisibleWhenEqual && !dependency.Value.Equals(target.Value))
+                    if (!dependency.VisibleWhenEqual && !object.Equals(dependency.Value, target.Value))
                     {
                         thisValue = true;
                     }
