@@ -105,7 +105,7 @@ namespace SysaLix.EVSCore.Peripheral
                 // first, so the outer one must recheck _connected before DoConnect.
                 if (!_initialized) Init();
                 if (!_initialized) _connected = false;
-                else
+                else if (!_connected)
                 {
                     _connected = DoConnect();
                     if (_connected)
