@@ -21,7 +21,7 @@ namespace SysaLix.EVSCore.Shape
         /// </summary>
         /// <param name="center">中心点</param>
         /// <param name="radius">半径</param>
-        public RenderCircle(PointF center, float radius) : base(center, radius, radius, 0)
+        public RenderCircle(PointF center, float radius) : base(center, radius * 2, radius * 2, 0)
         {
             // Radius is stored separately from the width and height the base constructor sets.
             this.Radius = radius;
