@@ -29,10 +29,10 @@ namespace SysaLix.EVSCore.Shape
             // Width is the segment length. For example, (0,0) to (3,4) gives 5.
             this.Width = (float)(Math.Sqrt(Math.Pow(this.EndPoint.X - this.StartPoint.X, 2) + Math.Pow(this.EndPoint.Y - this.StartPoint.Y, 2)));
             this.Height = 1;
-            // Absolute deltas are used, so the angle always lies between 0 and 90 degrees whatever
-            // the direction. For example, (0,0) to (-3,3) gives 45.
+            // Signed deltas are used, so the angle keeps the direction of the line and lies between
+            // -180 and 180 degrees. For example, (0,0) to (-3,3) gives 135.
             this.Angle = (float)(
-                Math.Atan2(Math.Abs(this.EndPoint.Y - this.StartPoint.Y), Math.Abs(this.EndPoint.X - this.StartPoint.X))
+                Math.Atan2(this.EndPoint.Y - this.StartPoint.Y, this.EndPoint.X - this.StartPoint.X)
                 * 180.0f / Math.PI);
         }
 
