@@ -60,9 +60,9 @@ namespace SysaLix.MultiLanguage
             // the ToolStrip branch instead.
             if (control is MenuStrip menuStrip)
             {
-                // An item in a MenuStrip that is not a ToolStripMenuItem throws
-                // InvalidCastException here, and LoadResource catches it and logs it.
-                foreach (ToolStripMenuItem item in menuStrip.Items)
+                // Items in a MenuStrip need not be ToolStripMenuItem, so each is handled as a
+                // ToolStripItem here.
+                foreach (ToolStripItem item in menuStrip.Items)
                 {
                     LoadToolStripItemResource(languageManger, resource, keyPrefix, item, toolTip);
                 }
