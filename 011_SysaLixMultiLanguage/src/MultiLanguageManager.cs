@@ -111,9 +111,9 @@ namespace SysaLix.MultiLanguage
                 // "English" and assembly "SysaLix.WF.Example".
                 String lang = nameSplits[nameSplits.Length - 3];
                 String localeName = nameSplits[nameSplits.Length - 2];
-                // This takes the first occurrence of lang, so an assembly name that contains the
-                // code text cuts the name short.
-                int index = file.Name.IndexOf(lang);
+                // This takes the last occurrence of ".lang.locale.", so the assembly name is
+                // everything before the language code.
+                int index = file.Name.LastIndexOf("." + lang + "." + localeName + ".", StringComparison.Ordinal) + 1;
                 String assembly = file.Name.Substring(0, index - 1);
 
                 LanguageResource lanResource = new LanguageResource()
