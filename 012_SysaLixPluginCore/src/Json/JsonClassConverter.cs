@@ -140,11 +140,15 @@ namespace SysaLix.PluginCore.Json
                         break;
 
                     case JTokenType.Array:
-                        var subarr = (GetPropertyOrFieldValue(valueType, value, propName) as IEnumerable)?.Cast<object>();
-                        var subarr_jos = jtoken.Children<JObject>().ToArray();
+                        var subarr = ((IsDictionary(valueType) ? GetDictionaryValue(valueType, value, propName) : GetPropertyOrFieldValue(valueType, value, propName)) as IEnumerable)?.Cast<object>();
+                        var subarr_jos = jtoken.Children().ToArray();
                         for (int i = 0; i < subarr_jos.Length; i++)
                         {
-                            var item_jo = subarr_jos[i];
+                            if (!(subarr_jos[i] is JObject item_jo))
+                            {
+                                continue;
+                            }
+
                             var itemvalue = subarr?.ElementAt(i);
                             SetSerializeClassAttrbute(item_jo, itemvalue);
                         }
