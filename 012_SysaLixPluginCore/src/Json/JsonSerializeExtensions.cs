@@ -172,6 +172,12 @@ namespace SysaLix.PluginCore.Json
             else if (propType.IsGenericType)
             {
                 var subarr = currentValue as IEnumerable<object>;
+                if (subarr == null && currentValue is System.Collections.IEnumerable)
+                {
+                    dictionary.Add(propName, currentValue);
+                    return;
+                }
+
                 var list_ret = new List<Dictionary<string, object>>();
                 foreach (var item in subarr ?? (new List<object>()))
                 {
