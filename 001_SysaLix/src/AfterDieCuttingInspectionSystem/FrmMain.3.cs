@@ -133,11 +133,8 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
                 MessageCenter.Instance.Warn("没有找到该工件的NG图片", MessageMode.ToolTip);
                 return;
             }
-            Image image;
-            using (var stream = File.OpenRead(path))
-            {
-                image = Image.FromStream(stream);
-            }
+            // GDI+ can need the stream for the image's lifetime, so it reads from memory that stays with the image.
+            var image = Image.FromStream(new MemoryStream(File.ReadAllBytes(path)));
             var form = new Form { Name = "FrmNgImage", Text = $"工件{index} NG图片 - {Path.GetFileName(path)}", Size = new Size(800, 600), StartPosition = FormStartPosition.CenterParent };
             form.Controls.Add(new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom, Image = image });
             form.FormClosed += (s, args) => image.Dispose();
