@@ -89,7 +89,7 @@ namespace LibraryExample
         }
 
         /// <summary>
-        /// 运动控制卡(013)：轴参数、TABLE读写、两轴回零、到位检查与多轴位置；卡的地址为配置MotionCardIp
+        /// 运动控制卡(SysaLix.ZMotion)：轴参数、TABLE读写、两轴回零、到位检查与多轴位置；卡的地址为配置MotionCardIp
         /// </summary>
         private static int Motion(string ip)
         {

@@ -1,6 +1,6 @@
 /*
  * Stand-in for AnalyseArea.dll, the vendor's image-analysis library (area finding on a back-lit
- * white background, template search, crops, masks, region growing) that 002_AnalyseArea's
+ * white background, template search, crops, masks, region growing) that AnalyseArea's
  * Environment.cs calls. Built with gcc into libAnalyseArea.so. Plain loops over 8-bit gray buffers
  * given as (pointer, width, stride, height). Coordinates are image pixels (y down, pixel i has its
  * centre at i); angles are in degrees, measured from the x axis towards y. Area records are 5 floats:

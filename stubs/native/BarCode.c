@@ -1,5 +1,5 @@
 /*
- * Stand-in for BarCode.dll, the barcode library that 006_BarCodeCaller (BarCodeArithm.cs) calls:
+ * Stand-in for BarCode.dll, the barcode library that BarCodeCaller (BarCodeArithm.cs) calls:
  * scan, scanDPM, ScaleGray, GrayAligned2Gray and Gray2GrayAligned. Built with gcc into libBarCode.so
  * (linked with -lzbar -ldmtx). Decoding is handed on to Debian's zbar (1D codes, QR) and libdmtx
  * (Data Matrix, which DPM marks use).

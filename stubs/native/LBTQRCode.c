@@ -1,5 +1,5 @@
 /*
- * Stand-in for LBTQRCode.dll, the QR code library that 005_ValvaLio (Caller.cs) calls: buildEnv and
+ * Stand-in for LBTQRCode.dll, the QR code library that ValvaLio (Caller.cs) calls: buildEnv and
  * scan. Built with gcc into libLBTQRCode.so (linked with -lzbar). Decoding is handed on to Debian's
  * zbar. scan writes, for each code found, "<Result><Text>text</Text><Position>x,y;x,y;...</Position>
  * </Result>" as UTF-8 into the caller's buffer, the position being the code's corners in pixels.

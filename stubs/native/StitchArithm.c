@@ -1,6 +1,6 @@
 /*
  * Stand-in for StitchArithm.dll, the vendor's stitching library (calibration from a target image,
- * pixel/physical mapping, mosaic paste, flips, crops, brightness grid) that 007_StitchCaller's
+ * pixel/physical mapping, mosaic paste, flips, crops, brightness grid) that StitchCaller's
  * StitchArithm.cs and PreprocessForStitchPerfect.cs call. Built with gcc into libStitchArithm.so.
  *
  * Calibration string (this stand-in's own plain text):

@@ -1,5 +1,5 @@
 /*
- * Stand-in for the ZMotion motion card's zmotion.dll functions that 013 ZMCHelperClass imports:
+ * Stand-in for the ZMotion motion card's zmotion.dll functions that SysaLix.ZMotion's ZMCHelperClass imports:
  * register read/write, the auto-upload callback and the download of .zar program files. Built with
  * gcc into libzmotion.so. The handle comes from the simulated card of the ZMCAux stand-in; this side
  * keeps, per handle, the card's "DT" register area (64-bit values), the registered callback and the
