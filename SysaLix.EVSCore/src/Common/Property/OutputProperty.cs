@@ -242,10 +242,10 @@ namespace SysaLix.EVSCore.Common.Property
                 case PropertyValueType.Double:
                 case PropertyValueType.Enum:
                 case PropertyValueType.Float:
-                    Value = (object)0;
+                    Value = 0;
                     break;
                 case PropertyValueType.Boolean:
-                    Value = (object)false;
+                    Value = false;
                     break;
                 case PropertyValueType.String:
                     Value = "";
@@ -271,19 +271,19 @@ namespace SysaLix.EVSCore.Common.Property
                     case PropertyValueType.Enum:
                     case PropertyValueType.Float:
                         if (HighLimit != null)
-                            HighLimit = (object)0;
+                            HighLimit = 0;
                         if (LowerLimit != null)
-                            LowerLimit  = (object)0;
+                            LowerLimit  = 0;
                         if (StandValue != null)
-                            StandValue  = (object)0;
+                            StandValue  = 0;
                         if (CompensationValue != null)
-                            CompensationValue = (object)0;
+                            CompensationValue = 0;
                         break;
                     case PropertyValueType.Boolean:
-                        HighLimit = (object)false;
-                        LowerLimit = (object)false;
-                        StandValue = (object)false;
-                        CompensationValue = (object)false;
+                        HighLimit = false;
+                        LowerLimit = false;
+                        StandValue = false;
+                        CompensationValue = false;
                         break;
                     case PropertyValueType.String:
                         HighLimit = "";
