@@ -65,15 +65,15 @@ namespace SysaLix.EVSCore.IOController
             // give ceiling(8 / 32) = 1.
             var cap = (int)Math.Ceiling(_inputBitArray.Count / 32.0);
 
-            int[] array1 = new int[cap];
+            int[] words = new int[cap];
 
-            _inputBitArray.CopyTo(array1, 0);
+            _inputBitArray.CopyTo(words, 0);
 
             // Any out-of-range index, including a negative one, falls back to word 0.
             portNo = portNo >= cap ? 0 : portNo;
 
 
-            return (uint)array1[portNo];
+            return (uint)words[portNo];
         }
 
         public override int ReadOutput(int port)
@@ -87,13 +87,13 @@ namespace SysaLix.EVSCore.IOController
         {
             var cap = (int)Math.Ceiling(_outputBitArray.Count / 32.0);
 
-            int[] array1 = new int[cap];
+            int[] words = new int[cap];
 
-            _outputBitArray.CopyTo(array1, 0);
+            _outputBitArray.CopyTo(words, 0);
 
             portNo = portNo >= cap ? 0 : portNo;
 
-            return (uint)array1[portNo];
+            return (uint)words[portNo];
         }
 
         public override int Write(int port, int val)
