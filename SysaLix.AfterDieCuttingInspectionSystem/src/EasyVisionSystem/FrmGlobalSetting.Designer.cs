@@ -2,7 +2,7 @@ namespace SysaLix.EasyVisionSystem
 {
     public partial class FrmGlobalSetting : DevExpress.XtraBars.Ribbon.RibbonForm
     {
-        private void InitializeComponentPart2() {
+        private void SetUpGeneralAndSecurityTabs() {
             this.colorPicEditMaskRegion.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
             this.colorPicEditMaskRegion.Size = new System.Drawing.Size(276, 26);

@@ -19,7 +19,7 @@ namespace SysaLix.EasyVisionSystem
         /// Ends each control's initialization and resumes layout; the form resumes last, without
         /// forcing a layout pass.
         /// </summary>
-        private void InitializeComponentPart6()
+        private void EndInitialization()
         {
             xtraTabPageSetting1.ResumeLayout(false);
             layoutControlDefault.EndInit();

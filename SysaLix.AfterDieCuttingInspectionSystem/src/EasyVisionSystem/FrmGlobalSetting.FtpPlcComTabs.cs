@@ -15,7 +15,7 @@ namespace SysaLix.EasyVisionSystem
     /// Number masks here require two or more digits and no leading zero; the IO card row stays
     /// hidden.
     /// </summary>
-    private void InitializeComponentPart4()
+    private void SetUpFtpPlcComTabs()
     {
       ((BaseControl) spnLightControllerChannels).StyleController = (IStyleController) layoutControlLighting;
       spnLightControllerChannels.TabIndex = 7;

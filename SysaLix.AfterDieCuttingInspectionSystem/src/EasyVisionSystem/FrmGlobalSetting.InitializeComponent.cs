@@ -22,8 +22,8 @@ namespace SysaLix.EasyVisionSystem
     {
         /// <summary>
         /// Creates every control, then suspends layout and begins init on each before setting
-        /// properties; setup continues in InitializeComponentPart2 through
-        /// InitializeComponentPart6, called last.
+        /// properties; setup continues in SetUpGeneralAndSecurityTabs through
+        /// EndInitialization, called last.
         /// </summary>
         private void InitializeComponent()
         {
@@ -748,11 +748,11 @@ namespace SysaLix.EasyVisionSystem
             this.colorPicEditMaskRegion.Name = "colorPicEditMaskRegion";
             this.colorPicEditMaskRegion.Properties.AutoHeight = false;
             this.colorPicEditMaskRegion.Properties.AutomaticColor = System.Drawing.Color.Black;
-            InitializeComponentPart2();
-            InitializeComponentPart3();
-            InitializeComponentPart4();
-            InitializeComponentPart5();
-            InitializeComponentPart6();
+            SetUpGeneralAndSecurityTabs();
+            SetUpProjectAndLightingTabs();
+            SetUpFtpPlcComTabs();
+            SetUpScannerAndVariablesTabs();
+            EndInitialization();
         }
     }
 }

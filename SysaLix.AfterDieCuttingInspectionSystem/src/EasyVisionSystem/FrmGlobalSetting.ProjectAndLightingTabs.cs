@@ -21,7 +21,7 @@ namespace SysaLix.EasyVisionSystem
         /// Sets up the settings and lighting tab editors. The raw and NG scale spinners share one
         /// change handler and are told apart by Tag "Raw" or "Ng"; both take 0 to 9.
         /// </summary>
-        private void InitializeComponentPart3()
+        private void SetUpProjectAndLightingTabs()
         {
             this.spnEdtFontSize.Properties.Mask.EditMask = "N00";
             this.spnEdtFontSize.Properties.Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.Numeric;

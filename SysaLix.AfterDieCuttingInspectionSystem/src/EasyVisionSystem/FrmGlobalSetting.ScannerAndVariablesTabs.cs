@@ -2,7 +2,7 @@ namespace SysaLix.EasyVisionSystem
 {
     public partial class FrmGlobalSetting : DevExpress.XtraBars.Ribbon.RibbonForm
     {
-        private void InitializeComponentPart5()
+        private void SetUpScannerAndVariablesTabs()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SysaLix.EasyVisionSystem.FrmGlobalSetting));
             this.rgpBarCodeValidOrNot.Name = "rgpBarCodeValidOrNot";
