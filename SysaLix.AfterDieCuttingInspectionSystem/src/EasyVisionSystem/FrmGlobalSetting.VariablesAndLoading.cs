@@ -383,8 +383,8 @@ namespace SysaLix.EasyVisionSystem
             }
             if (_barCodeSetting.Rules.Length > 0)
             {
-                // Only the first rule is read, and it must be a LengthRule or the cast throws.
-                LengthRule lengthRule = (LengthRule)(object)_barCodeSetting.Rules[0];
+                // Only the first rule is read.
+                LengthRule lengthRule = _barCodeSetting.Rules[0];
                 txtBarCodeMinLength.Text = lengthRule.MinLength.ToString();
                 txtBarCodeMaxLength.Text = lengthRule.MaxLength.ToString();
             }
