@@ -523,8 +523,7 @@ namespace SysaLix.EasyVisionSystem
                 }
                 // If the brand is not in the list, IndexOf returns -1, which leaves the IO brand
                 // combo with no selection.
-                int index = this.cmbIOBrand.Properties.Items.IndexOf(_lightSetting.IOModel.Id);
-                this.cmbIOBrand.SelectedIndex = index;
+                this.cmbIOBrand.SelectedIndex = this.cmbIOBrand.Properties.Items.IndexOf(_lightSetting.IOModel.Id);
                 // ControlByIO and IOModel go into the dialog's copy, which reaches AppSetting on OK.
                 _lightSetting.ControlByIO = true;
             }
