@@ -16,7 +16,7 @@ namespace SysaLix.EasyVisionSystem
         /// Must run after the matching BeginInit and SuspendLayout calls, since it closes them. The
         /// timeout mask accepts 10 to 999999 ms; the length masks accept 1 to 99.
         /// </summary>
-        private void InitializeComponentPart4()
+        private void LayoutBarCodeAndVariablesPages()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmProject));
             // 

@@ -11,7 +11,7 @@ namespace SysaLix.EasyVisionSystem
 		/// Ends each control's initialization, then resumes layout without forcing an immediate
 		/// relayout.
 		/// </summary>
-		private void InitializeComponentPart5()
+		private void EndInitAndResumeLayout()
 		{
 			((System.ComponentModel.ISupportInitialize)(this.chkAutoResetSequence.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.txtDetectionObjectPoolSize.Properties)).EndInit();

@@ -19,7 +19,8 @@ namespace SysaLix.EasyVisionSystem
     {
         /// <summary>
         /// Creates every control and suspends layout before setting properties; setup then
-        /// continues through the Part2 to Part5 calls, in order.
+        /// continues through LayoutProjectSettingsPage, LayoutLightFtpPlcComPages,
+        /// LayoutBarCodeAndVariablesPages and EndInitAndResumeLayout, in order.
         /// </summary>
         private void InitializeComponent()
         {
@@ -764,10 +765,10 @@ namespace SysaLix.EasyVisionSystem
             this.txtY4NgAlgorithmToolId.Properties.AutoHeight = false;
             this.txtY4NgAlgorithmToolId.Properties.Mask.EditMask = "[1-9][0-9]{1,4}";
             this.txtY4NgAlgorithmToolId.Properties.Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.RegEx;
-            this.InitializeComponentPart2();
-            this.InitializeComponentPart3();
-            this.InitializeComponentPart4();
-            this.InitializeComponentPart5();
+            this.LayoutProjectSettingsPage();
+            this.LayoutLightFtpPlcComPages();
+            this.LayoutBarCodeAndVariablesPages();
+            this.EndInitAndResumeLayout();
         }
     }
 }

@@ -16,7 +16,7 @@ namespace SysaLix.EasyVisionSystem
         /// <summary>
         /// Builds light, FTP, PLC and COM pages; the last three start hidden.
         /// </summary>
-        void InitializeComponentPart3()
+        void LayoutLightFtpPlcComPages()
         {
             #region snippet_LayoutGeneric
             // 

@@ -29,7 +29,7 @@ namespace SysaLix.EasyVisionSystem
         /// only by their Tag, "Raw" or "Ng". Scaling levels are one digit, 0 to 9. The X position
         /// mask needs 2 to 5 digits, so 10 to 99999.
         /// </summary>
-        private void InitializeComponentPart2()
+        private void LayoutProjectSettingsPage()
         {
             this.txtY4NgAlgorithmToolId.Size = new System.Drawing.Size(154, 26);
             this.txtY4NgAlgorithmToolId.StyleController = this.layoutControlDefault;
