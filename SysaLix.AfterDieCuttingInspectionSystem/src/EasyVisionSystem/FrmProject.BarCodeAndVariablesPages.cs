@@ -138,7 +138,7 @@ namespace SysaLix.EasyVisionSystem
             // 
             // rgpContinueDetectionForInvalidBarCode
             // 
-            this.rgpContinueDetectionForInvalidBarCode.EditValue = ((object)(false));
+            this.rgpContinueDetectionForInvalidBarCode.EditValue = false;
             this.rgpContinueDetectionForInvalidBarCode.Location = new System.Drawing.Point(137, 111);
             this.rgpContinueDetectionForInvalidBarCode.Name = "rgpContinueDetectionForInvalidBarCode";
             this.rgpContinueDetectionForInvalidBarCode.Properties.Columns = 2;
@@ -182,7 +182,7 @@ namespace SysaLix.EasyVisionSystem
             // 
             // rgpNeed2VerifyWorkpieceBarCode
             // 
-            this.rgpNeed2VerifyWorkpieceBarCode.EditValue = ((object)(false));
+            this.rgpNeed2VerifyWorkpieceBarCode.EditValue = false;
             this.rgpNeed2VerifyWorkpieceBarCode.Location = new System.Drawing.Point(137, 78);
             this.rgpNeed2VerifyWorkpieceBarCode.Name = "rgpNeed2VerifyWorkpieceBarCode";
             this.rgpNeed2VerifyWorkpieceBarCode.Properties.Columns = 2;
@@ -207,7 +207,7 @@ namespace SysaLix.EasyVisionSystem
             // 
             // rgpEnable2KeyInBarCode
             // 
-            this.rgpEnable2KeyInBarCode.EditValue = ((object)(false));
+            this.rgpEnable2KeyInBarCode.EditValue = false;
             this.rgpEnable2KeyInBarCode.Location = new System.Drawing.Point(137, 12);
             this.rgpEnable2KeyInBarCode.Name = "rgpEnable2KeyInBarCode";
             this.rgpEnable2KeyInBarCode.Properties.Columns = 2;
@@ -220,7 +220,7 @@ namespace SysaLix.EasyVisionSystem
             // 
             // rgpNeed2VerifyLotBarCode
             // 
-            this.rgpNeed2VerifyLotBarCode.EditValue = ((object)(false));
+            this.rgpNeed2VerifyLotBarCode.EditValue = false;
             this.rgpNeed2VerifyLotBarCode.Location = new System.Drawing.Point(137, 45);
             this.rgpNeed2VerifyLotBarCode.Name = "rgpNeed2VerifyLotBarCode";
             this.rgpNeed2VerifyLotBarCode.Properties.Columns = 2;

@@ -513,7 +513,7 @@ namespace SysaLix.EasyVisionSystem
             // The Tag value "Raw" or "Ng" picks which label to update. Any other tag changes
             // nothing.
             var obj = spinner.Tag.ToString();
-            var val = ((SpinEdit)sender).Value.ParseInt(0);
+            var val = spinner.Value.ParseInt(0);
             if (obj == "Raw")
             {
                 // The spinner value is a power-of-two exponent: 0 keeps full size (1/1), 2 gives
