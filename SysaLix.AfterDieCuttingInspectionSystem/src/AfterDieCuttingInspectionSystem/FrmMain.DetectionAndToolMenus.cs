@@ -204,7 +204,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
             using (var form = new Form { Text = "添加算法工具", FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, ClientSize = new Size(300, 80), MinimizeBox = false, MaximizeBox = false })
             {
                 var list = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Bounds = new Rectangle(12, 12, 276, 24) };
-                list.Items.AddRange(infos.Select(x => (object)x.Name).ToArray());
+                list.Items.AddRange(infos.Select(x => x.Name).ToArray());
                 list.SelectedIndex = 0;
                 var ok = new Button { Text = "确定", DialogResult = DialogResult.OK, Bounds = new Rectangle(208, 44, 80, 26) };
                 form.Controls.Add(list);

@@ -289,7 +289,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
 
             OutputManager.Init();
 
-            ((IInitiable)PluginManager.Instance.GetFactory<ICameraControllerFactory>()).Init();
+            PluginManager.Instance.GetFactory<ICameraControllerFactory>().Init();
 
             // Device settings load first, because the global settings, project load and image flow
             // below depend on them.
@@ -520,9 +520,9 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
             // The yellow light is turned on for an NG part and off for an OK part.
             DeviceManager.Instance.TriggerIoPortOn(SettingManager.DeviceSetting.OutputPort4YellowLight, obj.DetectionObject.IsNg);
 
-            peDetectionResult.EditValue = (object) (obj.DetectionObject.IsNg
+            peDetectionResult.EditValue = obj.DetectionObject.IsNg
                 ? Properties.Resources.notify_error
-                : Properties.Resources.notify_sucess);
+                : Properties.Resources.notify_sucess;
             UpdateStatistics(DeviceManager.Instance.Yield,obj.DetectionObject);
             var detectionImage = GetDetectionResultImage(obj.DetectionObject);
 

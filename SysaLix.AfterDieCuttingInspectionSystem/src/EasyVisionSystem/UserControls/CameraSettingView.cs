@@ -32,7 +32,7 @@ namespace SysaLix.EasyVisionSystem.UserControls
             // The trigger layout is enabled while its editors are filled and set back to
             // IsFirstConfig afterwards, so these fields are editable only on the first
             // configuration.
-            var dataLayoutControl = ((Control) xtraTabPageTrigger).Controls[0];
+            var dataLayoutControl = xtraTabPageTrigger.Controls[0];
             dataLayoutControl.Enabled = true;
             var triggerInfo = CameraConfig.TriggerInfo;
             radioTriggerMode.EditValue = triggerInfo.IsTriggerMode;
