@@ -432,8 +432,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
 
         private bool IsPointInAreaInfo(PointF p, AreaInfo area)
         {
-            Vector2D[] locVertexes;
-            var vertexes = DeviceManager.Instance.GetVertexes(area, out locVertexes);
+            var vertexes = DeviceManager.Instance.GetVertexes(area, out _);
             return PositionUtility.IsPointInPolygon(p, vertexes);
         }
 

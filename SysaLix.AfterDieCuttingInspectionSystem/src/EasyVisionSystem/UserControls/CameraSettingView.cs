@@ -524,8 +524,7 @@ namespace SysaLix.EasyVisionSystem.UserControls
                     setting.COMPort = cmbZoomLensControllerPort.Text;
                     setting.Id = cmbZoomLensControllerPort.Text;
                     _zoomLens.Config(setting);
-                    var res = _zoomLens.Init();
-                    if (res)
+                    if (_zoomLens.Init())
                     {
                         trkbZoomLensPosition.Properties.Minimum = _zoomLens.MinLength;
                         trkbZoomLensPosition.Properties.Maximum = _zoomLens.MaxLength;
