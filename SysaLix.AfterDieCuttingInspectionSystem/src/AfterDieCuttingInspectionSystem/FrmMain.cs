@@ -399,7 +399,7 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
         #region dotnet function
         private void CanvasPanel_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            int imgIndex = -1;
+            int workpieceIndex = -1;
             // The click is converted from screen space to image space, then to the coordinates of
             // the stitched large image that the workpiece positions are defined in.
             var ptLarge = canvasPanel.Canvas.ViewPort.ToRealPoint(e.Location);
@@ -412,19 +412,19 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
                 var workpieceInfo = SettingManager.ProjectSetting.WorkpiecePositions[i];
                 if (IsPointInAreaInfo(ptConvert, workpieceInfo))
                 {
-                    imgIndex = i;
+                    workpieceIndex = i;
                     break;
                 }
             }
-            if (imgIndex >= 0 && DeviceManager.Instance.DetectingObject != null)
+            if (workpieceIndex >= 0 && DeviceManager.Instance.DetectingObject != null)
             {
                 // This assumes WorkpieceNgResult is indexed in the same order as
                 // WorkpiecePositions. The image is opened only for a defective part.
-                if (DeviceManager.Instance.DetectingObject.WorkpieceNgResult[imgIndex].Value)
+                if (DeviceManager.Instance.DetectingObject.WorkpieceNgResult[workpieceIndex].Value)
                 {
                     // The NG image is numbered from 1, while the workpiece list is numbered from
                     // 0.
-                    ViewNgImage(imgIndex + 1);
+                    ViewNgImage(workpieceIndex + 1);
                 }
             }
         }
@@ -445,15 +445,15 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
                 _dtResetButton = DateTime.Now;
                 Task.Run(() =>
                 {
-                    var setTime = 3000;
+                    var holdTimeInMs = 3000;
                     // This runs off the UI thread. ResetDevice therefore runs on a pool thread,
                     // including its message box and splash screen.
-                    Thread.Sleep(setTime);
+                    Thread.Sleep(holdTimeInMs);
                     if (_dtResetButton.HasValue)
                     {
                         // The 3 s is measured again from the stored press time. A later press
                         // moves the timestamp forward, so the first timer's check fails.
-                        if ((DateTime.Now - _dtResetButton.Value).TotalMilliseconds > setTime)
+                        if ((DateTime.Now - _dtResetButton.Value).TotalMilliseconds > holdTimeInMs)
                         {
                             ResetDevice();
                             // Clearing the timestamp stops any other pending timer from resetting

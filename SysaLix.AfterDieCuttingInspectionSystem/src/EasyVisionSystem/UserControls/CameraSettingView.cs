@@ -63,16 +63,16 @@ namespace SysaLix.EasyVisionSystem.UserControls
             ZoomLensSetting zoomLensSetting = CameraConfig.ZoomLensSetting;
             // A saved brand or port missing from the list leaves the current selection unchanged
             // instead of setting index -1.
-            var index1 = cmbZoomLensControllerBrand.Properties.Items.IndexOf(zoomLensSetting.Model.Id);
-            if (index1 >= 0)
+            var brandIndex = cmbZoomLensControllerBrand.Properties.Items.IndexOf(zoomLensSetting.Model.Id);
+            if (brandIndex >= 0)
             {
-                cmbZoomLensControllerBrand.SelectedIndex = index1;
+                cmbZoomLensControllerBrand.SelectedIndex = brandIndex;
             }
 
-            var index2 = cmbZoomLensControllerPort.Properties.Items.IndexOf(zoomLensSetting.COMPort);
-            if (index2 >= 0)
+            var portIndex = cmbZoomLensControllerPort.Properties.Items.IndexOf(zoomLensSetting.COMPort);
+            if (portIndex >= 0)
             {
-                cmbZoomLensControllerPort.SelectedIndex = index2;
+                cmbZoomLensControllerPort.SelectedIndex = portIndex;
             }
 
             spinZoomLensTimeoutMs.EditValue = zoomLensSetting.TimeoutInMs;
@@ -84,9 +84,9 @@ namespace SysaLix.EasyVisionSystem.UserControls
         {
             cmbModel.Properties.Items.Clear();
             cmbModel.SelectedIndex = -1;
-            var suppotedCamerModels = PluginManager.Instance.GetFactory<ICameraControllerFactory>()
+            var supportedCameraModels = PluginManager.Instance.GetFactory<ICameraControllerFactory>()
                 .GetSupportedModels(cmbBrand.Text);
-            cmbModel.Properties.Items.AddRange(suppotedCamerModels);
+            cmbModel.Properties.Items.AddRange(supportedCameraModels);
             // A model is picked automatically only after initialisation, so loading a saved
             // configuration does not overwrite its stored model.
             if (_initialized)
@@ -107,9 +107,9 @@ namespace SysaLix.EasyVisionSystem.UserControls
             // 3D cameras other than the local-file 3D controller are addressed by IP and a connect
             // button instead of an enumerated ID, so the ID, format, size, exposure, gain, gamma
             // and delay rows are hidden for them.
-            var supportCamerID = cameraController.Model.Is3DCamera && cameraController.Model.Brand != LocalFileCamera3DController.Brand;
-            var visIpLayout = supportCamerID ? LayoutVisibility.Always : LayoutVisibility.Never;
-            var unVisIpLayout = supportCamerID ? LayoutVisibility.Never : LayoutVisibility.Always;
+            var isIpCamera = cameraController.Model.Is3DCamera && cameraController.Model.Brand != LocalFileCamera3DController.Brand;
+            var visIpLayout = isIpCamera ? LayoutVisibility.Always : LayoutVisibility.Never;
+            var unVisIpLayout = isIpCamera ? LayoutVisibility.Never : LayoutVisibility.Always;
             ctrlItemId.Visibility = unVisIpLayout;
             ctrlItemPixelFormat.Visibility = unVisIpLayout;
             ctrlItemImageSize.Visibility = unVisIpLayout;
@@ -133,13 +133,13 @@ namespace SysaLix.EasyVisionSystem.UserControls
 
             // Only cameras that use the ID list enumerate connected devices; for the IP case the
             // ID text is cleared and the base settings are written back at once.
-            if (!supportCamerID)
+            if (!isIpCamera)
             {
                 var connectedCameras = PluginManager.Instance.GetFactory<ICameraControllerFactory>().GetController(
                     new CameraModel(cmbBrand.Text, cmbModel.Text).Id).GetConnectedCameras();
-                foreach (var cameraId in connectedCameras)
+                foreach (var camera in connectedCameras)
                 {
-                    cmbID.Properties.Items.Add(cameraId.Id);
+                    cmbID.Properties.Items.Add(camera.Id);
                 }
             }
             else
