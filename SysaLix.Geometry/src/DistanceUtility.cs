@@ -12,7 +12,7 @@ namespace SysaLix.Geometry
             double x = Point2F1[0] - Point2F2[0];
             double y = Point2F1[1] - Point2F2[1];
 
-            return (double)Math.Sqrt((double)x * (double)x + (double)y * (double)y);
+            return Math.Sqrt(x * x + y * y);
         }
         public static double GetDistance4Point2Point(System.Drawing.PointF p1, System.Drawing.PointF p2)
         {
@@ -33,7 +33,7 @@ namespace SysaLix.Geometry
             var newY = LineEnd2F[1] - LineStart2F[1];
             VectorUtility.RotateVector(ref newX, ref newY, 90);
 
-            var PointEnd = new double[2] { Point2F[0] + (double)newX, Point2F[1] + (double)newY };
+            var PointEnd = new double[2] { Point2F[0] + newX, Point2F[1] + newY };
 
             var InterSec = new double[2];
             if (PointUtility.GetIntersection4Lines(LineStart2F, LineEnd2F, Point2F, PointEnd, InterSec))
@@ -42,14 +42,14 @@ namespace SysaLix.Geometry
                 if (PositionUtility.IsPointAtLineSegment(LineStart2F, LineEnd2F, InterSec, .0001f))
                 {
                     var V2 = new double[2] { Point2F[0] - InterSec[0], Point2F[1] - InterSec[1] };
-                    return (double)((double)Math.Sqrt(V2[0] * V2[0] + V2[1] * V2[1]));
+                    return Math.Sqrt(V2[0] * V2[0] + V2[1] * V2[1]);
                 }
                 else
                 {
                     var VPS = new double[2] { Point2F[0] - LineStart2F[0], Point2F[1] - LineStart2F[1] };
-                    var DPS = (double)Math.Sqrt(VPS[0] * VPS[0] + VPS[1] * VPS[1]);
+                    var DPS = Math.Sqrt(VPS[0] * VPS[0] + VPS[1] * VPS[1]);
                     var VPE = new double[2] { Point2F[0] - LineEnd2F[0], Point2F[1] - LineEnd2F[1] };
-                    var DPE = (double)Math.Sqrt(VPE[0] * VPE[0] + VPE[1] * VPE[1]);
+                    var DPE = Math.Sqrt(VPE[0] * VPE[0] + VPE[1] * VPE[1]);
 
                     // On a tie the end point's distance is returned, which has the same value.
                     if (DPS < DPE)
@@ -95,18 +95,18 @@ namespace SysaLix.Geometry
             double y = afLineEnd[1] - afLineStart[1];
             VectorUtility.RotateVector(ref x, ref y, 90);
 
-            var PointEnd = new double[2] { afPoint[0] + (double)x, afPoint[1] + (double)y };
+            var PointEnd = new double[2] { afPoint[0] + x, afPoint[1] + y };
 
             var InterSec = new double[2];
             if (PointUtility.GetIntersection4Lines(afLineStart, afLineEnd, afPoint, PointEnd, InterSec))
             {
                 var V1 = new double[2] { afPoint[0] - InterSec[0], afPoint[1] - InterSec[1] };
-                return (double)((double)Math.Sqrt(V1[0] * V1[0] + V1[1] * V1[1]));
+                return Math.Sqrt(V1[0] * V1[0] + V1[1] * V1[1]);
             }
 
             // Returns 0 when no intersection is found, which callers cannot tell apart from a
             // point lying on the line.
-            return (double)0;
+            return 0;
         }
 
         public static double GetDistance4Point2Line(System.Drawing.PointF point, System.Drawing.PointF startPoint, System.Drawing.PointF endPoint)
@@ -128,14 +128,14 @@ namespace SysaLix.Geometry
             double y = afLineEnd[1] - afLineStart[1];
             VectorUtility.RotateVector(ref x, ref y, 90);
 
-            var PointEnd = new double[2] { afPoint[0] + (double)x, afPoint[1] + (double)y };
+            var PointEnd = new double[2] { afPoint[0] + x, afPoint[1] + y };
 
             if (PointUtility.GetIntersection4Lines(afLineStart, afLineEnd, afPoint, PointEnd, pedal))
             {
                 var V1 = new double[2] { afPoint[0] - pedal[0], afPoint[1] - pedal[1] };
-                return (double)((double)Math.Sqrt(V1[0] * V1[0] + V1[1] * V1[1]));
+                return Math.Sqrt(V1[0] * V1[0] + V1[1] * V1[1]);
             }
-            return (double)0;
+            return 0;
         }
 
         public static double GetDistanceAndPedal4Point2Line(System.Drawing.PointF point, System.Drawing.PointF startPoint, System.Drawing.PointF endPoint, out System.Drawing.PointF pedal)

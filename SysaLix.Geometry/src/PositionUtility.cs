@@ -172,10 +172,10 @@ namespace SysaLix.Geometry
             double bx = LineEnd2F1[0], by = LineEnd2F1[1];
             double cx = LineStart2F2[0], cy = LineStart2F2[1];
             double dx = LineEnd2F2[0], dy = LineEnd2F2[1];
-            return ((Math.Max((double)ax, (double)bx) >= Math.Min((double)cx, (double)dx)) &&
-                (Math.Max((double)cx, (double)dx) >= Math.Min((double)ax, (double)bx)) &&
-                (Math.Max((double)ay, (double)by) >= Math.Min((double)cy, (double)dy)) &&
-                (Math.Max((double)cy, (double)dy) >= Math.Min((double)ay, (double)by)) &&
+            return ((Math.Max(ax, bx) >= Math.Min(cx, dx)) &&
+                (Math.Max(cx, dx) >= Math.Min(ax, bx)) &&
+                (Math.Max(ay, by) >= Math.Min(cy, dy)) &&
+                (Math.Max(cy, dy) >= Math.Min(ay, by)) &&
                 (VectorUtility.CrossProduct(cx - ax, cy - ay, bx - ax, by - ay) * VectorUtility.CrossProduct(bx - ax, by - ay, dx - ax, dy - ay) >= 0) &&
                 (VectorUtility.CrossProduct(ax - cx, ay - cy, dx - cx, dy - cy) * VectorUtility.CrossProduct(dx - cx, dy - cy, bx - cx, by - cy) >= 0));
         }
