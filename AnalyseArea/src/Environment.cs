@@ -382,7 +382,7 @@ namespace AnalyseArea
                     float u = pt.Y - ptCur.Y;
                     // Manhattan distance (|dx| + |dy|) is used here, not Euclidean. Example: a
                     // center 3 px right and 4 px down scores 7.
-                    float d = (float)(Math.Abs(v) + Math.Abs(u));
+                    float d = Math.Abs(v) + Math.Abs(u);
                     if (d < fMinDist)
                     {
                         fSecondMinDist = fMinDist;
@@ -725,7 +725,7 @@ namespace AnalyseArea
             {
                 pnSeedsXYI[i * 3 + 0] = Seeds[i].x;
                 pnSeedsXYI[i * 3 + 1] = Seeds[i].y;
-                pnSeedsXYI[i * 3 + 2] = (int)Seeds[i].flag;
+                pnSeedsXYI[i * 3 + 2] = Seeds[i].flag;
             }
 
             BitmapData Gray8Data = Gray8.LockBits(new Rectangle(0, 0, Gray8.Width, Gray8.Height), ImageLockMode.ReadWrite, Gray8.PixelFormat);
@@ -769,7 +769,7 @@ namespace AnalyseArea
             {
                 pnSeedsXYI[i * 3 + 0] = Seeds[i].x;
                 pnSeedsXYI[i * 3 + 1] = Seeds[i].y;
-                pnSeedsXYI[i * 3 + 2] = (int)Seeds[i].flag;
+                pnSeedsXYI[i * 3 + 2] = Seeds[i].flag;
             }
 
             BitmapData Gray8Data = Gray8.LockBits(new Rectangle(0, 0, Gray8.Width, Gray8.Height), ImageLockMode.ReadWrite, Gray8.PixelFormat);
