@@ -283,7 +283,7 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
             }
 
             IPAddress iPAddress = IPAddress.Parse(ipInfo.Ip);
-            uint ip2 = (uint)((long)IPAddress.NetworkToHostOrder(iPAddress.Address) >> 32);
+            uint ip2 = (uint)(IPAddress.NetworkToHostOrder(iPAddress.Address) >> 32);
             MyCamera.MV_CC_DEVICE_INFO_LIST pcDeviceInfoList = default;
             if (0 == MyCamera.MV_CC_EnumDevices_NET(5u, ref pcDeviceInfoList))
             {
