@@ -315,7 +315,7 @@ namespace SysaLix.ZMotion
             uint u32Start = (uint)(11000 + axisStartNum * 2);
             ushort u16Num = (ushort)(axisCount * 2);
             ushort[] u16Val = new ushort[axisCount * 2];
-            int iRetVal = ZMCAux.ZAux_Modbus_Get4x(handle, (ushort)u32Start, (ushort)u16Num, u16Val);
+            int iRetVal = ZMCAux.ZAux_Modbus_Get4x(handle, (ushort)u32Start, u16Num, u16Val);
             if (iRetVal != 0)
             {
                 return iRetVal;
