@@ -663,7 +663,7 @@ namespace SysaLix.MotionControl
         {
             // nodeStatus starts at 0, so a failed read cannot be told apart from a zero status
             // except by the return value.
-            nodeStatus = (uint)0;
+            nodeStatus = 0;
             LastErrorCode = ZMCAux.ZAux_BusCmd_GetNodeStatus(ZMotionHandle, slotIndex, nodeIndex, ref nodeStatus);
             return LastErrorCode == 0;
         }
