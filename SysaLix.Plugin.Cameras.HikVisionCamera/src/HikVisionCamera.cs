@@ -172,10 +172,10 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
             {
                 StoreCameraParam();
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
                 result.Success = false;
-                result.Message = "设置相机参数失败：" + ex2.Message;
+                result.Message = "设置相机参数失败：" + ex.Message;
                 LoggerHelper.Error(result.Message, null);
                 return result;
             }
@@ -283,7 +283,7 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
             }
 
             IPAddress iPAddress = IPAddress.Parse(ipInfo.Ip);
-            uint ip2 = (uint)(IPAddress.NetworkToHostOrder(iPAddress.Address) >> 32);
+            uint ip = (uint)(IPAddress.NetworkToHostOrder(iPAddress.Address) >> 32);
             MyCamera.MV_CC_DEVICE_INFO_LIST pcDeviceInfoList = default;
             if (0 == MyCamera.MV_CC_EnumDevices_NET(5u, ref pcDeviceInfoList))
             {
@@ -297,21 +297,21 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
                         typeof(MyCamera.MV_GIGE_DEVICE_INFO));
                         if (base.Id.CompareTo(mV_GIGE_DEVICE_INFO.chSerialNumber) == 0)
                         {
-                            bool flag = false;
+                            bool ipForced = false;
                             // ForceIp works on a separate device handle created just for this call
                             // and destroyed right after, so it is meant to be used while the
                             // camera is not connected through m_pcDev.
                             if (0 == m_pcDev.MV_CC_CreateDevice_NET(ref mV_CC_DEVICE_INFO))
                             {
-                                if (0 == m_pcDev.MV_GIGE_ForceIp_NET(ip2))
+                                if (0 == m_pcDev.MV_GIGE_ForceIp_NET(ip))
                                 {
-                                    flag = true;
+                                    ipForced = true;
                                 }
 
                                 m_pcDev.MV_CC_DestroyDevice_NET();
                             }
 
-                            return flag;
+                            return ipForced;
                         }
                     }
                 }
@@ -1178,7 +1178,7 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
             try
             {
                 Bitmap bitmap = null;
-                bool flag = true;
+                bool success = true;
                 if (!base.Started)
                 {
                     result.Success = false;
@@ -1254,7 +1254,7 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
                     return result;
                 }
                 result.Data = bitmap;
-                result.Success = flag;
+                result.Success = success;
                 return result;
             }
             catch (Exception ex)
