@@ -151,8 +151,8 @@ namespace SysaLix.CameraAdjustAssistant
                     }
                     // A value of 1 reaches the top row and 0 stays at the bottom. With height 167,
                     // a value of 0.5 gives y = 83.
-                    float num2 = (1f - this.m_afHistogramDst[index]) * (this.pbHistogramDst.Height - 1);
-                    e.Graphics.DrawLine(Pens.Black, i, this.pbHistogramDst.Height, i, num2);
+                    float y = (1f - this.m_afHistogramDst[index]) * (this.pbHistogramDst.Height - 1);
+                    e.Graphics.DrawLine(Pens.Black, i, this.pbHistogramDst.Height, i, y);
                 }
             }
         }
@@ -168,8 +168,8 @@ namespace SysaLix.CameraAdjustAssistant
                     {
                         index = this.m_afHistogramSrc.Length - 1;
                     }
-                    float num2 = (1f - this.m_afHistogramSrc[index]) * (this.pbHistogramSrc.Height - 1);
-                    e.Graphics.DrawLine(Pens.Black, i, this.pbHistogramSrc.Height, i, num2);
+                    float y = (1f - this.m_afHistogramSrc[index]) * (this.pbHistogramSrc.Height - 1);
+                    e.Graphics.DrawLine(Pens.Black, i, this.pbHistogramSrc.Height, i, y);
                 }
             }
         }
