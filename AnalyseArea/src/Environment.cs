@@ -800,12 +800,12 @@ namespace AnalyseArea
             }
 
             Mask8 = new Bitmap(Flag8.Width, Flag8.Height, PixelFormat.Format8bppIndexed);
-            ColorPalette Flag8Palette = Mask8.Palette;
-            for (int i = 0; i < Flag8Palette.Entries.Length; i++)
+            ColorPalette Mask8Palette = Mask8.Palette;
+            for (int i = 0; i < Mask8Palette.Entries.Length; i++)
             {
-                Flag8Palette.Entries[i] = Color.FromArgb(i, i, i);
+                Mask8Palette.Entries[i] = Color.FromArgb(i, i, i);
             }
-            Mask8.Palette = Flag8Palette;
+            Mask8.Palette = Mask8Palette;
 
             BitmapData Flag8Data = Flag8.LockBits(new Rectangle(0, 0, Flag8.Width, Flag8.Height), ImageLockMode.ReadWrite, Flag8.PixelFormat);
             BitmapData Mask8Data = Mask8.LockBits(new Rectangle(0, 0, Mask8.Width, Mask8.Height), ImageLockMode.ReadWrite, Mask8.PixelFormat);
@@ -828,12 +828,12 @@ namespace AnalyseArea
             }
 
             Mask8 = new Bitmap(Flag8.Width, Flag8.Height, PixelFormat.Format8bppIndexed);
-            ColorPalette Flag8Palette = Mask8.Palette;
-            for (int i = 0; i < Flag8Palette.Entries.Length; i++)
+            ColorPalette Mask8Palette = Mask8.Palette;
+            for (int i = 0; i < Mask8Palette.Entries.Length; i++)
             {
-                Flag8Palette.Entries[i] = Color.FromArgb(i, i, i);
+                Mask8Palette.Entries[i] = Color.FromArgb(i, i, i);
             }
-            Mask8.Palette = Flag8Palette;
+            Mask8.Palette = Mask8Palette;
 
             // Each FlagValue becomes a pair of flag and value ints. The pair count passed is
             // FlagAndValue.Length, not the array length.
