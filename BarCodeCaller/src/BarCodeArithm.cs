@@ -59,9 +59,9 @@ namespace BarCodeCaller
             {
                 // The target size is truncated, so 640x480 at 0.5 gives 320x240, and 101x75 at 0.5
                 // gives 50x37.
-                int nWidthSrc = (int)(Gray8.Width * fScaleGray);
-                int nHeightSrc = (int)(Gray8.Height * fScaleGray);
-                s_Gray8 = new Bitmap(nWidthSrc, nHeightSrc, PixelFormat.Format8bppIndexed);
+                int nWidthDst = (int)(Gray8.Width * fScaleGray);
+                int nHeightDst = (int)(Gray8.Height * fScaleGray);
+                s_Gray8 = new Bitmap(nWidthDst, nHeightDst, PixelFormat.Format8bppIndexed);
                 BitmapData s_Gray8Data_Src = Gray8.LockBits(new Rectangle(0, 0, Gray8.Width, Gray8.Height), ImageLockMode.ReadWrite, Gray8.PixelFormat);
                 BitmapData s_Gray8Data_Dst = s_Gray8.LockBits(new Rectangle(0, 0, s_Gray8.Width, s_Gray8.Height), ImageLockMode.ReadWrite, s_Gray8.PixelFormat);
                 ScaleGrayDll(s_Gray8Data_Src.Scan0, s_Gray8Data_Src.Width, s_Gray8Data_Src.Stride, s_Gray8Data_Src.Height,
@@ -116,9 +116,9 @@ namespace BarCodeCaller
             if (fScaleGray > 10) fScaleGray = 10f;
             if (Math.Abs(fScaleGray - 1) > 0.01)
             {
-                int nWidthSrc = (int)(Gray8.Width * fScaleGray);
-                int nHeightSrc = (int)(Gray8.Height * fScaleGray);
-                s_Gray8 = new Bitmap(nWidthSrc, nHeightSrc, PixelFormat.Format8bppIndexed);
+                int nWidthDst = (int)(Gray8.Width * fScaleGray);
+                int nHeightDst = (int)(Gray8.Height * fScaleGray);
+                s_Gray8 = new Bitmap(nWidthDst, nHeightDst, PixelFormat.Format8bppIndexed);
                 BitmapData s_Gray8Data_Src = Gray8.LockBits(new Rectangle(0, 0, Gray8.Width, Gray8.Height), ImageLockMode.ReadWrite, Gray8.PixelFormat);
                 BitmapData s_Gray8Data_Dst = s_Gray8.LockBits(new Rectangle(0, 0, s_Gray8.Width, s_Gray8.Height), ImageLockMode.ReadWrite, s_Gray8.PixelFormat);
                 ScaleGrayDll(s_Gray8Data_Src.Scan0, s_Gray8Data_Src.Width, s_Gray8Data_Src.Stride, s_Gray8Data_Src.Height,
