@@ -42,25 +42,24 @@ namespace SysaLix.AppUtils
         /// <returns></returns>
         public static bool ApplicationAlreadyRunning()
         {
-            var isFirstRun = false;
+            var alreadyRunning = false;
             try
             {
-                // The name isFirstRun is misleading: it is true when the wait times out, meaning
-                // another copy holds the mutex.
-                isFirstRun = !mutex.WaitOne(TimeSpan.FromSeconds(1d), true);
-                return isFirstRun;
+                // True when the wait times out, meaning another copy holds the mutex.
+                alreadyRunning = !mutex.WaitOne(TimeSpan.FromSeconds(1d), true);
+                return alreadyRunning;
             }
             catch (AbandonedMutexException e)
             {
-                isFirstRun = false;
+                alreadyRunning = false;
                 // An abandoned mutex is acquired by the waiter; it is released and the process is
                 // treated as the first copy.
                 e.Mutex?.ReleaseMutex();
-                return isFirstRun;
+                return alreadyRunning;
             }
             finally
             {
-                if (isFirstRun)
+                if (alreadyRunning)
                 {
                     // 0xffff is HWND_BROADCAST; every top-level window receives WM_SHOWME, so the
                     // running copy can bring itself forward.
@@ -81,9 +80,9 @@ namespace SysaLix.AppUtils
             }
             // Turning TopMost on and back off raises the form above other windows without leaving
             // it always on top.
-            var b = form.TopMost;
+            var wasTopMost = form.TopMost;
             form.TopMost = true;
-            form.TopMost = b;
+            form.TopMost = wasTopMost;
         }
 
         /// <summary>
