@@ -130,16 +130,16 @@ namespace SysaLix.MultiLanguage
 
         public static Boolean ChangeLanguageResource(String lang, Boolean autoReloadForms = true)
         {
-            Boolean bol = true;
+            Boolean allChanged = true;
             CurrentLanguage = lang;
             foreach (LanguageManager instance in _instances.Values)
             {
                 // Returns false if any manager lacks the language, but the config is still saved
                 // and managers that have it still switch.
-                bol &= instance.ChangeLanguageResource(lang, autoReloadForms);
+                allChanged &= instance.ChangeLanguageResource(lang, autoReloadForms);
             }
             AppUtils.Utils.SaveAppConfig(LanguageAppConfigKey, lang);
-            return bol;
+            return allChanged;
         }
     }
 }
