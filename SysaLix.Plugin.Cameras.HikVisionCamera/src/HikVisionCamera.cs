@@ -64,14 +64,14 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
             MyCamera.MV_CC_DEVICE_INFO pstDevInfo = default;
             bool find = false;
             MyCamera.MV_CC_DEVICE_INFO_LIST pcDeviceInfoList = default;
-            // 5u selects both GigE and USB3 transport layers, matching the two layer types checked
-            // below (1 for GigE, 4 for USB3).
-            if (0 == MyCamera.MV_CC_EnumDevices_NET(5u, ref pcDeviceInfoList))
+            // Both the GigE and the USB3 transport layers are enumerated, matching the two layer
+            // types checked below.
+            if (0 == MyCamera.MV_CC_EnumDevices_NET(MyCamera.MV_GIGE_DEVICE | MyCamera.MV_USB_DEVICE, ref pcDeviceInfoList))
             {
                 for (int i = 0; i < pcDeviceInfoList.nDeviceNum; i++)
                 {
                     MyCamera.MV_CC_DEVICE_INFO mV_CC_DEVICE_INFO = (MyCamera.MV_CC_DEVICE_INFO)Marshal.PtrToStructure(pcDeviceInfoList.pDeviceInfo[i], typeof(MyCamera.MV_CC_DEVICE_INFO));
-                    if (mV_CC_DEVICE_INFO.nTLayerType == 1)
+                    if (mV_CC_DEVICE_INFO.nTLayerType == MyCamera.MV_GIGE_DEVICE)
                     {
                         // The type-specific info is stored as a byte array inside the device info,
                         // so it is reinterpreted as a GigE structure through its pinned address.
@@ -89,7 +89,7 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
                         break;
                     }
 
-                    if (mV_CC_DEVICE_INFO.nTLayerType == 4)
+                    if (mV_CC_DEVICE_INFO.nTLayerType == MyCamera.MV_USB_DEVICE)
                     {
                         MyCamera.MV_USB3_DEVICE_INFO mV_USB3_DEVICE_INFO = (MyCamera.MV_USB3_DEVICE_INFO)Marshal.PtrToStructure(Marshal.UnsafeAddrOfPinnedArrayElement(mV_CC_DEVICE_INFO.SpecialInfo.stUsb3VInfo, 0),
                         typeof(MyCamera.MV_USB3_DEVICE_INFO));
@@ -244,13 +244,13 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
         {
             CameraIpInfo cameraIpInfo = new CameraIpInfo();
             MyCamera.MV_CC_DEVICE_INFO_LIST pcDeviceInfoList = default;
-            if (0 == MyCamera.MV_CC_EnumDevices_NET(5u, ref pcDeviceInfoList))
+            if (0 == MyCamera.MV_CC_EnumDevices_NET(MyCamera.MV_GIGE_DEVICE | MyCamera.MV_USB_DEVICE, ref pcDeviceInfoList))
             {
                 for (int i = 0; i < pcDeviceInfoList.nDeviceNum; i++)
                 {
                     MyCamera.MV_CC_DEVICE_INFO mV_CC_DEVICE_INFO = (MyCamera.MV_CC_DEVICE_INFO)Marshal.PtrToStructure(pcDeviceInfoList.pDeviceInfo[i], typeof(MyCamera.MV_CC_DEVICE_INFO));
 
-                    if (mV_CC_DEVICE_INFO.nTLayerType == 1)
+                    if (mV_CC_DEVICE_INFO.nTLayerType == MyCamera.MV_GIGE_DEVICE)
                     {
                         MyCamera.MV_GIGE_DEVICE_INFO mV_GIGE_DEVICE_INFO = (MyCamera.MV_GIGE_DEVICE_INFO)Marshal.PtrToStructure(Marshal.UnsafeAddrOfPinnedArrayElement(mV_CC_DEVICE_INFO.SpecialInfo.stGigEInfo, 0),
                         typeof(MyCamera.MV_GIGE_DEVICE_INFO));
@@ -285,13 +285,13 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
             IPAddress iPAddress = IPAddress.Parse(ipInfo.Ip);
             uint ip = (uint)(IPAddress.NetworkToHostOrder(iPAddress.Address) >> 32);
             MyCamera.MV_CC_DEVICE_INFO_LIST pcDeviceInfoList = default;
-            if (0 == MyCamera.MV_CC_EnumDevices_NET(5u, ref pcDeviceInfoList))
+            if (0 == MyCamera.MV_CC_EnumDevices_NET(MyCamera.MV_GIGE_DEVICE | MyCamera.MV_USB_DEVICE, ref pcDeviceInfoList))
             {
                 for (int i = 0; i < pcDeviceInfoList.nDeviceNum; i++)
                 {
                     MyCamera.MV_CC_DEVICE_INFO mV_CC_DEVICE_INFO = (MyCamera.MV_CC_DEVICE_INFO)Marshal.PtrToStructure(pcDeviceInfoList.pDeviceInfo[i], typeof(MyCamera.MV_CC_DEVICE_INFO));
 
-                    if (mV_CC_DEVICE_INFO.nTLayerType == 1)
+                    if (mV_CC_DEVICE_INFO.nTLayerType == MyCamera.MV_GIGE_DEVICE)
                     {
                         MyCamera.MV_GIGE_DEVICE_INFO mV_GIGE_DEVICE_INFO = (MyCamera.MV_GIGE_DEVICE_INFO)Marshal.PtrToStructure(Marshal.UnsafeAddrOfPinnedArrayElement(mV_CC_DEVICE_INFO.SpecialInfo.stGigEInfo, 0),
                         typeof(MyCamera.MV_GIGE_DEVICE_INFO));
