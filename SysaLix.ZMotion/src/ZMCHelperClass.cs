@@ -173,7 +173,7 @@ namespace SysaLix.ZMotion
                         // Methods that home toward the positive limit preset the expected status
                         // to 80, the home bit (64) plus the positive-limit bit (16); homeStatus is
                         // indexed by axis number and must be large enough.
-                        homeStatus[Axis] = 80; // Home and PositiveLimitStoped
+                        homeStatus[Axis] = (uint)ZMCAxisMask.HomeAndPosLimit; // Home and PositiveLimitStoped
                         break;
                     case 12:
                     case 14:
@@ -185,7 +185,7 @@ namespace SysaLix.ZMotion
                     case 119:
                         // Negative-direction methods expect 96, the home bit (64) plus the
                         // negative-limit bit (32).
-                        homeStatus[Axis] = 96; // Home and NegativeLimitStoped
+                        homeStatus[Axis] = (uint)ZMCAxisMask.HomeAndNegLimit; // Home and NegativeLimitStoped
                         break;
                     case 17:
                         break;
