@@ -1274,7 +1274,6 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
         /// </summary>
         private void OnImageGrabbed(nint pData, ref MyCamera.MV_FRAME_OUT_INFO pFrameInfo, nint pUser)
         {
-            int _ = Environment.TickCount;
             // Frames whose size differs from base.Width/Height are dropped. The buffers and the
             // bitmap are both sized from base.Width/Height, so copying a frame of another size
             // would overrun them or misplace rows.
