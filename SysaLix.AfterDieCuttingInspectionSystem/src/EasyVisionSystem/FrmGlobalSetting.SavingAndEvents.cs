@@ -370,7 +370,7 @@ namespace SysaLix.EasyVisionSystem
             }
         }
 
-        private void FrmProject_FormClosed(object sender, FormClosedEventArgs e)
+        private void FrmGlobalSetting_FormClosed(object sender, FormClosedEventArgs e)
         {
             StopScanBarCode();
         }
