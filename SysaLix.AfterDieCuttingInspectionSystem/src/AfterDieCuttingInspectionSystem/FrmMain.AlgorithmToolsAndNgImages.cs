@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using SysaLix.AfterDieCuttingInspectionSystem.Tools;
 using SysaLix.EasyVisionSystem.Notification;
 using SysaLix.EVSCore.AlgorithmTools;
+using SysaLix.EVSCore.Common;
 using SysaLix.EVSCore.Notification;
 using SysaLix.EVSCore.Common.Property;
 using SysaLix.EVSLib;
@@ -128,13 +129,12 @@ namespace SysaLix.AfterDieCuttingInspectionSystem
         {
             var detectionObject = DeviceManager.Instance.DetectingObject;
             var path = detectionObject == null ? null : MainDetectMgr.GetNgImagePath(detectionObject, index);
-            if (path == null || !File.Exists(path))
+            var image = path == null ? null : ImageUtility.LoadImageFromFile(path);
+            if (image == null)
             {
                 MessageCenter.Instance.Warn("没有找到该工件的NG图片", MessageMode.ToolTip);
                 return;
             }
-            // GDI+ can need the stream for the image's lifetime, so it reads from memory that stays with the image.
-            var image = Image.FromStream(new MemoryStream(File.ReadAllBytes(path)));
             var form = new Form { Name = "FrmNgImage", Text = $"工件{index} NG图片 - {Path.GetFileName(path)}", Size = new Size(800, 600), StartPosition = FormStartPosition.CenterParent };
             form.Controls.Add(new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom, Image = image });
             form.FormClosed += (s, args) => image.Dispose();
