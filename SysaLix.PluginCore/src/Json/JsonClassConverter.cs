@@ -135,12 +135,12 @@ namespace SysaLix.PluginCore.Json
                 switch (type)
                 {
                     case JTokenType.Object:
-                        object subObj = IsDictionary(valueType) ? GetDictionaryValue(valueType, value, propName) : GetPropertyOrFieldValue(valueType, value, propName);
+                        object subObj = GetMemberValue(valueType, value, propName);
                         SetSerializeClassAttrbute((JObject)jtoken, subObj);
                         break;
 
                     case JTokenType.Array:
-                        var subarr = ((IsDictionary(valueType) ? GetDictionaryValue(valueType, value, propName) : GetPropertyOrFieldValue(valueType, value, propName)) as IEnumerable)?.Cast<object>();
+                        var subarr = (GetMemberValue(valueType, value, propName) as IEnumerable)?.Cast<object>();
                         var subarr_jos = jtoken.Children().ToArray();
                         for (int i = 0; i < subarr_jos.Length; i++)
                         {
@@ -211,6 +211,14 @@ namespace SysaLix.PluginCore.Json
             }
 
             return val;
+        }
+
+        /// <summary>
+        /// A dictionary's value under the key name, or else the property or field of that name.
+        /// </summary>
+        private static object GetMemberValue(Type valueType, object value, string name)
+        {
+            return IsDictionary(valueType) ? GetDictionaryValue(valueType, value, name) : GetPropertyOrFieldValue(valueType, value, name);
         }
 
         public static object GetPropertyOrFieldValue(Type valueType, object value, string name)
