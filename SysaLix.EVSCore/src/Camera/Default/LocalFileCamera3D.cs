@@ -40,6 +40,7 @@ namespace SysaLix.EVSCore.Camera.Default
         public LocalFileCamera3D()
         {
             this.Config = new CameraConfig();
+            _fetchResetEvent = new AutoResetEvent(false);
         }
 
         /// <summary>
@@ -54,26 +55,26 @@ namespace SysaLix.EVSCore.Camera.Default
         public LocalFileCamera3D(ICameraModel model, string id, string dir) : base(model, id)
         {
             this.Config = new CameraConfig();
-            // The event is created here and again by Start when missing, so a camera built with the
-            // parameterless constructor has no event to trigger or wait on until it is started.
             BaseDir = dir;
             _fetchResetEvent = new AutoResetEvent(false);
         }
 
         public override EVSCore.Common.OperationResult Start()
         {
-            if (_fetchResetEvent == null)
-                _fetchResetEvent = new AutoResetEvent(false);
             this.Started = true;
             var result = ReloadCameraDir();
             this.Started = result.Success;
             return result;
         }
 
+        /// <summary>
+        /// The event is disposed on disconnect and replaced by a fresh one, so triggering or fetching
+        /// after a reconnect still works.
+        /// </summary>
         public override OperationResult Disconnect()
         {
             _fetchResetEvent?.Dispose();
-            _fetchResetEvent = null;
+            _fetchResetEvent = new AutoResetEvent(false);
             return base.Disconnect();
         }
 
