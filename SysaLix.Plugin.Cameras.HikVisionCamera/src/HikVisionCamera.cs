@@ -185,9 +185,10 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
         #region
 
         /// <summary>
-        /// Frees the frame buffers under the buffer lock first, so that a running FetchImage swap
-        /// cannot pick up freed pointers. Then it stops grabbing and closes the device. Connected
-        /// is cleared only when all of these steps succeed.
+        /// Stops grabbing and closes the device first, so that the grab callback no longer writes
+        /// into the frame buffers. Then it frees them under the buffer lock, so that a running
+        /// FetchImage cannot pick up freed pointers. Connected is cleared only when all of these
+        /// steps succeed.
         /// </summary>
         public override OperationResult Disconnect()
         {
@@ -195,21 +196,6 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
             if ((null == m_pcDev) || !base.Connected)
             {
                 return result;
-            }
-
-            lock (m_pcLockerForBmp)
-            {
-                if (m_pcCurBmp != IntPtr.Zero)
-                {
-                    Marshal.FreeHGlobal(m_pcCurBmp);
-                    Marshal.FreeHGlobal(m_pcCurBmpTmp);
-                    Marshal.FreeHGlobal(m_pcCurBmpTmp1);
-                }
-
-                m_pcCurBmp = IntPtr.Zero;
-                m_pcCurBmpTmp = IntPtr.Zero;
-                m_pcCurBmpTmp1 = IntPtr.Zero;
-                CurBmpLen = 0;
             }
 
             try
@@ -227,6 +213,21 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
                 result.Message = ex.Message;
                 LoggerHelper.Error(ex.Message, ex);
                 return result;
+            }
+
+            lock (m_pcLockerForBmp)
+            {
+                if (m_pcCurBmp != IntPtr.Zero)
+                {
+                    Marshal.FreeHGlobal(m_pcCurBmp);
+                    Marshal.FreeHGlobal(m_pcCurBmpTmp);
+                    Marshal.FreeHGlobal(m_pcCurBmpTmp1);
+                }
+
+                m_pcCurBmp = IntPtr.Zero;
+                m_pcCurBmpTmp = IntPtr.Zero;
+                m_pcCurBmpTmp1 = IntPtr.Zero;
+                CurBmpLen = 0;
             }
 
             base.Connected = false;
@@ -259,11 +260,11 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
                             // nCurrentIp holds the address in host order, so it is converted to
                             // network order before being passed to IPAddress(long). For example,
                             // 0xC0A80001 becomes 192.168.0.1.
-                            IPAddress iPAddress = new IPAddress(IPAddress.HostToNetworkOrder((int)mV_GIGE_DEVICE_INFO.nCurrentIp));
+                            IPAddress iPAddress = new IPAddress((uint)IPAddress.HostToNetworkOrder((int)mV_GIGE_DEVICE_INFO.nCurrentIp));
                             cameraIpInfo.Ip = iPAddress.ToString();
-                            iPAddress = new IPAddress(IPAddress.HostToNetworkOrder((int)mV_GIGE_DEVICE_INFO.nCurrentSubNetMask));
+                            iPAddress = new IPAddress((uint)IPAddress.HostToNetworkOrder((int)mV_GIGE_DEVICE_INFO.nCurrentSubNetMask));
                             cameraIpInfo.SubnetMask = iPAddress.ToString();
-                            iPAddress = new IPAddress(IPAddress.HostToNetworkOrder((int)mV_GIGE_DEVICE_INFO.nDefultGateWay));
+                            iPAddress = new IPAddress((uint)IPAddress.HostToNetworkOrder((int)mV_GIGE_DEVICE_INFO.nDefultGateWay));
                             cameraIpInfo.Gateway = iPAddress.ToString();
                             return cameraIpInfo;
                         }
@@ -913,6 +914,7 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
             if (whiteBalance != null && whiteBalance.Length >= channels.Length)
             {
                 MyCamera.MVCC_INTVALUE stEnumValue = default;
+                result = true;
                 for (int i = 0; i < channels.Length; i++)
                 {
                     if (0 == m_pcDev.MV_CC_SetEnumValue_NET("BalanceRatioSelector", (uint)i) &&
@@ -925,13 +927,16 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
                         // This is the inverse of the mapping in GetWhiteBalance. For example, 5.0
                         // gives f = 0.5, and with min 1 and max 4095, v = 2048.
                         uint v = (uint)((f * k) + min);
-                        m_pcDev.MV_CC_SetIntValue_NET("BalanceRatio", v);
+                        result &= m_pcDev.MV_CC_SetIntValue_NET("BalanceRatio", v) == 0;
+                    }
+                    else
+                    {
+                        result = false;
                     }
                 }
                 Array.Copy(whiteBalance, base.Config.CameraParamInfo.WhiteBalance, 3);
             }
-            // result is never set to true, so this returns false even when the ratios were
-            // written.
+            // True only when the ratios of all three channels were written.
             return result;
         }
 
@@ -1233,11 +1238,10 @@ namespace SysaLix.Plugin.Cameras.HikVisionCamera
                         nint ptemp = m_pcCurBmp;
                         m_pcCurBmp = m_pcCurBmpTmp1;
                         m_pcCurBmpTmp1 = ptemp;
+                        // The copy runs inside the lock, so a reallocation cannot free the buffer
+                        // being read, and it reads no more than the buffers hold.
+                        memcpy(data.Scan0, m_pcCurBmpTmp1, (uint)Math.Min(data.Stride * data.Height, CurBmpLen));
                     }
-                    // The copy runs outside the lock, so it must not overlap with a reallocation.
-                    // A frame size change while a copy is running would free the buffer being
-                    // read.
-                    memcpy(data.Scan0, m_pcCurBmpTmp1, (uint)(data.Stride * data.Height));
                     bitmap.UnlockBits(data);
 
                     // Flipping is done on the copied bitmap, so the shared frame buffers are never

@@ -38,6 +38,8 @@ namespace SysaLix.HikVision.Tests
             Assert.Equal(new[] { "192.168.1.11", "255.255.255.0", "192.168.1.1" }, new[] { gige.GetCameraIpInfo().Ip, gige.GetCameraIpInfo().SubnetMask, gige.GetCameraIpInfo().Gateway });
             Assert.True(gige.SetCameraIpInfo(new CameraIpInfo { Ip = "192.168.1.21" }));
             Assert.Equal("192.168.1.21", gige.GetCameraIpInfo().Ip);
+            Assert.True(gige.SetCameraIpInfo(new CameraIpInfo { Ip = "192.168.1.200" }));
+            Assert.Equal("192.168.1.200", gige.GetCameraIpInfo().Ip);
             Assert.Null(Camera("DB1440C03").GetCameraIpInfo());
         }
 
