@@ -4,6 +4,7 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 
@@ -203,8 +204,9 @@ namespace SysaLix.PluginCore.Json
             object val = null;
             try
             {
+                // The JSON name is the key as text; it is converted back to the key's own type.
                 var pIndexer = dicType.GetProperty("Item");
-                return pIndexer.GetValue(value, new[] { dicKey });
+                return pIndexer.GetValue(value, new[] { TypeDescriptor.GetConverter(pIndexer.GetIndexParameters()[0].ParameterType).ConvertFromInvariantString(dicKey) });
             }
             catch (Exception)
             {

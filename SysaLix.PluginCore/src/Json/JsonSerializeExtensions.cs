@@ -113,9 +113,9 @@ namespace SysaLix.PluginCore.Json
             return data;
         }
 
-        private static List<Dictionary<string, object>> DeserializeData(JArray data)
+        private static List<object> DeserializeData(JArray data)
         {
-            var list_ret = new List<Dictionary<string, object>>();
+            var list_ret = new List<object>();
             foreach (var item in data)
             {
                 if (item is JObject jobj)
@@ -127,7 +127,12 @@ namespace SysaLix.PluginCore.Json
                 if (item is JArray jarr)
                 {
                     var items = DeserializeData(jarr);
-                    list_ret.AddRange(items);
+                    list_ret.Add(items);
+                }
+
+                if (item is JValue jvalue)
+                {
+                    list_ret.Add(jvalue.Value);
                 }
             }
 
