@@ -122,6 +122,10 @@ namespace SysaLix.EVSCore.Tests
 
             Assert.Equal(0, io.ReadOutput(3));
             Assert.Equal(1, io.ReadOutput(4));
+
+            // Input 0 is the first port; port 32 is one past the 32 channels.
+            Assert.Equal(io.DefaultVoltIsHighVolt, io.IsHighVolt(0));
+            Assert.False(io.IsHighVolt(32));
         }
 
         [Fact]

@@ -138,9 +138,7 @@ namespace SysaLix.EVSCore.IOController
 
         public override bool IsHighVolt(int port)
         {
-            // Indexes the input bits directly with port, so a port equal to Count passes the check
-            // and then throws.
-            return _inputBitArray.Count >= port && port > 0 && _inputBitArray[port];
+            return _inputBitArray.Count > port && port >= 0 && _inputBitArray[port];
         }
 
 
