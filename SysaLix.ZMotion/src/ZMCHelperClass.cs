@@ -143,7 +143,7 @@ namespace SysaLix.ZMotion
         // 多轴依次回零,返回出错的轴号
         public static int HomeWoAlarm(IntPtr handle, System.Collections.Generic.List<int> homeAxisList, System.Collections.Generic.List<int> homeMethodList, uint[] homeStatus)
         {
-            int retErrorCode = 0;
+            int retErrorCode = -1;
             if (homeAxisList.Count != homeMethodList.Count)
             {
                 // Axis and method lists are paired by index, so differing lengths are rejected
@@ -196,7 +196,7 @@ namespace SysaLix.ZMotion
                 }
 
                 // Axes home one after another; the first failure stops the loop and its axis
-                // number is returned, so a failure on axis 0 is indistinguishable from success.
+                // number is returned, so -1 and not 0 stands for success.
                 int retRst = ZMCAux.ZAux_Direct_Single_Datum(handle, Axis, HomeMethod);
                 if (retRst != 0) {
                     retErrorCode = Axis;
@@ -204,7 +204,7 @@ namespace SysaLix.ZMotion
                 }
             }
             
-            return retErrorCode; // 返回0,表示无异常
+            return retErrorCode; // 返回-1,表示无异常
         }
 
         // 检查执行完MOVEABS后,是否达到位置

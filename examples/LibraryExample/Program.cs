@@ -117,7 +117,7 @@ namespace LibraryExample
                 Console.WriteLine("TABLE(1015..1039): " + string.Join(" ", read));
 
                 var failed = ZMCHelperClass.HomeWoAlarm(handle, axes, new List<int> { 4, 4 }, new uint[2]);
-                if (failed != 0 || !WaitIdle(handle, axes)) return Fail($"轴{failed}回零失败");
+                if (failed != -1 || !WaitIdle(handle, axes)) return Fail($"轴{failed}回零失败");
                 Console.WriteLine("轴0、轴1回零完成");
 
                 ZMCAux.ZAux_Direct_Single_MoveAbs(handle, 0, 100);
