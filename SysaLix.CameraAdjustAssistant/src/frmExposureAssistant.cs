@@ -84,14 +84,21 @@ namespace SysaLix.CameraAdjustAssistant
                 this.rbManual.Checked = true;
                 if (this.openFileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    Bitmap pcBmp = new Bitmap(this.openFileDialog.FileName);
-                    // The new bitmap is loaded before the old one is disposed, so a failed load
-                    // leaves the current image in place.
-                    if (this.pbViewSrc.Image != null)
-            		{
-            			this.pbViewSrc.Image.Dispose();
-            		}
-                    this.pbViewSrc.Image = pcBmp;
+                    try
+                    {
+                        Bitmap pcBmp = new Bitmap(this.openFileDialog.FileName);
+                        // The new bitmap is loaded before the old one is disposed, so a failed load
+                        // leaves the current image in place.
+                        if (this.pbViewSrc.Image != null)
+                        {
+                            this.pbViewSrc.Image.Dispose();
+                        }
+                        this.pbViewSrc.Image = pcBmp;
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message);
+                    }
                 }
             }
             if (this.pbViewSrc.Image != null)
